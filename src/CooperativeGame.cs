@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to MultiplayerGame.
+/// </summary>
+public class CooperativeGame : MultiplayerGame
+{
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+/// <summary>
+/// Empty class with no members or behaviour.
+/// </summary>
+public class DiseaseTrailParticles
+{
+}

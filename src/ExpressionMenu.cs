@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ExpressionMenu : MonoBehaviour {
+	public enum Scope {
+		Local,
+		Global,
+		Outcome,
+		Expression
+	}
+
+	/// <summary>
+	/// Scope given to the editors opened from here.
+	/// </summary>
+	public Scope scope;
+}

@@ -1,0 +1,18 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+public class MerchWindow : ScenarioCreatorWindow
+{
+    protected override IEnumerator ProcessOpen(WindowParams parameters, int dir) {
+        return base.ProcessOpen(parameters, dir);
+    }
+
+    public void ClickGetIt() {
+        
+    }
+
+    public void ClickClose() {
+        CloseSelf();
+    }
+}

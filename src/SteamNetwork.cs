@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to INetwork.
+/// </summary>
+public class SteamNetwork : INetwork
+{
+   
+
+}

@@ -1,0 +1,102 @@
+using System;
+using TMPro;
+
+public class UIScenarioEditor_Comp_Date : UIScenarioEditor_CompCore
+{
+	public TextMeshProUGUI mainLbl;
+    public TMP_InputField dayIpt;
+    public TMP_InputField monthIpt;
+    public TMP_InputField yearIpt;
+        
+    private DateProperty property;
+
+	private void Awake()
+	{
+        dayIpt.onEndEdit.AddListener(OnEndEditDay);
+        monthIpt.onEndEdit.AddListener(OnEndEditMonth);
+        yearIpt.onEndEdit.AddListener(OnEndEditYear);
+	}
+	
+	public override void Init(Property property)
+    {
+        this.property = (DateProperty)property;
+        base.Init(property);
+    }
+
+    public override void Refresh()
+    {
+		mainLbl.text = CLocalisationManager.GetText(property.textId);
+        dayIpt.text = property.value.Day.ToString();
+        monthIpt.text = property.value.Month.ToString();
+        yearIpt.text = property.value.Year.ToString();
+    }
+
+    /// <summary>
+    /// An unparsable or out-of-range day keeps the old date; e.g. day 31 in a 30-day month makes
+    /// DateTime throw, the error is swallowed, and Refresh restores the fields.
+    /// </summary>
+    private void OnEndEditDay(string text)
+    {
+        text = text.Trim();
+        int num = 0;
+        int.TryParse(text, out num);
+        try
+        {
+            property.value = new DateTime(property.value.Year, property.value.Month, num);
+        }
+        catch (Exception)
+        {
+        }
+        Refresh();
+    }
+
+    private void OnEndEditMonth(string text)
+    {
+        text = text.Trim();
+        int num = 0;
+        int.TryParse(text, out num);
+        // The month is clamped to 1..12. The old day can still be invalid for the new month, e.g.
+        // 31 moved to month 2, and then the date stays unchanged.
+        if (num < 1)
+        {
+            num = 1;
+        }
+        if (num > 12)
+        {
+            num = 12;
+        }
+        try
+        {
+            property.value = new DateTime(property.value.Year, num, property.value.Day);
+        }
+        catch (Exception)
+        {
+        }
+        Refresh();
+    }
+
+    public void ClickMonth()
+    {
+        WindowManager.instance.OpenWindowOverlay<UIScenarioEditor_Comp_SmallSelection_Window>(new UIScenarioEditor_Comp_SmallSelection_WindowParams()
+        {
+            property = property,
+            closeFunc = Refresh,
+        });
+    }
+
+    private void OnEndEditYear(string text)
+    {
+        text = text.Trim();
+        int num = 0;
+        int.TryParse(text, out num);
+        // Text that does not parse gives year 0, which DateTime rejects, so the old date is kept.
+        try
+        {
+            property.value = new DateTime(num, property.value.Month, property.value.Day);
+        }
+        catch (Exception)
+        {
+        }
+        Refresh();
+    }
+}
