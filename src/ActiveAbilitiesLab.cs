@@ -140,7 +140,7 @@ public class ActiveAbilitiesLab : Lab
 
         bool isNextValue = false;
 
-        string[] lines = CExtraUtils.GetLines(content);
+        var lines = CExtraUtils.GetLines(content);
         foreach (string line in lines)
         {
             if (line.StartsWith("#"))

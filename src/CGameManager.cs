@@ -68,6 +68,11 @@ public class CGameManager
     public static bool IsCoopMPGame;
 
     /// <summary>
+    /// Each active ability's data, by type, as the game loads it.
+    /// </summary>
+    public static Dictionary<EAbilityType, ActiveAbility> activeAbilities = new Dictionary<EAbilityType, ActiveAbility>();
+
+    /// <summary>
     /// Index 0 is left empty so a month number from 1 to 12 indexes its name directly, e.g.
     /// Months[3] is "March".
     /// </summary>
@@ -152,21 +157,53 @@ public class CGameManager
     /// <summary>
     /// Must stay in step with GetGovActionPath so the loaded data and its action type match.
     /// </summary>
-    public static GovernmentAction.EActionDiseaseType GetGovActionType(Disease.EDiseaseType diseaseType)
+    public static GovAction.SubGroupType GetGovActionType(Disease.EDiseaseType diseaseType)
     {
         switch (diseaseType)
         {
             case (Disease.EDiseaseType.NEURAX):
-                return GovernmentAction.EActionDiseaseType.NEURAX;
+                return GovAction.SubGroupType.NEURAX;
             case (Disease.EDiseaseType.NECROA):
-                return GovernmentAction.EActionDiseaseType.NECROA;
+                return GovAction.SubGroupType.NECROA;
             case (Disease.EDiseaseType.SIMIAN_FLU):
-                return GovernmentAction.EActionDiseaseType.SIMIAN_FLU;
+                return GovAction.SubGroupType.SIMIAN_FLU;
             case (Disease.EDiseaseType.VAMPIRE):
-                return GovernmentAction.EActionDiseaseType.VAMPIRE;
+                return GovAction.SubGroupType.VAMPIRE;
             default:
-                return GovernmentAction.EActionDiseaseType.STANDARD;
+                return GovAction.SubGroupType.STANDARD;
         }
+    }
+
+    /// <summary>
+    /// The current game date, one day per disease turn from the world's start date (DateTime
+    /// ticks), e.g. "5 March 2024".
+    /// </summary>
+    public static string GetDisplayDate()
+    {
+        System.DateTime date = new System.DateTime(World.instance.startDate).AddDays(World.instance.DiseaseTurn);
+        return date.Day + " " + instance.Months[date.Month] + " " + date.Year;
+    }
+
+    /// <summary>
+    /// Pausing stops game time.
+    /// </summary>
+    public static void SetPaused(bool paused)
+    {
+        Time.timeScale = paused ? 0f : 1f;
+    }
+
+    /// <summary>
+    /// What the disease pays to use the ability, rounded to whole points; 0 for an ability with no
+    /// data.
+    /// </summary>
+    public static int GetActiveAbilityCost(EAbilityType abilityType, Disease disease)
+    {
+        ActiveAbility ability;
+        if (!activeAbilities.TryGetValue(abilityType, out ability))
+        {
+            return 0;
+        }
+        return Mathf.RoundToInt(disease.GetActiveAbilityCost(ability, abilityType));
     }
 
     public static string LoadGameText(string path)

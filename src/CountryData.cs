@@ -13,22 +13,6 @@ public class CountryData
     /// </summary>
     public const string RANDOM_COUNTRY_ID = "-";
 
-    public enum EPopulationType
-    {
-        HEALTHY,
-        INFECTED,
-        DEAD,
-        ZOMBIE,
-        NONE,
-        HEALTHY_SUSCEPTIBLE,
-        HEALTHY_IMMUNE,
-
-        // Ape populations
-        APE_HEALTHY,
-        APE_INFECTED,
-        APE_DEAD
-    }
-
     public List<LabSubSection> subSections = new List<LabSubSection>();
 
     public TextProperty title;

@@ -151,7 +151,7 @@ public class CustomScenario
 		
 		public void Import(CustomScenario scenario, string mainContent)
 		{
-			string[] lines = CExtraUtils.GetLines(mainContent);
+			var lines = CExtraUtils.GetLines(mainContent);
 			foreach(string line in lines)
 			{
 				// Only the text between the first and second colon is read, so a value that

@@ -5,7 +5,8 @@ public class ExpressionMenu : MonoBehaviour {
 		Local,
 		Global,
 		Outcome,
-		Expression
+		Expression,
+		Condition
 	}
 
 	/// <summary>

@@ -161,7 +161,7 @@ public class GovActionsLabCore : Lab
 			govActionsLabCore.govActions.Clear();
 		}
 
-		string[] lines = CExtraUtils.GetLines(content);
+		var lines = CExtraUtils.GetLines(content);
 		foreach (string line in lines)
 		{
 			if (line.StartsWith("#"))

@@ -21,6 +21,14 @@ public class IGame : MonoBehaviour {
     public int Difficulty;
 
     /// <summary>
+    /// The disease this machine's player plays: the only one in a single player game.
+    /// </summary>
+    public virtual Disease GetMyDisease()
+    {
+        return World.instance.diseases[0];
+    }
+
+    /// <summary>
     /// Case-insensitive match on enum names, e.g. "speedrun" gives SpeedRun; no match logs a
     /// warning and gives Invalid. A null str throws.
     /// </summary>

@@ -21,4 +21,16 @@ public class INetwork{
     public IPlayerInfo localPlayer;
     public bool isMaster;
     public bool isOffline;
+
+    /// <summary>
+    /// Sends a call of method on view to the targets. The transport belongs to the subclass for
+    /// each network; this base has none and sends nothing.
+    /// </summary>
+    public virtual void RPC(int channel, INetworkView view, string method, ERPCTarget targets, params object[] parameters)
+    {
+    }
+
+    public virtual void RPC(int channel, INetworkView view, string method, IPlayerInfo player, params object[] parameters)
+    {
+    }
 }

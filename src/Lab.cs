@@ -34,7 +34,7 @@ public abstract class Lab
     /// </summary>
     public virtual void Import(string mainContent)
     {
-        string[] lines = CExtraUtils.GetLines(mainContent);
+        var lines = CExtraUtils.GetLines(mainContent);
         foreach (string line in lines)
         {
             string[] parts = line.Split(':');

@@ -112,4 +112,11 @@ public class NewsTriggerData : Lab {
     this.newsColour = this.FindProperty<NewsPriorityProperty>("news_colour");
     this.newsContent = this.FindProperty<LongTextProperty>("news_content");
   }
+
+  /// <summary>
+  /// Writes nothing: the window copies each value into the event outcome, which the events lab
+  /// saves.
+  /// </summary>
+  public override void Export(System.IO.StreamWriter sw) {
+  }
 }

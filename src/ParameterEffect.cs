@@ -39,11 +39,23 @@ public class ParameterEffect {
     [XmlAttribute("Target")]
     public EReflectionTarget target { get; set; }
 
-    [XmlAttribute("PopulationFrom")]
+    [XmlIgnore]
     public Country.EPopulationType? popFrom { get; set; }
 
-    [XmlAttribute("PopulationTo")]
+    [XmlIgnore]
     public Country.EPopulationType? popTo { get; set; }
+
+    /// <summary>
+    /// XmlSerializer cannot write a nullable attribute, so these carry popFrom and popTo and are
+    /// written only when set.
+    /// </summary>
+    [XmlAttribute("PopulationFrom")]
+    public Country.EPopulationType popFromXml { get { return popFrom.Value; } set { popFrom = value; } }
+    public bool ShouldSerializepopFromXml() { return popFrom.HasValue; }
+
+    [XmlAttribute("PopulationTo")]
+    public Country.EPopulationType popToXml { get { return popTo.Value; } set { popTo = value; } }
+    public bool ShouldSerializepopToXml() { return popTo.HasValue; }
 
 
     /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using IGame;
+using static IGame;
 
 using BravoVel;
 

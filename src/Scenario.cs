@@ -6,6 +6,15 @@ public class ScenarioMetaData
 	public IDictionary<MetaKeyType, string> metaData;
 }
 
+/// <summary>
+/// A scenario as the game loads it; non-empty country and route data replace the world's own.
+/// </summary>
+public class Scenario
+{
+	public string countryData;
+	public string routeData;
+}
+
 
 /// <summary>
 /// Per-country state of one disease. Subclasses supply storage for the abstract figures; the

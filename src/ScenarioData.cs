@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Game;
+using static Game;
 using UnityEngine;
 
 public class ScenarioData : Lab

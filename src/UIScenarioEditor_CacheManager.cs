@@ -2,12 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using WorldLab;
-using Events;
-using Government;
 using TMPro;
-using SMath = Game.SMath;
-using HT.Framework;
 
 /// <summary>
 /// Holds pre-built pools of editor UI pieces and name-indexed icon sprites; pooled objects stay
@@ -701,7 +696,7 @@ public class UIScenarioEditor_CacheManager : MonoBehaviour
     /// <summary>
     /// Relies on hexColourIcons being ordered by enum value; an out-of-range value throws.
     /// </summary>
-    public Sprite GetHexColourIcon(Game.HexType hexType)
+    public Sprite GetHexColourIcon(Technology.EHexType hexType)
     {
         return hexColourIcons[(int)hexType];
     }

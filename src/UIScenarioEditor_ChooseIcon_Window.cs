@@ -1,4 +1,5 @@
-using Game;
+using static Game;
+using HexType = Technology.EHexType;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Game;
+using static Game;
 
 public class UIScenarioEditor_Comp_DifficultyList_WindowParams : WindowParams
 {

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Game;
 
 public class UIScenarioEditor_Comp_Event_ComparisonSelection_WindowParams : WindowParams
 {

@@ -4,6 +4,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 
+public class UIScenarioEditor_Comp_TechList_WindowParams : WindowParams
+{
+	/// <summary>
+	/// Edited in place by the window, so it must not be null.
+	/// </summary>
+	public List<string> selected;
+}
+
 public class UIScenarioEditor_Comp_TechList_Window : ScenarioCreatorWindow
 {
 	public ScrollRect scrollRect;
@@ -40,7 +48,7 @@ public class UIScenarioEditor_Comp_TechList_Window : ScenarioCreatorWindow
 			count++;
 		}
 
-		ScrollToIndex(items.Count);
+		ScrollToIndex(items.Count, 0);
 	}
 
 	/// <summary>

@@ -1,5 +1,4 @@
 using System;
-using DarkTonic.MasterAudio;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using HT.Framework;
 
 /// <summary>
 /// Country row; its label shows the air or sea route count for the current scenario when one is

@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using HT.Framework;
 
 public class UIScenarioEditor_DiseaseIconItem : MonoBehaviour
 {

@@ -3,8 +3,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Events;
-using HT.Framework;
 
 
 /// <summary>

@@ -1,5 +1,4 @@
 using TMPro;
-using Language.Lua;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;

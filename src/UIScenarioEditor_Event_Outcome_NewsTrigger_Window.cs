@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Scripts.Content;
 
 /// <summary>
 /// Overlay that edits the news outcome of an event: edits go straight into outcomeRoot through
@@ -212,7 +211,7 @@ public class UIScenarioEditor_Event_Outcome_NewsTrigger_Window : HandleEditorOve
 		{
 			// Scrolls using the count of all properties, including hidden ones, not the number of
 			// components drawn.
-			ScrollToIndex(limit);
+			ScrollToIndex(limit, 0);
 		}
 	}
 

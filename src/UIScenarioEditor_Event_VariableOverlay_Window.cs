@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Scripts.Content;
 
 public class UIScenarioEditor_Event_VariableOverlay_WindowParams : WindowParams
 {

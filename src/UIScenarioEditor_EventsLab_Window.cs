@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Assets.Scripts.Content;
 
 /// <summary>
 /// Hub screen that leads to the default events lab or to the list of custom events.

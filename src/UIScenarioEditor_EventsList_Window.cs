@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Assets.Scripts.Content;
 
 public class UIScenarioEditor_EventsList_WindowParams : WindowParams
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Assets.Scripts.Content;
 
 public class UIScenarioEditor_GovActionCore_WindowParams : WindowParams
 {
@@ -95,7 +94,7 @@ public class UIScenarioEditor_GovActionCore_Window : ScenarioCreatorWindow
 
 		if (isAutoScrollToTop)
 		{
-			ScrollToIndex(limit);
+			ScrollToIndex(limit, 0);
 		}
 	}
 

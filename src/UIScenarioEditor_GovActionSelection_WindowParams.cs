@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Assets.Scripts.Content;
 
 /// <summary>
 /// Parameters for choosing a government action: the list of candidates and a callback that receives

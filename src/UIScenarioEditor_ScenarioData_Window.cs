@@ -15,17 +15,17 @@ public class UIScenarioEditor_ScenarioData_Window : ScenarioCreatorWindow
     public void ClickScenarioData()
     {
         // Direction 1 is used when entering sub-editors and -1 when going back to home.
-        WindowManager.instance.OpenWindow<UIScenarioEditor_LabCore_Window>(new UIScenarioEditor_LabCore_WindowParams() { labType = Lab.Type.ScenarioData }, direction: 1);
+        WindowManager.instance.OpenWindow<UIScenarioEditor_LabCore_Window>(new UIScenarioEditor_LabCore_WindowParams() { labType = Lab.Type.ScenarioData }, dir: 1);
     }
 
     public void ClickTranslations()
     {
-        WindowManager.instance.OpenWindow<UIScenarioEditor_LabCore_Window>(new UIScenarioEditor_LabCore_WindowParams() { labType = Lab.Type.Translations }, direction: 1);
+        WindowManager.instance.OpenWindow<UIScenarioEditor_LabCore_Window>(new UIScenarioEditor_LabCore_WindowParams() { labType = Lab.Type.Translations }, dir: 1);
     }
     
     public void ClickBack()
     {
-        WindowManager.instance.OpenWindow<UIScenarioEditor_Home_Window>(direction: -1);
+        WindowManager.instance.OpenWindow<UIScenarioEditor_Home_Window>(dir: -1);
     }
 
     public void ClickMenu()

@@ -202,9 +202,9 @@ public class UIScenarioEditor_TechCore_Window : ScenarioCreatorWindow
     {
         // The grid reopens with the current tech preselected.
         if(param.isGrid)
-            WindowManager.instance.OpenWindow<UIScenarioEditor_TechGrid_Window>(new UIScenarioEditor_TechGrid_WindowParams() { techType = param.techType, preselectedTech = currentTech }, direction: -1);
+            WindowManager.instance.OpenWindow<UIScenarioEditor_TechGrid_Window>(new UIScenarioEditor_TechGrid_WindowParams() { techType = param.techType, preselectedTech = currentTech }, dir: -1);
         else
-            WindowManager.instance.OpenWindow<UIScenarioEditor_TechList_Window>(new UIScenarioEditor_TechList_WindowParams() { techType = param.techType, techList = param.techList }, direction: -1);
+            WindowManager.instance.OpenWindow<UIScenarioEditor_TechList_Window>(new UIScenarioEditor_TechList_WindowParams() { techType = param.techType, techList = param.techList }, dir: -1);
     }
 
     public void ClickMenu()
@@ -222,7 +222,7 @@ public class UIScenarioEditor_TechCore_Window : ScenarioCreatorWindow
         // Only the list passed in through the parameters is changed before the list window is
         // reopened with it.
         param.techList.Remove(currentTech);
-        WindowManager.instance.OpenWindow<UIScenarioEditor_TechList_Window>(new UIScenarioEditor_TechList_WindowParams() { techType = param.techType, techList = param.techList }, direction: 0);
+        WindowManager.instance.OpenWindow<UIScenarioEditor_TechList_Window>(new UIScenarioEditor_TechList_WindowParams() { techType = param.techType, techList = param.techList }, dir: 0);
     }
 
     public void ClickNextTech()

@@ -36,7 +36,7 @@ public class UIScenarioEditor_TechList_Window : ScenarioCreatorWindow
             item.transform.SetParent(itemHolder);
             item.transform.localScale = Vector3.one;
 
-            item.Init(param.techList[i]);
+            item.Init(param.techList[i], false);
             item.onClick += TechItem_onClick;
 
             techItems.Add(item);

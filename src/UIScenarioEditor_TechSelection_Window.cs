@@ -41,7 +41,7 @@ public class UIScenarioEditor_TechSelection_Window : ScenarioCreatorWindow
             item.transform.SetParent(itemHolder);
             item.transform.localScale = Vector3.one;
 
-            item.Init(tech);
+            item.Init(tech, false);
 
             item.gameObject.SetActive(true);
 

@@ -236,7 +236,7 @@ public class UIScenarioEditor_WorldRouteCore_Window : ScenarioCreatorWindow
 
 	public void ClickAdd()
 	{
-		ScenarioCreator.instance.currentScenario.worldLab.CreateAirRoute(currentCountry);
+		ScenarioCreator.instance.currentScenario.worldLab.CreateAirRoute(currentCountry, null);
 		RedrawComponents();
 	}
 

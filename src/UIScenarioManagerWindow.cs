@@ -198,14 +198,14 @@ public class UIScenarioManagerWindow : ScenarioCreatorWindow
 		}
 		else
 		{
-			User.me.StoreScenarioOnServer(moreActionsScenarioEntry.scenario);
+			User.me.StoreScenarioOnServer(moreActionsScenarioEntry.scenario, null);
 		}
 		HideMoreActionsPanel();
 	}
 
 	public void ClickPublish()
 	{
-		User.me.StoreScenarioOnServer(moreActionsScenarioEntry.scenario);
+		User.me.StoreScenarioOnServer(moreActionsScenarioEntry.scenario, null);
 		HideMoreActionsPanel();
 	}
 

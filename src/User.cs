@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System;
 using System.IO;
 using System.Text;
-using CalveDex.LanguageSystem;
 
 public class User
 {
@@ -531,7 +530,7 @@ public class User
 
 	public IEnumerator StoreScenarioZipFileOnServerCo(CustomScenario scenario, long uniqId, bool isNew)
 	{
-		scenario.CreateZip();
+		scenario.CreateZip(false);
 		byte[] data = File.ReadAllBytes(scenario.GetZipPath());
 
 		WWWForm postData = new WWWForm();
@@ -564,7 +563,7 @@ public class User
 
 	public IEnumerator StoreScenarioIconOnServerCo(CustomScenario scenario, long uniqId, bool isNew)
 	{
-		scenario.CreateZip();
+		scenario.CreateZip(false);
 		byte[] data = scenario.scenarioData.customIcon.texture.EncodeToPNG();
 
 		WWWForm postData = new WWWForm();

@@ -1,4 +1,4 @@
-using Disease;
+using static Disease;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using Disease;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -9,7 +9,8 @@ public class Vehicle {
 		ZombieHorde = 2,
 		Drone = 3,
 		Missile = 4,
-		TargetingDrone = 5
+		TargetingDrone = 5,
+		Plane = 6
 	}
 	
 	public enum EVehicleSubType: int {
@@ -27,7 +28,9 @@ public class Vehicle {
 		FortEscapees = 11,
 		VampireHordeFast = 12,
 		VampireHordeSlow = 13,
-		TargetingDrone_Circular = 14
+		TargetingDrone_Circular = 14,
+		VampireHome = 15,
+		VampireNoCastle = 16
 	}
 	
 	static int idCounter = 0;

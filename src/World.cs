@@ -113,7 +113,7 @@ public abstract class World
     {
         eventManager.LoadEvents(eventData, eventType, allowAchievements, categories);
     }
-    public void LoadGovernmentActions(string actionData, GovernmentAction.EActionDiseaseType actionType)
+    public void LoadGovernmentActions(string actionData, GovAction.SubGroupType actionType)
     {
         governmentActionManager.LoadActions(actionData, actionType);
     }

@@ -347,7 +347,7 @@ public class WorldLab : Lab
             worldLab.countries.Clear();
         }
 
-        string[] lines = CExtraUtils.GetLines(content);
+        var lines = CExtraUtils.GetLines(content);
         foreach (string text in lines)
         {
             if (!text.StartsWith("#"))
@@ -438,7 +438,7 @@ public class WorldLab : Lab
 
         string type = string.Empty;
 
-        string[] lines = CExtraUtils.GetLines(content);
+        var lines = CExtraUtils.GetLines(content);
         foreach (string text in lines)
         {
             if (!text.StartsWith("#"))

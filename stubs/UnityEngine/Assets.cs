@@ -34,7 +34,7 @@ namespace UnityEngine
 		public void Apply() { }
 		public void Apply(bool updateMipmaps) { }
 
-		public bool Resize(int width, int height)
+		public bool Reinitialize(int width, int height)
 		{
 			this.width = width;
 			this.height = height;
@@ -113,24 +113,19 @@ namespace UnityEngine
 		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(content); } }
 	}
 
-	public class AudioClip : Object { }
+	public class AudioClip : Object
+	{
+		public float length { get { return 1f; } }
+	}
 
 	public static class Resources
 	{
 		/// <summary>The folder of data files: Resources/ beside the build.</summary>
 		public static string Folder { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
-		/// <summary>Makes the template of a prefab at a path; the host sets it (windows and items are built from their component classes).</summary>
-		public static Func<string, Object> PrefabMaker;
-
 		public static Object Load(string path)
 		{
-			if (PrefabMaker != null)
-			{
-				var made = PrefabMaker(path);
-				if (made != null) return made;
-			}
-			return LoadText(path);
+			return (Object)LoadText(path) ?? Prefabs.Load(path);
 		}
 
 		public static T Load<T>(string path) where T : Object

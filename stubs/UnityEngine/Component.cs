@@ -98,7 +98,15 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName)
 		{
 			var m = FindMethod(GetType(), methodName, Type.EmptyTypes);
-			return StartCoroutine((IEnumerator)m.Invoke(this, null));
+			var co = StartCoroutine((IEnumerator)m.Invoke(this, null));
+			co.methodName = methodName;
+			return co;
+		}
+
+		public void StopCoroutine(string methodName)
+		{
+			foreach (var co in coroutines.ToArray())
+				if (co.methodName == methodName) StopCoroutine(co);
 		}
 
 		public void StopCoroutine(Coroutine routine)
@@ -125,6 +133,7 @@ namespace UnityEngine
 			PlayerLoop.After(time, () => { if (this) CallByName(methodName, null); }, this, methodName);
 		}
 
+		public void CancelInvoke() { PlayerLoop.Cancel(this, null); }
 		public void CancelInvoke(string methodName) { PlayerLoop.Cancel(this, methodName); }
 
 		/// <summary>Calls a method by name with no argument or with the one given, as SendMessage does.</summary>

@@ -6,6 +6,8 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
+		public bool loop;
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
@@ -32,7 +34,10 @@ namespace UnityEngine
 		public bool blocksRaycasts = true;
 	}
 
-	public class Collider2D : Behaviour { }
+	public class Collider2D : Behaviour
+	{
+		public bool OverlapPoint(Vector2 point) { return false; }
+	}
 
 	public struct Ray
 	{
@@ -53,5 +58,43 @@ namespace UnityEngine
 	public struct LayerMask
 	{
 		public static int NameToLayer(string layerName) { return 0; }
+	}
+}
+
+namespace UnityEngine
+{
+	public class Renderer : Component
+	{
+		public Material sharedMaterial;
+	}
+}
+
+namespace UnityEngine
+{
+	[RequireComponent(typeof(Renderer))]
+	public class TextMesh : Component
+	{
+		public string text;
+		public Font font;
+		public TextAnchor anchor;
+		public int fontSize;
+		public Color color;
+	}
+
+	public class GUIStyleState
+	{
+		public Color textColor;
+	}
+
+	public class GUIStyle
+	{
+		public TextAnchor alignment;
+		public int fontSize;
+		public GUIStyleState normal = new GUIStyleState();
+	}
+
+	public static class GUI
+	{
+		public static void Label(Rect position, string text, GUIStyle style) { }
 	}
 }

@@ -33,6 +33,7 @@ namespace UnityEngine
 		float waitUntil;
 		int waitFrame = -1;
 		internal bool done;
+		internal string methodName;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
@@ -48,7 +49,7 @@ namespace UnityEngine
 		{
 			if (done) return false;
 			if (waitingOn is CustomYieldInstruction) return true;
-			if (waitingOn is Coroutine) return false;
+			if (waitingOn is Coroutine c) return c.done;
 			return waitUntil - Time.time <= horizon;
 		}
 

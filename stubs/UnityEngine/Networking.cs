@@ -63,6 +63,7 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
+		public string url { get; private set; }
 		public string error { get; private set; }
 		public byte[] bytes { get; private set; }
 		public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
@@ -73,6 +74,7 @@ namespace UnityEngine
 
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
+			this.url = url;
 			var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, MapHost(url));
 			string contentType = null;
 			if (headers != null)
@@ -158,4 +160,8 @@ namespace UnityEngine.SceneManagement
 	}
 }
 
-namespace UnityEngine.Networking { }
+namespace UnityEngine.Networking
+{
+	/// <summary>Holds the namespace, which src/ names in a using line.</summary>
+	internal static class NamespaceMarker { }
+}

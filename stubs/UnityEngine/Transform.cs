@@ -24,6 +24,8 @@ namespace UnityEngine
 			set { localPosition = parentInternal == null ? value : value - parentInternal.position; }
 		}
 
+		public Vector3 TransformPoint(Vector3 p) { return position + p; }
+
 		public int childCount { get { return children.Count; } }
 
 		public Transform GetChild(int index) { return children[index]; }

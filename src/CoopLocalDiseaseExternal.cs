@@ -1,0 +1,113 @@
+using System;
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// Managed entry points into the native PlagueExternalCoop local disease update. Each wrapper pins its
+/// arguments only for the span of one native call.
+/// </summary>
+public class CoopLocalDiseaseExternal
+{
+    [DllImport("PlagueExternalCoop")]
+    public static extern void LocalDiseaseTest(IntPtr ld);
+
+    [DllImport("PlagueExternalCoop")]
+    public static extern void LocalDiseaseUpdate(IntPtr ld, IntPtr c, IntPtr d);
+
+    [DllImport("PlagueExternalCoop")]
+    public static extern void LocalDiseaseUpdateSecond(IntPtr ld, IntPtr c, IntPtr d);
+
+    [DllImport("PlagueExternalCoop")]
+    public static extern int LandTransfer(IntPtr d, IntPtr ld, IntPtr c, IntPtr nld, IntPtr nc, int landRoutesMult);
+
+    [DllImport("PlagueExternalCoop")]
+    public static extern int AirTransfer(IntPtr d, IntPtr sourceLd, IntPtr sourceC, IntPtr destinationLd, IntPtr destinationC);
+
+    [DllImport("PlagueExternalCoop")]
+    public static extern int SeaTransfer(IntPtr d, IntPtr sourceLd, IntPtr sourceC, IntPtr destinationLd, IntPtr destinationC);
+
+    //////////// LocalDiseaseTest ///////////////
+    public static void LocalDiseaseTest(CoopLocalDiseaseData ld)
+    {
+        GCHandle pinner = GCHandle.Alloc(ld, GCHandleType.Pinned);
+        LocalDiseaseTest(pinner.AddrOfPinnedObject());
+        pinner.Free();
+    }
+
+    //////////// LocalDiseaseUpdate ///////////////
+    public static void LocalDiseaseUpdate(CoopLocalDiseaseData ld, CoopCountryData c, CoopDiseaseData d)
+    {
+        GCHandle pinner = GCHandle.Alloc(ld, GCHandleType.Pinned);
+        GCHandle pinner2 = GCHandle.Alloc(c, GCHandleType.Pinned);
+        GCHandle pinner3 = GCHandle.Alloc(d, GCHandleType.Pinned);
+        LocalDiseaseUpdate(pinner.AddrOfPinnedObject(), pinner2.AddrOfPinnedObject(), pinner3.AddrOfPinnedObject());
+        pinner.Free();
+        pinner2.Free();
+        pinner3.Free();
+    }
+
+    //////////// LocalDiseaseUpdateSecond ///////////////
+    public static void LocalDiseaseUpdateSecond(CoopLocalDiseaseData ld, CoopCountryData c, CoopDiseaseData d)
+    {
+        GCHandle pinner = GCHandle.Alloc(ld, GCHandleType.Pinned);
+        GCHandle pinner2 = GCHandle.Alloc(c, GCHandleType.Pinned);
+        GCHandle pinner3 = GCHandle.Alloc(d, GCHandleType.Pinned);
+        LocalDiseaseUpdateSecond(pinner.AddrOfPinnedObject(), pinner2.AddrOfPinnedObject(), pinner3.AddrOfPinnedObject());
+        pinner.Free();
+        pinner2.Free();
+        pinner3.Free();
+    }
+
+    //////////// LandTransfer ///////////////
+    /// <summary>
+    /// True when the native side decides the infection crosses the land border to the neighbour.
+    /// </summary>
+    public static bool LandTransfer(CoopDiseaseData d, CoopLocalDiseaseData ld, CoopCountryData c, CoopLocalDiseaseData nld, CoopCountryData nc, int landRoutesMult)
+    {
+        GCHandle pinner = GCHandle.Alloc(d, GCHandleType.Pinned);
+        GCHandle pinner2 = GCHandle.Alloc(ld, GCHandleType.Pinned);
+        GCHandle pinner3 = GCHandle.Alloc(c, GCHandleType.Pinned);
+        GCHandle pinner4 = GCHandle.Alloc(nld, GCHandleType.Pinned);
+        GCHandle pinner5 = GCHandle.Alloc(nc, GCHandleType.Pinned);
+        int ret = LandTransfer(pinner.AddrOfPinnedObject(), pinner2.AddrOfPinnedObject(), pinner3.AddrOfPinnedObject(), pinner4.AddrOfPinnedObject(), pinner5.AddrOfPinnedObject(), landRoutesMult);
+        pinner.Free();
+        pinner2.Free();
+        pinner3.Free();
+        pinner4.Free();
+        pinner5.Free();
+        return ret > 0;
+    }
+
+    //////////// AirTransfer ///////////////
+    public static bool AirTransfer(CoopDiseaseData d, CoopLocalDiseaseData sourceLd, CoopCountryData sourceC, CoopLocalDiseaseData destinationLd, CoopCountryData destinationC)
+    {
+        GCHandle pinner = GCHandle.Alloc(d, GCHandleType.Pinned);
+        GCHandle pinner2 = GCHandle.Alloc(sourceLd, GCHandleType.Pinned);
+        GCHandle pinner3 = GCHandle.Alloc(sourceC, GCHandleType.Pinned);
+        GCHandle pinner4 = GCHandle.Alloc(destinationLd, GCHandleType.Pinned);
+        GCHandle pinner5 = GCHandle.Alloc(destinationC, GCHandleType.Pinned);
+        int ret = AirTransfer(pinner.AddrOfPinnedObject(), pinner2.AddrOfPinnedObject(), pinner3.AddrOfPinnedObject(), pinner4.AddrOfPinnedObject(), pinner5.AddrOfPinnedObject());
+        pinner.Free();
+        pinner2.Free();
+        pinner3.Free();
+        pinner4.Free();
+        pinner5.Free();
+        return ret > 0;
+    }
+
+    //////////// SeaTransfer ///////////////
+    public static bool SeaTransfer(CoopDiseaseData d, CoopLocalDiseaseData sourceLd, CoopCountryData sourceC, CoopLocalDiseaseData destinationLd, CoopCountryData destinationC)
+    {
+        GCHandle pinner = GCHandle.Alloc(d, GCHandleType.Pinned);
+        GCHandle pinner2 = GCHandle.Alloc(sourceLd, GCHandleType.Pinned);
+        GCHandle pinner3 = GCHandle.Alloc(sourceC, GCHandleType.Pinned);
+        GCHandle pinner4 = GCHandle.Alloc(destinationLd, GCHandleType.Pinned);
+        GCHandle pinner5 = GCHandle.Alloc(destinationC, GCHandleType.Pinned);
+        int ret = SeaTransfer(pinner.AddrOfPinnedObject(), pinner2.AddrOfPinnedObject(), pinner3.AddrOfPinnedObject(), pinner4.AddrOfPinnedObject(), pinner5.AddrOfPinnedObject());
+        pinner.Free();
+        pinner2.Free();
+        pinner3.Free();
+        pinner4.Free();
+        pinner5.Free();
+        return ret > 0;
+    }
+}

@@ -1,0 +1,7 @@
+public enum ECoopLabState
+{
+	NONE,
+	COOP_LAB_ACTIVE,
+	COOP_LAB_INACTIVE,
+	COOP_LAB_DESTROYED
+}

@@ -1,0 +1,6 @@
+public enum EFortState
+{
+	FORT_NONE,
+	FORT_ALIVE,
+	FORT_DESTROYED
+}

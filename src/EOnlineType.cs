@@ -1,0 +1,6 @@
+/// <summary>
+/// No value is named in this code.
+/// </summary>
+public enum EOnlineType
+{
+}

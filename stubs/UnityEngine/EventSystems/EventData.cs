@@ -1,0 +1,20 @@
+// Stands in for the Unity engine: the data that the event system hands to the pointer handlers.
+namespace UnityEngine.EventSystems
+{
+	public abstract class AbstractEventData
+	{
+		protected bool m_Used;
+
+		public virtual void Use() { m_Used = true; }
+	}
+
+	public class BaseEventData : AbstractEventData
+	{
+	}
+
+	public class PointerEventData : BaseEventData
+	{
+		public Vector2 position { get; set; }
+		public Camera pressEventCamera { get; internal set; }
+	}
+}

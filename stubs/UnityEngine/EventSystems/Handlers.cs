@@ -1,0 +1,17 @@
+// Stands in for the Unity engine: the handler interfaces that the event system calls.
+namespace UnityEngine.EventSystems
+{
+	public interface IEventSystemHandler { }
+
+	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+
+	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+
+	public interface IInitializePotentialDragHandler : IEventSystemHandler { void OnInitializePotentialDrag(PointerEventData eventData); }
+
+	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+
+	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+
+	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+}

@@ -1,0 +1,199 @@
+// Stands in for the Unity engine's player: runs the frame loop and reads the user's commands,
+// one a line, then prints the screen (the open windows with their texts, input fields, toggles
+// and buttons, by their path of GameObject names).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+
+namespace UnityEngine
+{
+	public static class Player
+	{
+		static Transform screenRoot;
+
+		/// <summary>Commands: call Type[#N].Method [arg], click PATH, type PATH TEXT, toggle PATH on|off, select PATH N (the N-th button under PATH), wait SECONDS, pick FILE, show, quit.
+		/// Runs the scene whose windows are the children of screenRoot, with the commands read from input, printing to output. Returns the exit code.</summary>
+		public static int Run(Transform windows, TextReader input, TextWriter output)
+		{
+			screenRoot = windows;
+			PlayerLoop.Busy = mb => mb.GetType().Name == "iTween";
+			Settle(output);
+			output.Write(Screen());
+			string line;
+			while ((line = input.ReadLine()) != null)
+			{
+				line = line.Trim();
+				if (line.Length == 0 || line.StartsWith("#")) continue;
+				output.WriteLine("> " + line);
+				if (line == "quit")
+				{
+					PlayerLoop.Quit();
+					return 0;
+				}
+				try { Execute(line, output); }
+				catch (Exception e) { output.WriteLine("! " + e.Message); }
+				Settle(output);
+				output.Write(Screen());
+			}
+			return 0;
+		}
+
+		static readonly HashSet<Transform> seen = new HashSet<Transform>();
+
+		/// <summary>Runs frames until the UI is idle, telling of each window that opens on the way.</summary>
+		static void Settle(TextWriter output)
+		{
+			for (int i = 0; i < 100000 && PlayerLoop.IsBusy(5f); i++)
+			{
+				PlayerLoop.Frame();
+				foreach (Transform w in screenRoot)
+					if (w.gameObject.activeInHierarchy && seen.Add(w)) output.WriteLine("-- opened " + w.name);
+			}
+		}
+
+		static void Execute(string line, TextWriter output)
+		{
+			int sp = line.IndexOf(' ');
+			string cmd = sp < 0 ? line : line.Substring(0, sp);
+			string rest = sp < 0 ? "" : line.Substring(sp + 1).Trim();
+			switch (cmd)
+			{
+				case "show": break;
+				case "wait": PlayerLoop.Run(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); break;
+				case "pick": if (!Device.Pick(rest)) throw new Exception("no file picker is open"); break;
+				case "call": Call(rest); break;
+				case "click":
+					foreach (var h in Find<UI.Button>(rest).GetComponents<EventSystems.IPointerClickHandler>()) h.OnPointerClick(new EventSystems.PointerEventData());
+					break;
+				case "toggle":
+					{
+						var parts = SplitLast(rest);
+						Find<UI.Toggle>(parts[0]).isOn = parts[1] == "on";
+						break;
+					}
+				case "select":
+					{
+						var parts = SplitLast(rest);
+						var buttons = FindObject(parts[0], o => true).GetComponentsInChildren<UI.Button>();
+						int n = int.Parse(parts[1]);
+						if (n < 1 || n > buttons.Length) throw new Exception(parts[0] + " has " + buttons.Length + " buttons");
+						buttons[n - 1].onClick.Invoke();
+						break;
+					}
+				case "type":
+					{
+						string path = rest, text = "";
+						int s2 = rest.IndexOf(' ');
+						if (s2 >= 0) { path = rest.Substring(0, s2); text = rest.Substring(s2 + 1); }
+						var go = FindObject(path, o => o.GetComponent<UI.InputField>() != null || o.GetComponent<TMPro.TMP_InputField>() != null);
+						var f = go.GetComponent<UI.InputField>();
+						if (!(f != null ? f.Type(text) : go.GetComponent<TMPro.TMP_InputField>().Type(text))) throw new Exception(path + " takes no typing now");
+						break;
+					}
+				default: throw new Exception("unknown command: " + cmd);
+			}
+		}
+
+		static string[] SplitLast(string s)
+		{
+			int i = s.LastIndexOf(' ');
+			if (i < 0) throw new Exception("missing value");
+			return new[] { s.Substring(0, i), s.Substring(i + 1) };
+		}
+
+		/// <summary>`call Type.Method [arg]` or `call Type#N.Method [arg]`: a public method of the active component of that type, as a button wired in the inspector calls it.</summary>
+		static void Call(string rest)
+		{
+			int sp = rest.IndexOf(' ');
+			string target = sp < 0 ? rest : rest.Substring(0, sp);
+			string arg = sp < 0 ? null : rest.Substring(sp + 1);
+			int dot = target.LastIndexOf('.');
+			string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
+			int index = 1;
+			int hash = typeName.IndexOf('#');
+			if (hash >= 0) { index = int.Parse(typeName.Substring(hash + 1)); typeName = typeName.Substring(0, hash); }
+			var found = ActiveObjects().SelectMany(g => g.components).Where(c => c.GetType().Name == typeName && c is Behaviour b && b.enabled).ToList();
+			if (found.Count < index) throw new Exception("no active " + typeName + (index > 1 ? " #" + index : ""));
+			var comp = found[index - 1];
+			var m = comp.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1))
+				?? throw new Exception(typeName + " has no public method " + method + (arg == null ? "()" : "(arg)"));
+			object[] args = arg == null ? null : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
+			object result;
+			try { result = m.Invoke(comp, args); }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return; }
+			if (result is IEnumerator en) ((MonoBehaviour)comp).StartCoroutine(en);
+		}
+
+		static object Convert(string arg, Type t)
+		{
+			if (t == typeof(string)) return arg;
+			if (t.IsEnum) return Enum.Parse(t, arg, true);
+			if (t == typeof(bool)) return arg == "true" || arg == "on" || arg == "1";
+			return System.Convert.ChangeType(arg, t, System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		static IEnumerable<GameObject> ActiveObjects()
+		{
+			return GameObject.all.ToArray().Where(g => g.activeInHierarchy);
+		}
+
+		static string PathOf(GameObject go)
+		{
+			var names = new List<string>();
+			for (var t = go.transform; t != null && t != screenRoot; t = t.parent) names.Insert(0, t.name);
+			return string.Join("/", names);
+		}
+
+		/// <summary>The active object whose path ends with the given path and that has what is wanted; the newest one when there are several.</summary>
+		static GameObject FindObject(string path, Func<GameObject, bool> has)
+		{
+			var matches = ActiveObjects().Where(g => has(g)).Where(g => { var p = PathOf(g); return p == path || p.EndsWith("/" + path); }).ToList();
+			if (matches.Count == 0) throw new Exception("nothing active at " + path);
+			return matches.Last();
+		}
+
+		static T Find<T>(string path) where T : Component
+		{
+			return FindObject(path, g => g.GetComponent<T>() != null).GetComponent<T>();
+		}
+
+		/// <summary>The open windows, each with the text of its texts, input fields, toggles and buttons.</summary>
+		public static string Screen()
+		{
+			var sb = new StringBuilder();
+			if (screenRoot == null) return "";
+			foreach (Transform window in screenRoot)
+			{
+				if (!window.gameObject.activeInHierarchy) continue;
+				sb.AppendLine("[" + window.name + "]");
+				Describe(window, sb);
+			}
+			return sb.ToString();
+		}
+
+		static void Describe(Transform t, StringBuilder sb)
+		{
+			foreach (Transform child in t)
+			{
+				if (!child.gameObject.activeSelf) continue;
+				var go = child.gameObject;
+				string value = null;
+				var input = go.GetComponent<UI.InputField>();
+				var tmpInput = go.GetComponent<TMPro.TMP_InputField>();
+				if (input != null) value = "input \"" + input.text + "\"";
+				else if (tmpInput != null) value = "input \"" + tmpInput.text + "\"";
+				else if (go.GetComponent<UI.Toggle>() != null) value = "toggle " + (go.GetComponent<UI.Toggle>().isOn ? "on" : "off");
+				else if (go.GetComponent<UI.Button>() != null) value = "button" + (go.GetComponent<UI.Button>().interactable ? "" : " (off)");
+				else if (go.GetComponent<TMPro.TMP_Text>() != null && !string.IsNullOrEmpty(go.GetComponent<TMPro.TMP_Text>().text)) value = "\"" + go.GetComponent<TMPro.TMP_Text>().text + "\"";
+				else if (go.GetComponent<UI.Text>() != null && !string.IsNullOrEmpty(go.GetComponent<UI.Text>().text)) value = "\"" + go.GetComponent<UI.Text>().text + "\"";
+				if (value != null) sb.AppendLine("  " + PathOf(go) + ": " + value.Replace("\n", "\\n"));
+				if (input == null && tmpInput == null) Describe(child, sb);
+			}
+		}
+	}
+}
