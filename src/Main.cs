@@ -24,7 +24,10 @@ public static class SceneStart
 		});
 		Create<EncodedResources>("EncodedResources", er => er.resources = Directory.GetFiles(Path.Combine(Resources.Folder, "Data/Languages"))
 			.Select(f => new EncodedResources.Resource { name = Path.GetFileNameWithoutExtension(f), path = "Data/Languages/" + Path.GetFileName(f), asset = new TextAsset(File.ReadAllText(f)) }).ToArray());
-		Create<AudioManager>("AudioManager");
+		Create<AudioManager>("AudioManager", am => {
+			am.audioClips = new[] { "buttonclick", "UI_Click", "vampire_created" }.Select(n => new AudioClip { name = n }).ToList();
+			am.scenarioMusics = Enumerable.Range(1, 2).Select(i => new AudioMusicClip { clip = new AudioClip { name = "scenario_music_" + i }, volume = 1f }).ToList();
+		});
 		Create<AssetPoolManager>("AssetPoolManager", pm => pm.items = new[] { typeof(LoadScenario_ScenarioEntry), typeof(SaveScenario_ScenarioEntry), typeof(PublishScenario_ScenarioEntry), typeof(UIScenarioEditor_EventItem) }
 			.Select(t => new AssetPoolManager.AssetListItem { prefab = (AssetPoolItem)Prefabs.Template(t, t.Name).GetComponent(t), initialCount = 10 }).ToList());
 		Create<UIScenarioEditor_CacheManager>("UIScenarioEditor_CacheManager", cm => {

@@ -142,17 +142,41 @@ namespace UnityEngine
 			return GameObject.all.ToArray().Where(g => g.activeInHierarchy);
 		}
 
+		/// <summary>Its path of GameObject names below the windows; a name that active siblings share gets #N, its place among them.</summary>
 		static string PathOf(GameObject go)
 		{
 			var names = new List<string>();
-			for (var t = go.transform; t != null && t != screenRoot; t = t.parent) names.Insert(0, t.name);
+			for (var t = go.transform; t != null && t != screenRoot; t = t.parent)
+			{
+				string n = t.name;
+				if (t.parent != null)
+				{
+					var same = t.parent.children.Where(c => c.name == n && c.gameObject.activeSelf).ToList();
+					if (same.Count > 1) n += "#" + (same.IndexOf(t) + 1);
+				}
+				names.Insert(0, n);
+			}
 			return string.Join("/", names);
 		}
 
-		/// <summary>The active object whose path ends with the given path and that has what is wanted; the newest one when there are several.</summary>
+		/// <summary>True when the path ends with the given names; a given name without #N stands for any of its siblings.</summary>
+		static bool PathEndsWith(string full, string given)
+		{
+			var f = full.Split('/');
+			var g = given.Split('/');
+			if (g.Length > f.Length) return false;
+			for (int i = 1; i <= g.Length; i++)
+			{
+				string a = f[f.Length - i], b = g[g.Length - i];
+				if (a != b && (b.Contains('#') || a.Split('#')[0] != b)) return false;
+			}
+			return true;
+		}
+
+		/// <summary>The active object at that path that has what is wanted; the last one (the topmost window's) when there are several.</summary>
 		static GameObject FindObject(string path, Func<GameObject, bool> has)
 		{
-			var matches = ActiveObjects().Where(g => has(g)).Where(g => { var p = PathOf(g); return p == path || p.EndsWith("/" + path); }).ToList();
+			var matches = ActiveObjects().Where(g => has(g) && PathEndsWith(PathOf(g), path)).ToList();
 			if (matches.Count == 0) throw new Exception("nothing active at " + path);
 			return matches.Last();
 		}
@@ -191,7 +215,7 @@ namespace UnityEngine
 				else if (go.GetComponent<UI.Button>() != null) value = "button" + (go.GetComponent<UI.Button>().interactable ? "" : " (off)");
 				else if (go.GetComponent<TMPro.TMP_Text>() != null && !string.IsNullOrEmpty(go.GetComponent<TMPro.TMP_Text>().text)) value = "\"" + go.GetComponent<TMPro.TMP_Text>().text + "\"";
 				else if (go.GetComponent<UI.Text>() != null && !string.IsNullOrEmpty(go.GetComponent<UI.Text>().text)) value = "\"" + go.GetComponent<UI.Text>().text + "\"";
-				if (value != null) sb.AppendLine("  " + PathOf(go) + ": " + value.Replace("\n", "\\n"));
+				if (value != null) sb.AppendLine("  " + PathOf(go).Substring(PathOf(go).IndexOf('/') + 1) + ": " + value.Replace("\n", "\\n"));
 				if (input == null && tmpInput == null) Describe(child, sb);
 			}
 		}
