@@ -5,6 +5,9 @@ public sealed class App : IDisposable
 {
 	public readonly string DataPath = Path.Combine(Path.GetTempPath(), "sc-test-" + Guid.NewGuid().ToString("N"));
 
+	/// <summary>Where the code's hosts point (a Server's Hosts), or null.</summary>
+	public string Hosts;
+
 	public App() { Directory.CreateDirectory(DataPath); }
 
 	/// <summary>Starts the program, types the commands and quit, and gives what it printed.</summary>
@@ -18,6 +21,7 @@ public sealed class App : IDisposable
 			WorkingDirectory = AppContext.BaseDirectory,
 		};
 		psi.Environment["UNITY_DATA_PATH"] = DataPath;
+		if (Hosts != null) psi.Environment["UNITY_HOSTS"] = Hosts;
 		using var p = Process.Start(psi);
 		var err = p.StandardError.ReadToEndAsync();
 		foreach (var c in commands) p.StandardInput.WriteLine(c);
