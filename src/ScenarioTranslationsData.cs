@@ -216,7 +216,7 @@ public class ScenarioTranslationsData : Lab
             temp.Close();
         }
 
-        var result = ScenarioCreator.instance.currentActivity.Call<bool>("shareTranslationFile", "temp.txt", localCode);
+        var result = ScenarioCreator.instance.currentActivity.Call<bool>("shareTranslationFile", localCode + ".txt", localCode);
 
         if (onLanguageExported != null)
         {
@@ -274,6 +274,10 @@ public class ScenarioTranslationsData : Lab
         {
             current = new Dictionary<string, string>();
         }
+
+        // Imported tags are read back in lowercase, so keys are matched without case.
+        imported = new Dictionary<string, string>(imported, System.StringComparer.OrdinalIgnoreCase);
+        current = new Dictionary<string, string>(current, System.StringComparer.OrdinalIgnoreCase);
 
         Dictionary<string, string> newImported = new Dictionary<string, string>();
         Dictionary<string, string> newCurrent = new Dictionary<string, string>();

@@ -160,7 +160,7 @@ public class UIScenarioEditor_ChooseDisease_Window : ScenarioCreatorWindow
     void OnClose()
     {
         if (this.param.diseaseProperty.type == Property.Type.DiseaseList) {
-            ((DiseaseListProperty)this.param.diseaseProperty).values = new List<Disease.EDiseaseType>(this.updatedDiseases);
+            ((DiseaseListProperty)this.param.diseaseProperty).SetValue(new List<Disease.EDiseaseType>(this.updatedDiseases));
         }
         else {
             this.param.diseaseProperty.SetValue(this.updatedDisease.ToString());

@@ -25,6 +25,8 @@ public class UIScenarioEditor_Comp_LanguageEntry : UIScenarioEditor_CompCore
 		// Unlike the other widgets, this never calls base.Init and instead refreshes directly.
 		this.property = (property as LanguageEntryProperty);
 		language = this.property.language;
+		// The file picker answers by object name, so each entry is named for its language.
+		gameObject.name = "LanguageEntry_" + CExtraUtils.ToUnderscores(language);
 		Refresh();
 	}
 
@@ -69,8 +71,6 @@ public class UIScenarioEditor_Comp_LanguageEntry : UIScenarioEditor_CompCore
 
 			if (CLocalisationManager.ImportCustomLanguageFile(language, targetPath, fromPath))
 			{
-                Debug.Log("[SCM]--------------test:" + CLocalisationManager.importedCustomLocalisations[language]["birbbbb"]);
-
                 string successMessage = CLocalisationManager.GetText("UI_Import_Successful");
 				WindowManager.instance.OpenWindowOverlay<AccountAlertWindow>(new AccountAlertWindowParams 
 				{ 

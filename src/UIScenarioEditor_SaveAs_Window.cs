@@ -107,10 +107,11 @@ public class UIScenarioEditor_SaveAs_Window : ScenarioCreatorWindow
             Debug.Log("----ClickSave() - CustomScenario.DoesScenarioExist(" + filenameIpt.text + "):" + curScenario.metaData.filename.ToLower());
 
             // The comparison ignores case, so "Plague" and "plague" count as the same file and the
-            // scenario is renamed in place.
+            // scenario is renamed in place and saved.
             if (curScenario.metaData.filename.ToLower() == filenameIpt.text.ToLower())
             {
                 curScenario.SetFilename(filenameIpt.text, true);
+                User.me.SaveScenario(curScenario);
             }
             else
             {

@@ -27,9 +27,7 @@ public class UIScenarioManager_ScenarioEntry : MonoBehaviour
         filenameLbl.text = "[" + scenario.metaData.uniqId + "] " + scenario.metaData.filename;
         filenameIpt.gameObject.SetActive(false);
         gameObject.SetActive(true);
-        // Assumes the scenario has an "icon" property; if it is missing the lookup result is used
-        // as is.
-        iconImg.texture = scenario.scenarioData.FindProperty<IconProperty>("icon").GetTexture();
+        iconImg.texture = scenario.scenarioData.FindProperty<IconProperty>("scen_icon").GetTexture();
     }
 
     private void OnEnable()

@@ -119,6 +119,7 @@ public class User
 					onError(response.error);
 			}
 			else {
+				this.email = email;
 				username = response.username;
 				userId = response.uid;
 				sessionId = response.sid;
@@ -200,6 +201,7 @@ public class User
 
 	private IEnumerator LogOutCo()
 	{
+		WWW www = new WWW("https://s.scenarios.example/account/logout?email=" + email, null, GetHeaders(null));
 		email = null;
 		username = null;
 		sessionId = null;
@@ -213,7 +215,6 @@ public class User
 		if (onScenariosUpdated != null)
 			onScenariosUpdated(new List<CustomScenario>(), CustomScenario.UpdateType.None);
 
-		WWW www = new WWW("https://s.scenarios.example/account/logout?email=" + email, null, GetHeaders(null));
 		yield return www;
 	}
 

@@ -115,7 +115,8 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length { get { return 1f; } }
+		/// <summary>Seconds; the start gives its music clips a track's length.</summary>
+		public float length { get; set; } = 1f;
 	}
 
 	public static class Resources

@@ -15,7 +15,15 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		public void SetTrigger(string name) { }
+		/// <summary>The app's animator controller: the clip that a trigger plays ends with an animation event calling this function on the animator's object.</summary>
+		public static readonly System.Collections.Generic.Dictionary<string, string> events = new System.Collections.Generic.Dictionary<string, string>();
+
+		public void SetTrigger(string name)
+		{
+			string function;
+			if (events.TryGetValue(name, out function))
+				PlayerLoop.After(0f, () => { if (this != null) gameObject.SendMessage(function, null, SendMessageOptions.DontRequireReceiver); }, this);
+		}
 	}
 
 	public class Camera : Behaviour

@@ -30,6 +30,7 @@ namespace UnityEngine
 		internal readonly IEnumerator routine;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		object waitingOn;
+		Coroutine waiter;
 		float waitUntil;
 		int waitFrame = -1;
 		internal bool done;
@@ -70,13 +71,13 @@ namespace UnityEngine
 				if (!moved)
 				{
 					stack.Pop();
-					if (stack.Count == 0) { done = true; owner.coroutines.Remove(this); return; }
+					if (stack.Count == 0) { done = true; owner.coroutines.Remove(this); if (waiter != null && !waiter.owner.destroyed && waiter.owner.gameObject.activeInHierarchy) waiter.Step(); return; }
 					continue;
 				}
 				object current = top.Current;
 				if (current == null || current is WaitForEndOfFrame) { waitFrame = Time.frameCount; return; }
 				if (current is WaitForSeconds w) { waitUntil = Time.time + w.seconds; return; }
-				if (current is Coroutine || current is CustomYieldInstruction) { waitingOn = current; continue; }
+				if (current is Coroutine || current is CustomYieldInstruction) { waitingOn = current; if (current is Coroutine child) child.waiter = this; continue; }
 				if (current is IEnumerator e2) { stack.Push(e2); continue; }
 				waitFrame = Time.frameCount;
 				return;
@@ -169,6 +170,15 @@ namespace UnityEngine
 		{
 			float end = Time.time + seconds;
 			while (Time.time < end) Frame();
+		}
+
+		internal static void Pause(bool paused)
+		{
+			foreach (var b in behaviours.ToArray())
+			{
+				var m = b.destroyed || !b.isActiveAndEnabled ? null : Behaviour.FindMethod(b.GetType(), "OnApplicationPause", new[] { typeof(bool) });
+				if (m != null) Guard(b, () => m.Invoke(b, new object[] { paused }));
+			}
 		}
 
 		internal static void Quit()

@@ -58,17 +58,18 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>A request that is answered before the constructor returns, so `yield return www` goes on at once.</summary>
+	/// <summary>A request that is answered before the constructor returns; as in Unity, `yield return www` goes on only in a later frame.</summary>
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		readonly int frame = Time.frameCount;
 
 		public string url { get; private set; }
 		public string error { get; private set; }
 		public byte[] bytes { get; private set; }
 		public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
 		public bool isDone { get { return true; } }
-		public override bool keepWaiting { get { return false; } }
+		public override bool keepWaiting { get { return Time.frameCount <= frame; } }
 
 		public WWW(string url) : this(url, null, null) { }
 

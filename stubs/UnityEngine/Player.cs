@@ -15,7 +15,7 @@ namespace UnityEngine
 	{
 		static Transform screenRoot;
 
-		/// <summary>Commands: call Type[#N].Method [arg], click PATH, type PATH TEXT, toggle PATH on|off, select PATH N (the N-th button under PATH), wait SECONDS, pick FILE, show, quit.
+		/// <summary>Commands: call Type[#N].Method [arg], click PATH, type PATH TEXT, toggle PATH on|off, select PATH N (the N-th button under PATH), wait SECONDS, pick FILE, pause on|off (the app goes to the background or comes back), show, quit.
 		/// Runs the scene whose windows are the children of screenRoot, with the commands read from input, printing to output. Returns the exit code.</summary>
 		public static int Run(Transform windows, TextReader input, TextWriter output)
 		{
@@ -66,6 +66,7 @@ namespace UnityEngine
 				case "wait": PlayerLoop.Run(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); break;
 				case "pick": if (!Device.Pick(rest)) throw new Exception("no file picker is open"); break;
 				case "call": Call(rest); break;
+				case "pause": PlayerLoop.Pause(rest == "on"); break;
 				case "click":
 					foreach (var h in Find<UI.Button>(rest).GetComponents<EventSystems.IPointerClickHandler>()) h.OnPointerClick(new EventSystems.PointerEventData());
 					break;
@@ -116,7 +117,11 @@ namespace UnityEngine
 			int index = 1;
 			int hash = typeName.IndexOf('#');
 			if (hash >= 0) { index = int.Parse(typeName.Substring(hash + 1)); typeName = typeName.Substring(0, hash); }
-			var found = ActiveObjects().SelectMany(g => g.components).Where(c => c.GetType().Name == typeName && c is Behaviour b && b.enabled).ToList();
+			var screenOrder = new Dictionary<Transform, int>();
+			if (screenRoot != null) foreach (var t in screenRoot.GetComponentsInChildren<Transform>(true)) screenOrder[t] = screenOrder.Count;
+			// The N-th in the order of the screen (pooled list items are made in another order); objects off the screen after them.
+			var found = ActiveObjects().SelectMany(g => g.components).Where(c => c.GetType().Name == typeName && c is Behaviour b && b.enabled)
+				.OrderBy(c => screenOrder.TryGetValue(c.transform, out int i) ? i : int.MaxValue).ToList();
 			if (found.Count < index) throw new Exception("no active " + typeName + (index > 1 ? " #" + index : ""));
 			var comp = found[index - 1];
 			var m = comp.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)

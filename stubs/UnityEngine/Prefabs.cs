@@ -73,6 +73,7 @@ namespace UnityEngine
 			if (ft == typeof(Sprite)) return Sprite.Blank(name);
 			if (ft == typeof(Texture2D) || ft == typeof(Texture)) return new Texture2D(4, 4) { name = name };
 			if (ft == typeof(Material) || ft == typeof(Font) || ft == typeof(AudioClip)) { var o = (Object)Activator.CreateInstance(ft); o.name = name; return o; }
+			if (ft == typeof(Animator) && owner != null) return owner.GetComponent<Animator>() ?? owner.AddComponent<Animator>();
 			bool isObject = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft);
 			if (isObject && owner != null && depth < 4 && !ft.IsAbstract)
 			{
@@ -82,6 +83,7 @@ namespace UnityEngine
 				else child.transform.SetParentInternal(owner.transform);
 				if (ft == typeof(GameObject)) return child;
 				var c = typeof(Transform).IsAssignableFrom(ft) ? child.transform : child.AddComponent(ft);
+				if (c is UI.Button) child.AddComponent<UI.Image>(); // a button control carries its image, as Unity makes it
 				Fill(c, depth + 1);
 				return c;
 			}

@@ -115,7 +115,8 @@ namespace UnityEngine
 		public static string version { get { return "1.0"; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+		/// <summary>The device's connection: none when UNITY_OFFLINE=1 (the device is offline).</summary>
+		public static NetworkReachability internetReachability { get { return Environment.GetEnvironmentVariable("UNITY_OFFLINE") == "1" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static int targetFrameRate { get; set; }
 
 		/// <summary>The links that were opened; the player prints each.</summary>

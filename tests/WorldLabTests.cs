@@ -1,0 +1,127 @@
+/// <summary>The world lab jobs, from the editor home of a new scenario, through save and reopen.</summary>
+public class WorldLabTests
+{
+	static readonly string[] NewScenarioWorldLab = {
+		"call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickCreateNew",
+		"call UIScenarioEditor_Home_Window.ClickWorldLab", "call UIScenarioEditor_Home_Window.ClickWorldLab",
+	};
+
+	/// <summary>From an editor window with a menu: save as that name.</summary>
+	static string[] SaveAs(string window, string name) => new[] {
+		"call " + window + ".ClickMenu", "call UIScenarioEditor_Options_Window.ClickSave",
+		"type filenameIpt " + name, "call UIScenarioEditor_SaveAs_Window.ClickSave",
+	};
+
+	/// <summary>Reopens the only saved scenario and opens its world lab.</summary>
+	static readonly string[] ReopenWorldLab = {
+		"call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickLoad",
+		"call LoadScenario_ScenarioEntry.Click", "call LoadScenarioWindow.ClickLoad",
+		"call UIScenarioEditor_Home_Window.ClickWorldLab",
+	};
+
+	static string After(string screen, string command) => screen.Substring(screen.LastIndexOf("> " + command));
+
+	[Fact]
+	public void WorldLabOpensEachSubTypeOnTheMapAndAsksBeforeTurningOff()
+	{
+		using var app = new App();
+		string screen = app.Run(NewScenarioWorldLab.Concat(new[] {
+			"call UIScenarioEditor_WorldLab_Window.ClickCountries",
+			"call UIScenarioEditor_WorldMap_Window.ClickScrollCountryPrev",
+			"call UIScenarioEditor_WorldMap_Window.ClickListView",
+			"call UIScenarioEditor_WorldMap_Window.ClickMapView",
+			"call UIScenarioEditor_WorldMap_Window.ClickBack",
+			"call UIScenarioEditor_WorldLab_Window.ClickAirRoutes",
+			"call UIScenarioEditor_WorldMap_Window.ClickBack",
+			"call UIScenarioEditor_WorldLab_Window.ClickSeaRoutes",
+			"call UIScenarioEditor_WorldMap_Window.ClickBack",
+			"call UIScenarioEditor_WorldLab_Window.ClickBack",
+			"call UIScenarioEditor_Home_Window.ClickCloseWorldLab", "call AlertWindow.ClickNo",
+			"call UIScenarioEditor_Home_Window.ClickCloseWorldLab", "call AlertWindow.ClickYes",
+		}).ToArray());
+		Assert.Equal("", app.ErrorLines());
+		Assert.Contains("currentCountryLbl: \"Corvia\"", After(screen, "call UIScenarioEditor_WorldMap_Window.ClickMapView"));
+		Assert.Contains("currentCountryLbl: \"Arvania (2)\"", After(screen, "call UIScenarioEditor_WorldLab_Window.ClickAirRoutes"));
+		Assert.Contains("listItemHolder/countryItemPfb(Clone)#3/mainLbl: \"Corvia (2)\"", After(screen, "call UIScenarioEditor_WorldLab_Window.ClickSeaRoutes"));
+		Assert.Contains("closeWorldLabBtn", After(screen, "call AlertWindow.ClickNo"));
+		Assert.DoesNotContain("closeWorldLabBtn", After(screen, "call AlertWindow.ClickYes"));
+	}
+
+	[Fact]
+	public void CountryEditsAreSavedAndComeBack()
+	{
+		using var app = new App();
+		app.Run(NewScenarioWorldLab.Concat(new[] {
+			"call UIScenarioEditor_WorldLab_Window.ClickCountries",
+			"call UIScenarioEditor_WorldMap_Window.ClickEdit",
+			"type itemHolder/Text(Clone)/textIpt Arvland",
+			"type itemHolder/Long(Clone)/textIpt 43000000",
+			"call UIScenarioEditor_CountryCore_Window.ClickNextCountry",
+			"type itemHolder/Integer(Clone)/textIpt 350",
+			"call UIScenarioEditor_CountryMenuButton#3.Click",
+		}).Concat(SaveAs("UIScenarioEditor_CountryCore_Window", "Countries")).ToArray());
+		Assert.Equal("", app.ErrorLines());
+		string countries = File.ReadAllText(Path.Combine(app.Files, "scenarios/Countries/countries.txt"));
+		Assert.Contains("arvania:\n name:Arvland\n airport:1\n original_population:43000000\n", countries.Replace("\r", ""));
+		Assert.Contains(" medical_budget:350\n", countries.Substring(countries.IndexOf("belmora:")).Replace("\r", ""));
+
+		string screen = app.Run(ReopenWorldLab.Concat(new[] {
+			"call UIScenarioEditor_WorldLab_Window.ClickCountries",
+			"call UIScenarioEditor_WorldMap_Window.ClickScrollCountryNext",
+			"call UIScenarioEditor_WorldMap_Window.ClickEdit",
+		}).ToArray());
+		Assert.Equal("", app.ErrorLines());
+		Assert.Contains("countryItemPfb(Clone)#1/mainLbl: \"Arvland\"", screen);
+		string belmora = After(screen, "call UIScenarioEditor_WorldMap_Window.ClickEdit");
+		Assert.Contains("titleLbl: \"Belmora\"", belmora);
+		Assert.Contains("itemHolder/Integer(Clone)/textIpt: input \"350\"", belmora);
+	}
+
+	[Fact]
+	public void RouteEditsAreSavedAndComeBack()
+	{
+		using var app = new App();
+		string screen = app.Run(NewScenarioWorldLab.Concat(new[] {
+			"call UIScenarioEditor_WorldLab_Window.ClickAirRoutes",
+			"call UIScenarioEditor_WorldMap_Window.ClickScrollCountryNext",
+			"call UIScenarioEditor_WorldMap_Window.ClickEdit",
+			// Belmora: a new route, its destination changed to Corvia, 4 days.
+			"call UIScenarioEditor_WorldRouteCore_Window.ClickAdd",
+			"call UIScenarioEditor_Comp_AirRoute#1.ClickChange",
+			"call UIScenarioEditor_SelectionItem#2.Click",
+			"type itemHolder/AirRoute(Clone)#1/daysIpt 4",
+			// Corvia: its route to Arvania deleted.
+			"call UIScenarioEditor_WorldRouteCore_Window.ClickNextCountry",
+			"call UIScenarioEditor_Comp_AirRoute#2.ClickDelete",
+			"call UIScenarioEditor_WorldRouteCore_Window.ClickBack",
+			"call UIScenarioEditor_WorldMap_Window.ClickBack",
+			// Arvania's sea route off; Belmora's off, on again with 5 days.
+			"call UIScenarioEditor_WorldLab_Window.ClickSeaRoutes",
+			"call UIScenarioEditor_WorldMap_Window.ClickEdit",
+			"call UIScenarioEditor_Comp_SeaRoute.DoClickOff",
+			"call UIScenarioEditor_WorldRouteCore_Window.ClickNextCountry",
+			"call UIScenarioEditor_Comp_SeaRoute.DoClickOff",
+			"call UIScenarioEditor_Comp_SeaRoute.DoClickOn",
+			"type itemHolder/SeaRoute(Clone)/daysIpt 5",
+		}).Concat(SaveAs("UIScenarioEditor_WorldRouteCore_Window", "Routes")).ToArray());
+		Assert.Equal("", app.ErrorLines());
+		// A new route's destination is picked among the countries it has no route to yet.
+		string picker = After(screen, "call UIScenarioEditor_Comp_AirRoute#1.ClickChange");
+		Assert.Contains("mainLbl: \"Corvia\"", picker);
+		Assert.DoesNotContain("mainLbl: \"Arvania\"", picker.Substring(picker.IndexOf("[UIScenarioEditor_Comp_AirRouteSelection_Window")));
+		Assert.Equal("\nland_routes_mult:11\n\nair_routes:\n arvania,belmora:0.1\n belmora,corvia:0.25\n\nocean_routes:\n belmora,corvia:0.2\n\nape_migration_ocean_routes:\n belmora,corvia:0.05\n",
+			File.ReadAllText(Path.Combine(app.Files, "scenarios/Routes/routes.txt")).Replace("\r", ""));
+
+		screen = app.Run(ReopenWorldLab.Concat(new[] {
+			"call UIScenarioEditor_WorldLab_Window.ClickAirRoutes",
+			"call UIScenarioEditor_WorldMap_Window.ClickBack",
+			"call UIScenarioEditor_WorldLab_Window.ClickSeaRoutes",
+			"call UIScenarioEditor_WorldMap_Window.ClickEdit",
+		}).ToArray());
+		Assert.Equal("", app.ErrorLines());
+		Assert.Contains("countryItemPfb(Clone)#2/mainLbl: \"Belmora (2)\"", After(screen, "call UIScenarioEditor_WorldLab_Window.ClickAirRoutes"));
+		string arvaniaSea = After(screen, "call UIScenarioEditor_WorldMap_Window.ClickEdit");
+		Assert.Contains("itemHolder/SeaRoute(Clone)/titleLbl: \"Corvia\"", arvaniaSea);
+		Assert.DoesNotContain("daysIpt", arvaniaSea);
+	}
+}
