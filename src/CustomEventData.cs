@@ -187,7 +187,7 @@ public class CustomEventData
 			(obj as ToggleProperty).SetEnabled(false);
 		}
 
-        this.isSimpleMode = (obj as ToggleProperty).value;
+        this.customEvent.advancedEvent = (obj as ToggleProperty).value;
     }
 
     public void RefreshAdvancedToggle()
@@ -367,7 +367,7 @@ public class CustomEventData
     {
         var newEvent = new CustomEventData(scenario);
 
-        // This suffix is overwritten when the title property is imported below, since the title
+        // This suffix is overwritten when the title property is set below, since the title
         // handler resets the name.
         newEvent.customEvent.name += UnityEngine.Random.Range(0, 999999);
   		var sectionCount = newEvent.subSections.Count;
@@ -379,7 +379,7 @@ public class CustomEventData
             {
                 var property = section.properties[j];
                 var existProp = FindPropertyById(property.id);
-                property.ImportValue(existProp.GetExportValue(true));
+                property.SetValue(existProp.GetExportValue(true));
             }
         }
 

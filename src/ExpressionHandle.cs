@@ -42,7 +42,7 @@ public class ExpressionHandle : BlockHandle {
 			return UIScenarioEditor_Event_Condition_EventTriggers_Window.TreeFromXML (condition);
 		if (tech_trigger)
 			return UIScenarioEditor_Event_Condition_TechTriggers_Window.TreeFromXML (condition);
-		return ExpressionEditorOverlay.TreeFromXML (condition);
+		return UIScenarioEditor_Event_Condition_Expression_Window.TreeFromXML (condition);
 	}
 
 	//-----------------------------------------------------------------------------------------

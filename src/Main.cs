@@ -57,6 +57,19 @@ public static class SceneStart
 				entry.SetActive(true);
 				window.scenarioEntries.Add(entry.GetComponent<PublishScenario_ScenarioEntry>());
 			}
+		// The icon chooser's four tabs (hex colour, trait icon, overlay, numeral), each a button with its label.
+		var chooseIcon = ((GameObject)Resources.Load("UI/Windows/UIScenarioEditor_ChooseIcon_Window")).GetComponent<UIScenarioEditor_ChooseIcon_Window>();
+		for (int i = 1; i <= 4; i++) {
+			var tab = Prefabs.Template(typeof(UnityEngine.UI.Button), "tab" + i);
+			tab.transform.SetParent(chooseIcon.tabHolderGrp.transform);
+			tab.SetActive(true);
+			chooseIcon.tabButtons.Add(tab.GetComponent<UnityEngine.UI.Button>());
+			var label = Prefabs.Template(typeof(TMPro.TextMeshProUGUI), "tabLbl");
+			label.transform.SetParent(tab.transform);
+			label.SetActive(true);
+			chooseIcon.tabLabels.Add(label.GetComponent<TMPro.TextMeshProUGUI>());
+		}
+		EventEditorPrefabs();
 		Create<ScenarioCreator>("ScenarioCreator");
 		return Player.Run(holder.transform, input, output);
 	}
@@ -71,6 +84,124 @@ public static class SceneStart
 			case Property.Type.TechIcon: return typeof(UIScenarioEditor_Comp_TechIconEdit);
 			default: return Prefabs.FindType("UIScenarioEditor_Comp_" + type);
 		}
+	}
+
+	/// <summary>The event editor's prefabs: each block panel's container of its kind with the blocks it makes, and each
+	/// block's selection handle pointing at the block and at the handle that Edit opens.</summary>
+	static void EventEditorPrefabs()
+	{
+		var expression = Block<ExpressionBlock>();
+		Select(expression, Set(expression, "condition", Handle<ExpressionHandle>("condition", expression)));
+		var or = Block<OrBlock>();
+		var inner = new GameObject("expressions").transform;
+		inner.SetParent(or.transform);
+		// One level below the block: moving an expression past either end looks for the block at its container's parent's parent.
+		var expressions = Set(or, "subconditions", Container<ExpressionBlockContainer>("subconditions", inner, expression));
+		Select(or, Set(expressions, "inlineCondition", Handle<ExpressionHandle>("inlineCondition", or, expressions.transform)));
+		var effect = Block<EffectBlock>();
+		Select(effect, Set(effect, "effect", Handle<EffectHandle>("effect", effect)));
+		var always = Block<AlwaysBlock>();
+		Set(always, "effects", Container<EffectBlockContainer>("effects", always, effect));
+		var elseIf = Block<ElseIfBlock>();
+		Set(elseIf, "condition", Handle<ConditionHandle>("condition", elseIf));
+		Set(elseIf, "effects", Container<EffectBlockContainer>("effects", elseIf, effect));
+		var @else = Block<ElseBlock>();
+		Set(@else, "effects", Container<EffectBlockContainer>("effects", @else, effect));
+		var @if = Block<IfBlock>();
+		Set(@if, "condition", Handle<ConditionHandle>("condition", @if));
+		Set(@if, "effects", Container<EffectBlockContainer>("effects", @if, effect));
+		Set(@if, "elses", Container<ElseBlockContainer>("elses", @if, elseIf, @else));
+		foreach (var block in new Block[] { expression, or, effect, always, elseIf, @else, @if })
+			foreach (var c in block.GetComponentsInChildren<MonoBehaviour>(true))
+				if (c.GetType().Assembly == typeof(Block).Assembly && !(c is SelectionHandle)) Prefabs.Fill(c, 0);
+		foreach (var window in new[] { "UIScenarioEditor_EventCore_Window", "UIScenarioEditor_Event_Outcome_Condition_Window" })
+			foreach (var panel in ((GameObject)Resources.Load("UI/Windows/" + window)).GetComponentsInChildren<BlockPanel>(true))
+			{
+				UnityEngine.Object.DestroyImmediate(panel.Blocks.gameObject);
+				Prefabs.Fill(Set(panel, "container", panel is OutcomePanel ? Container<ConditionalBlockContainer>("container", panel, always, @if) : (BlockContainer)Container<OrBlockContainer>("container", panel, or)), 0);
+			}
+		// An expression row, saved active: its brackets point at it, and its literal and random editors stand beside
+		// its variable handle, which hides itself when one of them is chosen.
+		var assets = new GameObject("Prefabs");
+		assets.SetActive(false);
+		var row = Part<ExpressionEditorRow>("expressionRowPrefab", assets.transform);
+		row.operator_ = Part<OperatorDropdown>("operator_", row.transform);
+		row.openBracket = Part<BracketDropdown>("openBracket", row.transform);
+		row.variable = Part<VariableHandle>("variable", row.transform);
+		Set(row.variable, "literalEditor", Part<LiteralInput>("literalEditor", row.transform));
+		Set(row.variable, "randomEditor", Part<RandomRange>("randomEditor", row.transform));
+		row.closeBracket = Part<BracketDropdown>("closeBracket", row.transform);
+		row.closeBracket.type = BracketDropdown.Type.Close;
+		Set(row.openBracket, "row", row);
+		Set(row.closeBracket, "row", row);
+		foreach (var c in row.GetComponentsInChildren<MonoBehaviour>(true))
+			if (c.GetType().Assembly == typeof(Block).Assembly) Prefabs.Fill(c, 0);
+		// The expression editors: the numeric side in one container, the non-numeric one in the other; the comparisons offered.
+		foreach (var window in new[] { "UIScenarioEditor_Event_Condition_Expression_Window", "UIScenarioEditor_Event_Outcome_Expression_Window" })
+		{
+			var editor = ((GameObject)Resources.Load("UI/Windows/" + window)).transform;
+			foreach (var subpanel in editor.GetComponentsInChildren<ExpressionEditorSubpanel>(true))
+			{
+				Set(subpanel, "expressionRowPrefab", row);
+				subpanel.transform.SetParent(editor.Find("expressionContainer"));
+			}
+			foreach (var part in new[] { "variable", "comparatorDrp", "comparatorLabel" })
+				if (editor.Find(part) != null) editor.Find(part).SetParent(editor.Find("expressionContainer"));
+			editor.Find("nonNumericExpression").SetParent(editor.Find("nonNumericContainer"));
+			if (editor.Find("comparatorLabelNonNumeric") != null) editor.Find("comparatorLabelNonNumeric").SetParent(editor.Find("nonNumericContainer"));
+			editor.GetComponentInChildren<UIScenarioEditor_Comp_Event_Comparison>(true).options = window.Contains("Outcome") ? new[] { "=", "+=", "-=", "*=", "/=" }.ToList() : new[] { "=", "≠", "<", ">", "≤", "≥" }.ToList();
+		}
+	}
+
+	/// <summary>A block template with its selection handle.</summary>
+	static T Block<T>() where T : Block
+	{
+		var block = Part<T>(typeof(T).Name, null);
+		var selection = Set(block, "selectionHandle", Part<SelectionHandle>("selectionHandle", block.transform));
+		Set(selection, "block", block);
+		Set(selection, "handle", Part<UnityEngine.UI.Toggle>("handle", selection.transform));
+		return block;
+	}
+
+	/// <summary>Selecting the block also selects that handle of it.</summary>
+	static void Select(Block block, BlockHandle handle)
+	{
+		Set(block.GetComponentInChildren<SelectionHandle>(true), handle is ExpressionHandle ? "expressionHandle" : "effectHandle", handle);
+	}
+
+	static T Handle<T>(string name, Block block, Transform parent = null) where T : BlockHandle
+	{
+		var handle = Part<T>(name, parent ?? block.transform);
+		Set(handle, "block", block);
+		return handle;
+	}
+
+	static T Container<T>(string name, Component owner, params Block[] blocks) where T : BlockContainer
+	{
+		var container = Part<T>(name, owner.transform);
+		Set(container, "childBlockPrefabs", blocks.ToList());
+		return container;
+	}
+
+	/// <summary>A child of that name holding a component of that type, or an inactive template when there is no parent.</summary>
+	static T Part<T>(string name, Transform parent) where T : Component
+	{
+		var go = new GameObject(name);
+		go.SetActive(false);
+		var c = go.AddComponent<T>();
+		if (parent == null) return c;
+		go.transform.SetParent(parent);
+		go.SetActive(true);
+		return c;
+	}
+
+	/// <summary>Sets a serialized field, as a prefab file does.</summary>
+	static V Set<V>(object target, string field, V value)
+	{
+		var t = target.GetType();
+		while (t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly) == null) t = t.BaseType;
+		t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly).SetValue(target, value);
+		return value;
 	}
 
 	/// <summary>A scene object: its fields filled as the scene file would, then woken.</summary>

@@ -1359,13 +1359,14 @@ public class Tech
 	}
 
 	/// <summary>
-	/// Builds a fresh upgrade with the same scenario, then copies each property through its export
-	/// and import form. Properties sharing an id all read the source property held in propertyCache
-	/// for that id, which is the last one registered.
+	/// Builds a fresh upgrade with the same scenario (the open one for a master upgrade, which has
+	/// none), then copies each property through its export and import form. Properties sharing an
+	/// id all read the source property held in propertyCache for that id, which is the last one
+	/// registered.
 	/// </summary>
 	public Tech Clone()
 	{
-		Tech tech = new Tech(scenario);
+		Tech tech = new Tech(scenario ?? ScenarioCreator.instance.currentScenario);
 		for (int i = 0; i < tech.subSections.Count; i++)
 		{
 			LabSubSection labSubSection = tech.subSections[i];

@@ -168,6 +168,8 @@ public class UIScenarioEditor_Comp_Event_Expression_BracketSelection_Window : Sc
 	{
 		// The chosen text is written straight back to the caller's dropdown.
 		param.bracketSelection.dropdown.currentValue =  val;
+		param.bracketSelection.dropdown.value = val;
+		param.bracketSelection.SelectedCount ();
 		CloseSelf ();
 	}
 

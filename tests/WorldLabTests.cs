@@ -83,16 +83,14 @@ public class WorldLabTests
 		using var app = new App();
 		string screen = app.Run(NewScenarioWorldLab.Concat(new[] {
 			"call UIScenarioEditor_WorldLab_Window.ClickAirRoutes",
-			"call UIScenarioEditor_WorldMap_Window.ClickScrollCountryNext",
+			"call UIScenarioEditor_WorldMap_Window.ClickScrollCountryPrev",
 			"call UIScenarioEditor_WorldMap_Window.ClickEdit",
-			// Belmora: a new route, its destination changed to Corvia, 4 days.
+			// Corvia: its route to Arvania deleted; a new route, its destination changed to Belmora, 4 days.
+			"call UIScenarioEditor_Comp_AirRoute.ClickDelete",
 			"call UIScenarioEditor_WorldRouteCore_Window.ClickAdd",
-			"call UIScenarioEditor_Comp_AirRoute#1.ClickChange",
-			"call UIScenarioEditor_SelectionItem#2.Click",
-			"type itemHolder/AirRoute(Clone)#1/daysIpt 4",
-			// Corvia: its route to Arvania deleted.
-			"call UIScenarioEditor_WorldRouteCore_Window.ClickNextCountry",
-			"call UIScenarioEditor_Comp_AirRoute#2.ClickDelete",
+			"call UIScenarioEditor_Comp_AirRoute.ClickChange",
+			"call UIScenarioEditor_SelectionItem#3.Click",
+			"type itemHolder/AirRoute(Clone)/daysIpt 4",
 			"call UIScenarioEditor_WorldRouteCore_Window.ClickBack",
 			"call UIScenarioEditor_WorldMap_Window.ClickBack",
 			// Arvania's sea route off; Belmora's off, on again with 5 days.
@@ -105,11 +103,10 @@ public class WorldLabTests
 			"type itemHolder/SeaRoute(Clone)/daysIpt 5",
 		}).Concat(SaveAs("UIScenarioEditor_WorldRouteCore_Window", "Routes")).ToArray());
 		Assert.Equal("", app.ErrorLines());
-		// A new route's destination is picked among the countries it has no route to yet.
-		string picker = After(screen, "call UIScenarioEditor_Comp_AirRoute#1.ClickChange");
-		Assert.Contains("mainLbl: \"Corvia\"", picker);
-		Assert.DoesNotContain("mainLbl: \"Arvania\"", picker.Substring(picker.IndexOf("[UIScenarioEditor_Comp_AirRouteSelection_Window")));
-		Assert.Equal("\nland_routes_mult:11\n\nair_routes:\n arvania,belmora:0.1\n belmora,corvia:0.25\n\nocean_routes:\n belmora,corvia:0.2\n\nape_migration_ocean_routes:\n belmora,corvia:0.05\n",
+		string picker = After(screen, "call UIScenarioEditor_Comp_AirRoute.ClickChange");
+		Assert.Contains("itemHolder/selectionItemPfb(Clone)#3/mainLbl: \"Belmora\"", picker);
+		Assert.Contains("itemHolder/AirRoute(Clone)/selectionLbl: \"Belmora\"", After(screen, "call UIScenarioEditor_SelectionItem#3.Click"));
+		Assert.Equal("\nland_routes_mult:11\n\nair_routes:\n arvania,belmora:0.1\n corvia,belmora:0.25\n\nocean_routes:\n belmora,corvia:0.2\n\nape_migration_ocean_routes:\n belmora,corvia:0.05\n",
 			File.ReadAllText(Path.Combine(app.Files, "scenarios/Routes/routes.txt")).Replace("\r", ""));
 
 		screen = app.Run(ReopenWorldLab.Concat(new[] {

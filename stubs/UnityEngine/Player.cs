@@ -68,8 +68,14 @@ namespace UnityEngine
 				case "call": Call(rest); break;
 				case "pause": PlayerLoop.Pause(rest == "on"); break;
 				case "click":
-					foreach (var h in Find<UI.Button>(rest).GetComponents<EventSystems.IPointerClickHandler>()) h.OnPointerClick(new EventSystems.PointerEventData());
-					break;
+					{
+						// A tap: the pointer goes down on the object (a button or any pointer handler, e.g. a grid tile), then clicks.
+						var go = FindObject(rest, o => o.GetComponents<EventSystems.IPointerClickHandler>().Length + o.GetComponents<EventSystems.IPointerDownHandler>().Length > 0);
+						var e = new EventSystems.PointerEventData();
+						foreach (var h in go.GetComponents<EventSystems.IPointerDownHandler>()) h.OnPointerDown(e);
+						foreach (var h in go.GetComponents<EventSystems.IPointerClickHandler>()) h.OnPointerClick(e);
+						break;
+					}
 				case "toggle":
 					{
 						var parts = SplitLast(rest);
@@ -88,9 +94,13 @@ namespace UnityEngine
 				case "type":
 					{
 						string path = rest, text = "";
+						Func<GameObject, bool> isInput = o => o.GetComponent<UI.InputField>() != null || o.GetComponent<TMPro.TMP_InputField>() != null;
+						// The path ends at the first space after which an input field is found (paths may hold spaces).
 						int s2 = rest.IndexOf(' ');
+						while (s2 >= 0 && !ActiveObjects().Any(o => isInput(o) && PathEndsWith(PathOf(o), rest.Substring(0, s2)))) s2 = rest.IndexOf(' ', s2 + 1);
+						if (s2 < 0) s2 = rest.IndexOf(' ');
 						if (s2 >= 0) { path = rest.Substring(0, s2); text = rest.Substring(s2 + 1); }
-						var go = FindObject(path, o => o.GetComponent<UI.InputField>() != null || o.GetComponent<TMPro.TMP_InputField>() != null);
+						var go = FindObject(path, isInput);
 						var f = go.GetComponent<UI.InputField>();
 						if (!(f != null ? f.Type(text) : go.GetComponent<TMPro.TMP_InputField>().Type(text))) throw new Exception(path + " takes no typing now");
 						break;

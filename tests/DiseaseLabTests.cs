@@ -1,0 +1,138 @@
+/// <summary>The disease lab, its starting stats and its trait grids, driven as a user does.</summary>
+public class DiseaseLabTests
+{
+	static readonly string[] NewWithLab = { "call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickCreateNew",
+		"call UIScenarioEditor_Home_Window.ClickDiseaseLab", "call UIScenarioEditor_Home_Window.ClickDiseaseLab" };
+
+	static readonly string[] ReopenLab = { "call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickLoad", "call LoadScenario_ScenarioEntry.Click",
+		"call LoadScenarioWindow.ClickLoad", "call UIScenarioEditor_Home_Window.ClickDiseaseLab" };
+
+	static readonly string[] ToTemplate = { "call UIScenarioEditor_DiseaseLab_Window.ClickStartingStats", "call UIScenarioEditor_Comp_Selection.ClickChange" };
+
+	/// <summary>Confirms the template picked in the open template picker.</summary>
+	static readonly string[] ConfirmTemplate = { "call UIScenarioEditor_ChooseDisease_Window.ClickConfirm", "call AlertWindow.ClickYes" };
+
+	static string[] SaveAs(string window, string name) => new[] { "call " + window + ".ClickMenu", "call UIScenarioEditor_Options_Window.ClickSave",
+		"type filenameIpt " + name, "call UIScenarioEditor_SaveAs_Window.ClickSave" };
+
+	static string[] Steps(params IEnumerable<string>[] parts) => parts.SelectMany(p => p).ToArray();
+
+	/// <summary>What the program printed for the n-th run of that command.</summary>
+	static string Step(string output, string command, int n = 1)
+	{
+		int i = -1;
+		for (int k = 0; k < n; k++)
+		{
+			i = output.IndexOf("> " + command + "\n", i + 1);
+			Assert.True(i >= 0, command + " was not run " + n + " times\n" + output);
+		}
+		int end = output.IndexOf("\n> ", i + 1);
+		return end < 0 ? output.Substring(i) : output.Substring(i, end - i);
+	}
+
+	static string Saved(App app, string name, string file) => File.ReadAllText(Path.Combine(app.Files, "scenarios", name, file));
+
+	[Fact]
+	public void LabTemplateAndStartingStatsAreSavedAndReopened()
+	{
+		using var app = new App();
+		string output = app.Run(Steps(new[] { "call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickCreateNew", "call UIScenarioEditor_Home_Window.ClickDiseaseLab" },
+			new[] { "call UIScenarioEditor_Home_Window.ClickDiseaseLab" }, ToTemplate, new[] { "call UIScenarioEditor_DiseaseIconItem#2.Click" }, ConfirmTemplate, new[] {
+			"call UIScenarioEditor_LabMenuButton#2.Click",
+			"type Integer(Clone)#1/textIpt 33",
+			"call UIScenarioEditor_LabCore_Window.ClickBack",
+			"call UIScenarioEditor_DiseaseLab_Window.ClickBack",
+			"call UIScenarioEditor_Home_Window.ClickCloseDiseaseLab",
+			"call AlertWindow.ClickNo" }, SaveAs("UIScenarioEditor_Home_Window", "lab")));
+		Assert.Contains("closeDiseaseLabBtn: button", Step(output, "call UIScenarioEditor_Home_Window.ClickDiseaseLab"));
+		Assert.Contains("-- opened UIScenarioEditor_DiseaseLab_Window", Step(output, "call UIScenarioEditor_Home_Window.ClickDiseaseLab", 2));
+		Assert.Contains("Changing the disease type resets the disease. Continue?", Step(output, "call UIScenarioEditor_ChooseDisease_Window.ClickConfirm"));
+		Assert.Contains("Selection(Clone)/selectionLbl: \"Virus\"", Step(output, "call AlertWindow.ClickYes"));
+		Assert.Contains("Turn off the plague editor?", Step(output, "call UIScenarioEditor_Home_Window.ClickCloseDiseaseLab"));
+		Assert.Contains("closeDiseaseLabBtn: button", Step(output, "call AlertWindow.ClickNo"));
+		Assert.Equal("", app.ErrorLines());
+		string disease = Saved(app, "lab", "disease.txt");
+		Assert.Contains(" global_infectiousness_max:33\n", disease);
+		Assert.Contains("description:The virus spreads through the air in cabins.", disease);
+		Assert.Contains(" scen_plague_type:VIRUS\n", Saved(app, "lab", "scenario.txt"));
+
+		output = app.Run(Steps(ReopenLab, new[] { "call UIScenarioEditor_DiseaseLab_Window.ClickStartingStats", "call UIScenarioEditor_LabMenuButton#2.Click" }));
+		Assert.Contains("Selection(Clone)/selectionLbl: \"Virus\"", Step(output, "call UIScenarioEditor_DiseaseLab_Window.ClickStartingStats"));
+		Assert.Contains("Integer(Clone)#1/textIpt: input \"33\"", Step(output, "call UIScenarioEditor_LabMenuButton#2.Click"));
+		Assert.Equal("", app.ErrorLines());
+	}
+
+	[Fact]
+	public void ActiveAbilitiesShowOnlyForTypesThatHaveThem()
+	{
+		using var app = new App();
+		string output = app.Run(Steps(NewWithLab, ToTemplate, new[] { "call UIScenarioEditor_DiseaseIconItem#9.Click" }, ConfirmTemplate, new[] {
+			"call UIScenarioEditor_LabMenuButton#7.Click",
+			"type Text(Clone)#1/textIpt Rise Up" }, SaveAs("UIScenarioEditor_LabCore_Window", "necroa")));
+		Assert.DoesNotContain("labButtonPfb(Clone)#7", Step(output, "call UIScenarioEditor_DiseaseLab_Window.ClickStartingStats"));
+		string abilities = Step(output, "call UIScenarioEditor_LabMenuButton#7.Click");
+		Assert.Contains("labButtonPfb(Clone)#7/mainLbl: \"Active Abilities\"", abilities);
+		Assert.Contains("ActiveAbilityHeader(Clone)#1/mainLbl: \"Reanimate\"", abilities);
+		Assert.Contains("aa_title:Rise Up", Saved(app, "necroa", "aa.txt"));
+		Assert.Equal("", app.ErrorLines());
+	}
+
+	[Fact]
+	public void TraitGridsHoldWhatWasMadeAfterSaveAndReopen()
+	{
+		using var app = new App();
+		string output = app.Run(Steps(NewWithLab, new[] {
+			"call UIScenarioEditor_DiseaseLab_Window.ClickSymptoms",
+			"click techHexPfb(Clone)#10",
+			"call UIScenarioEditor_TechGrid_Window.ClickAddNewTech",
+			"call UIScenarioEditor_TechGrid_Window.ClickImportTech",
+			"call UIScenarioEditor_TechItem#8.Click",
+			"call UIScenarioEditor_TechSelection_Window.ClickImport",
+			"click techHexPfb(Clone)#1",
+			"call UIScenarioEditor_TechGrid_Window.ClickDuplicateTech",
+			"click techHexPfb(Clone)#10",
+			"call UIScenarioEditor_TechGrid_Window.ClickEdit",
+			"type Text(Clone)/textIpt Sneeze",
+			"call UIScenarioEditor_TechMenuButton#9.Click",
+			"call UIScenarioEditor_Comp_TechList#1.ClickChange",
+			"call UIScenarioEditor_SelectionItem#6.Click",
+			"call UIScenarioEditor_Comp_TechList_Window.ClickClose",
+			"call UIScenarioEditor_TechCore_Window.ClickNextTech",
+			"call UIScenarioEditor_TechCore_Window.ClickBack",
+			"click techHexPfb(Clone)#2",
+			"call UIScenarioEditor_TechGrid_Window.ClickDeleteTech",
+			"call AlertWindow.ClickYes",
+			"call UIScenarioEditor_TechGrid_Window.ClickBack",
+			"call UIScenarioEditor_DiseaseLab_Window.ClickAbilities",
+			"call UIScenarioEditor_TechGrid_Window.ClickDeleteAllTechs",
+			"call AlertWindow.ClickYes",
+			"call UIScenarioEditor_TechGrid_Window.ClickBack",
+			"call UIScenarioEditor_DiseaseLab_Window.ClickTransmissions",
+			"click techHexPfb(Clone)#1",
+			"call UIScenarioEditor_TechGrid_Window.ClickDeleteTech",
+			"call AlertWindow.ClickYes",
+			"call UIScenarioEditor_TechGrid_Window.ClickResetAllTechs",
+			"call AlertWindow.ClickYes" }, SaveAs("UIScenarioEditor_TechGrid_Window", "grid")));
+		Assert.Contains("currentTechLbl: \"Unnamed Trait\"", Step(output, "call UIScenarioEditor_TechGrid_Window.ClickAddNewTech"));
+		Assert.Contains("currentTechLbl: \"Water 1\"", Step(output, "call UIScenarioEditor_TechSelection_Window.ClickImport"));
+		Assert.Contains("currentTechLbl: \"Coughing\"", Step(output, "call UIScenarioEditor_TechGrid_Window.ClickDuplicateTech"));
+		Assert.Contains("TechList(Clone)#1/selectionLbl: \"Fever\"", Step(output, "call UIScenarioEditor_Comp_TechList_Window.ClickClose"));
+		Assert.Contains("titleLbl: \"Water 1\"", Step(output, "call UIScenarioEditor_TechCore_Window.ClickNextTech"));
+		Assert.Contains("Delete the trait Fever?", Step(output, "call UIScenarioEditor_TechGrid_Window.ClickDeleteTech"));
+		Assert.Contains("Delete all traits", Step(output, "call UIScenarioEditor_TechGrid_Window.ClickDeleteAllTechs"));
+		Assert.Contains("Reset all traits in this tree?", Step(output, "call UIScenarioEditor_TechGrid_Window.ClickResetAllTechs"));
+		Assert.Equal("", app.ErrorLines());
+		Assert.Contains("tech_requirement_and:fever\n", Saved(app, "grid", "disease.txt"));
+
+		var slots = new[] { 1, 2, 3, 6, 10 };
+		output = app.Run(Steps(ReopenLab, new[] { "call UIScenarioEditor_DiseaseLab_Window.ClickSymptoms" }, slots.Select(n => "click techHexPfb(Clone)#" + n), new[] {
+			"call UIScenarioEditor_TechGrid_Window.ClickBack", "call UIScenarioEditor_DiseaseLab_Window.ClickAbilities", "click techHexPfb(Clone)#1",
+			"call UIScenarioEditor_TechGrid_Window.ClickBack", "call UIScenarioEditor_DiseaseLab_Window.ClickTransmissions", "click techHexPfb(Clone)#1" }));
+		var names = new[] { "Coughing", "[Empty]", "Water 1", "Coughing", "Sneeze" };
+		for (int i = 0; i < slots.Length; i++)
+			Assert.Contains("currentTechLbl: \"" + names[i] + "\"", Step(output, "click techHexPfb(Clone)#" + slots[i]));
+		Assert.Contains("currentTechLbl: \"[Empty]\"", Step(output, "click techHexPfb(Clone)#1", 2));
+		Assert.Contains("currentTechLbl: \"Air 1\"", Step(output, "click techHexPfb(Clone)#1", 3));
+		Assert.Equal("", app.ErrorLines());
+	}
+}

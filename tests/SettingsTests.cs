@@ -1,0 +1,67 @@
+/// <summary>The settings switches and the about, flag, merch and terms windows, driven as a user does.</summary>
+public class SettingsTests
+{
+	/// <summary>What the program printed for the last run of that command.</summary>
+	static string Step(string output, string command)
+	{
+		int i = output.LastIndexOf("> " + command + "\n");
+		Assert.True(i >= 0, command + " was not run\n" + output);
+		int end = output.IndexOf("\n> ", i + 2);
+		return end < 0 ? output.Substring(i) : output.Substring(i, end - i);
+	}
+
+	static string Prefs(App app) => File.ReadAllText(Path.Combine(app.DataPath, "prefs"));
+
+	[Fact]
+	public void SwitchesAreKeptForTheNextStart()
+	{
+		using var app = new App();
+		app.Run("call MainMenuWindow.ClickSettings", "call AudioToggle#1.DoClickOff", "call AudioToggle#2.DoClickOff", "call AudioToggle#3.DoClickOff");
+		Assert.Contains("\"isSoundOn\":\"i:0\"", Prefs(app));
+		Assert.Contains("\"isMusicOn\":\"i:0\"", Prefs(app));
+		Assert.Contains("\"isAutoSaveOn\":\"i:0\"", Prefs(app));
+
+		// Either button flips the switch, so from the kept state (off) each click turns it on.
+		app.Run("call MainMenuWindow.ClickSettings", "call AudioToggle#1.DoClickOn", "call AudioToggle#2.DoClickOn", "call AudioToggle#3.DoClickOn");
+		Assert.Contains("\"isSoundOn\":\"i:1\"", Prefs(app));
+		Assert.Contains("\"isMusicOn\":\"i:1\"", Prefs(app));
+		Assert.Contains("\"isAutoSaveOn\":\"i:1\"", Prefs(app));
+		Assert.Equal("", app.ErrorLines());
+	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void AutoSaveSwitchDecidesWhetherTheTimedSaveRuns(bool isOn)
+	{
+		using var app = new App();
+		var commands = new List<string> { "call MainMenuWindow.ClickSettings" };
+		if (!isOn) commands.Add("call AudioToggle#3.DoClickOff");
+		commands.AddRange(new[] { "call SettingsWindow.ClickClose", "call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickCreateNew",
+			"call UIScenarioEditor_Home_Window.ClickEventsLab", "wait 130", "call UIScenarioEditor_Home_Window.ClickMenu", "call UIScenarioEditor_Options_Window.ClickExit" });
+		string exit = Step(app.Run(commands.ToArray()), "call UIScenarioEditor_Options_Window.ClickExit");
+		// A scenario saved by the timer is no longer dirty, so exit asks nothing.
+		Assert.Equal(!isOn, exit.Contains("messageLbl: \"Close without saving?\""));
+		Assert.Equal(isOn, exit.Contains("-- opened MainMenuWindow"));
+	}
+
+	[Fact]
+	public void AboutFlagAndMerchHandTheirLinksToTheDeviceAndTermsShow()
+	{
+		using var app = new App();
+		string output = app.Run("call MainMenuWindow.ClickAbout", "call AboutWindow.ClickContact", "call AboutWindow.ClickRateUs", "call AboutWindow.ClickFacebook",
+			"call AboutWindow.ClickTwitter", "call AboutWindow.ClickTerms", "call TermsWindow.ClickClose", "call AboutWindow.ClickClose",
+			"call MainMenuWindow.ClickFlag", "call FlagWindow.ClickGetItNow", "call FlagWindow.ClickClose", "call MainMenuWindow.ClickMerch", "call MerchWindow.ClickClose");
+		Assert.Contains("OpenURL: mailto:support@studio.example?subject=Android%20Scenario%20Creator", output);
+		Assert.Contains("OpenURL: market://details?id=com.talleria.scenariocreator", output);
+		Assert.Contains("OpenURL: https://www.facebook.com/ExampleStudio/", output);
+		Assert.Contains("OpenURL: https://twitter.com/ExampleStudio", output);
+		Assert.Contains("OpenURL: market://details?id=com.example.scenariogame", Step(output, "call FlagWindow.ClickGetItNow"));
+		string terms = Step(output, "call AboutWindow.ClickTerms");
+		Assert.Contains("bodyLbl: \"By using the scenario creator you agree to these terms.", terms);
+		Assert.Contains("closeBtn: button", terms);
+		Assert.DoesNotContain("[TermsWindow", Step(output, "call TermsWindow.ClickClose"));
+		Assert.Contains("[MerchWindow", Step(output, "call MainMenuWindow.ClickMerch"));
+		Assert.Equal("", app.ErrorLines());
+	}
+}
