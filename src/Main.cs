@@ -136,6 +136,9 @@ public static class SceneStart
 		Set(row.closeBracket, "row", row);
 		foreach (var c in row.GetComponentsInChildren<MonoBehaviour>(true))
 			if (c.GetType().Assembly == typeof(Block).Assembly) Prefabs.Fill(c, 0);
+		// An operator or bracket shows its choice only while it can be used.
+		foreach (var choice in new[] { row.operator_.dropdown, row.openBracket.dropdown, row.closeBracket.dropdown })
+			choice.transform.SetParent(choice.transform.parent.Find("enabledContainer"));
 		// The expression editors: the numeric side in one container, the non-numeric one in the other; the comparisons offered.
 		foreach (var window in new[] { "UIScenarioEditor_Event_Condition_Expression_Window", "UIScenarioEditor_Event_Outcome_Expression_Window" })
 		{
@@ -198,9 +201,10 @@ public static class SceneStart
 	/// <summary>Sets a serialized field, as a prefab file does.</summary>
 	static V Set<V>(object target, string field, V value)
 	{
-		var t = target.GetType();
-		while (t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly) == null) t = t.BaseType;
-		t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly).SetValue(target, value);
+		System.Reflection.FieldInfo f = null;
+		for (var t = target.GetType(); f == null; t = t.BaseType)
+			f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+		f.SetValue(target, value);
 		return value;
 	}
 

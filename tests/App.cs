@@ -8,6 +8,9 @@ public sealed class App : IDisposable
 	/// <summary>Where the code's hosts point (a Server's Hosts), or null.</summary>
 	public string Hosts;
 
+	/// <summary>More of the device's environment for the runs (UNITY_OFFLINE, say).</summary>
+	public readonly Dictionary<string, string> Env = new();
+
 	public App() { Directory.CreateDirectory(DataPath); }
 
 	/// <summary>Starts the program, types the commands and quit, and gives what it printed.</summary>
@@ -22,6 +25,7 @@ public sealed class App : IDisposable
 		};
 		psi.Environment["UNITY_DATA_PATH"] = DataPath;
 		if (Hosts != null) psi.Environment["UNITY_HOSTS"] = Hosts;
+		foreach (var e in Env) psi.Environment[e.Key] = e.Value;
 		using var p = Process.Start(psi);
 		var err = p.StandardError.ReadToEndAsync();
 		foreach (var c in commands) p.StandardInput.WriteLine(c);

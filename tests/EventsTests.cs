@@ -15,10 +15,9 @@ public class EventsTests
 	const string Outcomes = "call UIScenarioEditor_EventMenuButton#4.Click";
 	const string AddBlock = "call UIScenarioEditor_EventCore_Window.ClickAdd";
 	const string EditBlock = "call UIScenarioEditor_EventCore_Window.ClickEdit";
-	const string Infectivity = "call UIScenarioEditor_TreeCategoryItem#1.Click";
 
 	/// <summary>Picks the first variable of the variable picker (Infectivity) and applies it.</summary>
-	static readonly string[] PickInfectivity = { Infectivity, "call UIScenarioEditor_TreeItem#1.Click", "call UIScenarioEditor_Comp_Event_Select_Variable_Window.ClickedApply" };
+	static readonly string[] PickInfectivity = { "call UIScenarioEditor_TreeCategoryItem#1.Click", "call UIScenarioEditor_TreeItem#1.Click", "call UIScenarioEditor_Comp_Event_Select_Variable_Window.ClickedApply" };
 
 	/// <summary>Saves the open scenario under that name from the window's menu.</summary>
 	static string[] SaveAs(string window, string name) => new[] { "call " + window + ".ClickMenu", "call UIScenarioEditor_Options_Window.ClickSave",
@@ -120,6 +119,7 @@ public class EventsTests
 		string events = EventsFile(app, "Modes");
 		Assert.Contains("<GameEvent Name=\"Simple\" Limit=\"-1\" RecentEventCounter=\"3\" ResetRecentEventCounter=\"false\" Advanced=\"false\">", events);
 		Assert.Contains("<GameEvent Name=\"Tricky\" Limit=\"1\" RecentEventCounter=\"7\" ResetRecentEventCounter=\"true\" Advanced=\"true\">", events);
+		// one plague type left out of the first event's eleven
 		Assert.Equal(10 + 11, events.Split("<Type>").Length - 1);
 
 		// In advanced mode Add asks which block to add; in simple mode it adds an always outcome at once.
@@ -243,6 +243,7 @@ public class EventsTests
 		using var app = new App();
 		string[] News(int block, string title) => new[] { "toggle container/table/00" + block + ". Statement " + (block + 1) + "/effects/table/000. Statement 1/selectionHandle/handle on",
 			EditBlock, "call UIScenarioEditor_SelectionItem#2.Click", "type Text(Clone)/textIpt " + title, "call UIScenarioEditor_Event_Outcome_NewsTrigger_Window.ClickApply" };
+		// each looked at a frame later, when the panel has relabelled its blocks
 		string[] Op(string button) => new[] { "call UIScenarioEditor_EventCore_Window.Click" + button, "wait 0.1" };
 		string output = app.Run(Commands(NewScenarioEventsLab, Add, Add, Edit, Outcomes, AddBlock, AddBlock, News(0, "First"), News(1, "Second"),
 			"toggle container/table/000. Statement 1/selectionHandle/handle on", Op("MoveDown"), Op("Duplicate"), Op("MoveUp"),

@@ -24,11 +24,10 @@ public class ServerScenarioTests
 	}
 
 	/// <summary>A server stand-in of the test's own, on a data folder seeded with an account (password "secret") holding a published and a backed-up scenario.
-	/// Null when the tests share the server of UNITY_HOSTS, which is not seeded.</summary>
+	/// </summary>
 	static Process StartSeeded(string email, out string url, out string data)
 	{
 		url = data = null;
-		if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_HOSTS"))) return null;
 		data = Path.Combine(Path.GetTempPath(), "sc-seeded-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(data);
 		string hash = Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes("00secret")));
@@ -80,7 +79,6 @@ public class ServerScenarioTests
 	{
 		string email = Guid.NewGuid().ToString("N") + "@test.example";
 		using var server = StartSeeded(email, out string url, out string data);
-		if (server == null) return;
 		using var app = new App { Hosts = "s.scenarios.example=" + url };
 		string output;
 		try
@@ -102,7 +100,6 @@ public class ServerScenarioTests
 	{
 		string email = Guid.NewGuid().ToString("N") + "@test.example";
 		using var server = StartSeeded(email, out string url, out string data);
-		if (server == null) return;
 		using var app = new App { Hosts = "s.scenarios.example=" + url };
 		string output, stored;
 		try
@@ -163,5 +160,16 @@ public class ServerScenarioTests
 		Assert.Contains("-- opened LogInWindow", Step(output, "call RegisterWindow.ClickLogIn"));
 		Assert.Contains("-- opened RegisterWindow", Step(output, "call CreateMenuWindow.ClickBackup"));
 		Assert.Equal("", app.ErrorLines());
+	}
+
+	[Fact]
+	public void OfflinePublishAndBackupSayThereIsNoInternet()
+	{
+		using var app = new App();
+		app.Env["UNITY_OFFLINE"] = "1";
+		string output = app.Run("call MainMenuWindow.ClickShare", "call ShareMenuWindow.ClickPublish", "call NoInternetWindow.ClickClose",
+			"call ShareMenuWindow.ClickHome", "call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickBackup");
+		Assert.Contains("-- opened NoInternetWindow", Step(output, "call ShareMenuWindow.ClickPublish"));
+		Assert.Contains("-- opened NoInternetWindow", Step(output, "call CreateMenuWindow.ClickBackup"));
 	}
 }
