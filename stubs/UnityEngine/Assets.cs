@@ -29,10 +29,7 @@ namespace UnityEngine
 
 		public Color[] GetPixels() { return pixels.Select(p => (Color)p).ToArray(); }
 		public void SetPixels(Color[] colors) { pixels = colors.Select(c => (Color32)c).ToArray(); }
-		public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
-		public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
 
 		public bool Reinitialize(int width, int height)
 		{
@@ -110,7 +107,6 @@ namespace UnityEngine
 		readonly string content;
 		public TextAsset(string text) { content = text; }
 		public string text { get { return content; } }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(content); } }
 	}
 
 	public class AudioClip : Object

@@ -1,5 +1,5 @@
 // Stands in for the Unity engine: Component, Behaviour and MonoBehaviour with their lifecycle
-// (Awake, OnEnable, Start, Update, OnDisable, OnDestroy), coroutines and Invoke.
+// (Awake, OnEnable, Start, Update, OnDisable, OnDestroy), coroutines and CancelInvoke.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,12 +15,10 @@ namespace UnityEngine
 		public Transform transform { get { return gameObjectInternal.transform; } }
 		public override string name { get { return gameObjectInternal.name; } set { gameObjectInternal.name = value; } }
 
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -116,25 +114,13 @@ namespace UnityEngine
 			coroutines.Remove(routine);
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (var co in coroutines.ToArray())
-				if (co.routine == routine) StopCoroutine(co);
-		}
-
 		public void StopAllCoroutines()
 		{
 			foreach (var co in coroutines.ToArray()) co.Stop();
 			coroutines.Clear();
 		}
 
-		public void Invoke(string methodName, float time)
-		{
-			PlayerLoop.After(time, () => { if (this) CallByName(methodName, null); }, this, methodName);
-		}
-
-		public void CancelInvoke() { PlayerLoop.Cancel(this, null); }
-		public void CancelInvoke(string methodName) { PlayerLoop.Cancel(this, methodName); }
+		public void CancelInvoke() { PlayerLoop.Cancel(this); }
 
 		/// <summary>Calls a method by name with no argument or with the one given, as SendMessage does.</summary>
 		internal bool CallByName(string methodName, object value)
@@ -156,7 +142,5 @@ namespace UnityEngine
 			}
 			return false;
 		}
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class Animator : Behaviour
@@ -39,7 +38,6 @@ namespace UnityEngine
 	{
 		public float alpha = 1f;
 		public bool interactable = true;
-		public bool blocksRaycasts = true;
 	}
 
 	public class Collider2D : Behaviour

@@ -16,18 +16,14 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-	public abstract class CustomYieldInstruction : IEnumerator
+	public abstract class CustomYieldInstruction
 	{
 		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
 	}
 
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour owner;
-		internal readonly IEnumerator routine;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		object waitingOn;
 		Coroutine waiter;
@@ -39,7 +35,6 @@ namespace UnityEngine
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
-			this.routine = routine;
 			stack.Push(routine);
 		}
 
@@ -92,19 +87,19 @@ namespace UnityEngine
 		static readonly List<Behaviour> behaviours = new List<Behaviour>();
 		static readonly List<Timer> timers = new List<Timer>();
 
-		class Timer { public float at; public Action action; public object owner; public string name; }
+		class Timer { public float at; public Action action; public object owner; }
 
 		internal static void Register(Behaviour b) { behaviours.Add(b); }
 		internal static void Unregister(Behaviour b) { behaviours.Remove(b); }
 
-		internal static void After(float seconds, Action action, object owner = null, string name = null)
+		internal static void After(float seconds, Action action, object owner = null)
 		{
-			timers.Add(new Timer { at = Time.time + seconds, action = action, owner = owner, name = name });
+			timers.Add(new Timer { at = Time.time + seconds, action = action, owner = owner });
 		}
 
-		internal static void Cancel(object owner, string name)
+		internal static void Cancel(object owner)
 		{
-			timers.RemoveAll(t => t.owner == owner && (name == null || t.name == name));
+			timers.RemoveAll(t => t.owner == owner);
 		}
 
 		internal static void Guard(Behaviour b, Action action)
@@ -158,12 +153,6 @@ namespace UnityEngine
 
 		/// <summary>Lets a host say that a component is still at work (a tween running, say).</summary>
 		public static Func<MonoBehaviour, bool> Busy;
-
-		/// <summary>Runs frames until nothing is due within the horizon, or the frame limit is reached.</summary>
-		public static void RunUntilIdle(float horizon = 5f, int maxFrames = 100000)
-		{
-			for (int i = 0; i < maxFrames && IsBusy(horizon); i++) Frame();
-		}
 
 		/// <summary>Runs frames for that much simulated time.</summary>
 		public static void Run(float seconds)

@@ -136,6 +136,8 @@ namespace UnityEngine
 			return null;
 		}
 
+		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			bool found = false;

@@ -59,7 +59,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>A request that is answered before the constructor returns; as in Unity, `yield return www` goes on only in a later frame.</summary>
-	public class WWW : CustomYieldInstruction, IDisposable
+	public class WWW : CustomYieldInstruction
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 		readonly int frame = Time.frameCount;
@@ -68,7 +68,6 @@ namespace UnityEngine
 		public string error { get; private set; }
 		public byte[] bytes { get; private set; }
 		public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
-		public bool isDone { get { return true; } }
 		public override bool keepWaiting { get { return Time.frameCount <= frame; } }
 
 		public WWW(string url) : this(url, null, null) { }
@@ -119,8 +118,6 @@ namespace UnityEngine
 
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
 		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
-
-		public void Dispose() { }
 	}
 
 	public static class JsonUtility

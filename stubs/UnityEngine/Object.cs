@@ -16,8 +16,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
-		public int GetInstanceID() { return instanceId; }
-
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static implicit operator bool(Object o) { return !IsNull(o); }
@@ -57,19 +55,9 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null, false); }
 
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return Instantiate(original, parent, false); }
-
 		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
 		{
 			return (T)Clone(original, parent);
-		}
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			var copy = (T)Clone(original, null);
-			if (copy is GameObject g) g.transform.position = position;
-			else if (copy is Component c) c.transform.position = position;
-			return copy;
 		}
 
 		public static Object Instantiate(Object original) { return Clone(original, null); }

@@ -26,10 +26,6 @@ namespace UnityEngine
 
 		public Vector3 TransformPoint(Vector3 p) { return position + p; }
 
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild(int index) { return children[index]; }
-
 		public void SetParent(Transform p) { SetParent(p, true); }
 
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -47,8 +43,6 @@ namespace UnityEngine
 			if (p != null) p.children.Add(this);
 		}
 
-		public int GetSiblingIndex() { return parentInternal == null ? 0 : parentInternal.children.IndexOf(this); }
-
 		public void SetSiblingIndex(int index)
 		{
 			if (parentInternal == null) return;
@@ -58,7 +52,6 @@ namespace UnityEngine
 		}
 
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
 		public Transform Find(string path)
 		{
@@ -79,11 +72,7 @@ namespace UnityEngine
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta;
-		public Vector2 anchoredPosition;
 		public Vector2 anchorMin;
 		public Vector2 anchorMax;
-		public Vector2 pivot = new Vector2(0.5f, 0.5f);
-
-		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
 	}
 }

@@ -3,9 +3,7 @@ namespace UnityEngine.EventSystems
 {
 	public abstract class AbstractEventData
 	{
-		protected bool m_Used;
-
-		public virtual void Use() { m_Used = true; }
+		public virtual void Use() { }
 	}
 
 	public class BaseEventData : AbstractEventData
