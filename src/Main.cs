@@ -69,6 +69,12 @@ public static class SceneStart
 			label.SetActive(true);
 			chooseIcon.tabLabels.Add(label.GetComponent<TMPro.TextMeshProUGUI>());
 		}
+		// The editors that step through their items with a quick fade have an animator controller on the window; the
+		// other windows fade in and out by iTween.
+		foreach (var w in new[] { "UIScenarioEditor_CountryCore_Window", "UIScenarioEditor_WorldRouteCore_Window", "UIScenarioEditor_GovActionCore_Window", "UIScenarioEditor_TechCore_Window", "UIScenarioEditor_EventCore_Window" }) {
+			var window = (GameObject)Resources.Load("UI/Windows/" + w);
+			window.GetComponent<ScenarioCreatorWindow>().animator = window.AddComponent<Animator>();
+		}
 		EventEditorPrefabs();
 		Create<ScenarioCreator>("ScenarioCreator");
 		return Player.Run(holder.transform, input, output);

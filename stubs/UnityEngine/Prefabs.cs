@@ -3,7 +3,8 @@
 // GameObject type get an object of that type named after the field: a child, or, for an item
 // prefab (a field named ...Pfb or ...Prefab, which the code hands to Instantiate), an inactive
 // template of its own. As in Unity, serialized arrays, lists, strings and [Serializable] class
-// fields are never null, and art that is missing is blank.
+// fields are never null, and art that is missing is blank. An Animator field stays empty: the start
+// gives an animator controller to the prefabs that have one.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -73,7 +74,8 @@ namespace UnityEngine
 			if (ft == typeof(Sprite)) return Sprite.Blank(name);
 			if (ft == typeof(Texture2D) || ft == typeof(Texture)) return new Texture2D(4, 4) { name = name };
 			if (ft == typeof(Material) || ft == typeof(Font) || ft == typeof(AudioClip)) { var o = (Object)Activator.CreateInstance(ft); o.name = name; return o; }
-			if (ft == typeof(Animator) && owner != null) return owner.GetComponent<Animator>() ?? owner.AddComponent<Animator>();
+			// An animator controller is the prefab's own choice: the start gives one to the windows that have it.
+			if (ft == typeof(Animator)) return null;
 			bool isObject = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft);
 			if (isObject && owner != null && depth < 4 && !ft.IsAbstract)
 			{
