@@ -15,10 +15,10 @@ public class DiseaseLabTests
 	static string[] SaveAs(string window, string name) => new[] { "call " + window + ".ClickMenu", "call UIScenarioEditor_Options_Window.ClickSave",
 		"type filenameIpt " + name, "call UIScenarioEditor_SaveAs_Window.ClickSave" };
 
-	static string[] Steps(params IEnumerable<string>[] parts) => parts.SelectMany(p => p).ToArray();
+	internal static string[] Steps(params IEnumerable<string>[] parts) => parts.SelectMany(p => p).ToArray();
 
 	/// <summary>What the program printed for the n-th run of that command.</summary>
-	static string Step(string output, string command, int n = 1)
+	internal static string Step(string output, string command, int n = 1)
 	{
 		int i = -1;
 		for (int k = 0; k < n; k++)
@@ -30,7 +30,7 @@ public class DiseaseLabTests
 		return end < 0 ? output.Substring(i) : output.Substring(i, end - i);
 	}
 
-	static string Saved(App app, string name, string file) => File.ReadAllText(Path.Combine(app.Files, "scenarios", name, file));
+	internal static string Saved(App app, string name, string file) => File.ReadAllText(Path.Combine(app.Files, "scenarios", name, file));
 
 	[Fact]
 	public void LabTemplateAndStartingStatsAreSavedAndReopened()

@@ -1,3 +1,5 @@
+using static DiseaseLabTests;
+
 /// <summary>The scenario information lab and its icons, driven as a user does.</summary>
 public class ScenarioInfoTests
 {
@@ -9,23 +11,6 @@ public class ScenarioInfoTests
 
 	static string[] SaveAs(string name) => new[] { "call UIScenarioEditor_LabCore_Window.ClickMenu", "call UIScenarioEditor_Options_Window.ClickSave",
 		"type filenameIpt " + name, "call UIScenarioEditor_SaveAs_Window.ClickSave", "call ScenarioSavedConfirmationWindow.ClickOK" };
-
-	static string[] Steps(params IEnumerable<string>[] parts) => parts.SelectMany(p => p).ToArray();
-
-	/// <summary>What the program printed for the n-th run of that command.</summary>
-	static string Step(string output, string command, int n = 1)
-	{
-		int i = -1;
-		for (int k = 0; k < n; k++)
-		{
-			i = output.IndexOf("> " + command + "\n", i + 1);
-			Assert.True(i >= 0, command + " was not run " + n + " times\n" + output);
-		}
-		int end = output.IndexOf("\n> ", i + 1);
-		return end < 0 ? output.Substring(i) : output.Substring(i, end - i);
-	}
-
-	static string Saved(App app, string name, string file) => File.ReadAllText(Path.Combine(app.Files, "scenarios", name, file));
 
 	[Fact]
 	public void EachKindOfValueIsEditedSavedAndReopened()
