@@ -38,6 +38,8 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return this; } }
 
+		public int layer { get; set; }
+
 		public bool activeSelf { get { return activeSelfInternal; } }
 
 		public bool activeInHierarchy

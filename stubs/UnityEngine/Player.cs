@@ -15,7 +15,7 @@ namespace UnityEngine
 	{
 		static Transform screenRoot;
 
-		/// <summary>Commands: call Type[#N].Method [arg], click PATH, type PATH TEXT, toggle PATH on|off, select PATH N (the N-th button under PATH), wait SECONDS, pick FILE, pause on|off (the app goes to the background or comes back), show, quit.
+		/// <summary>Commands: call Type[#N].Method [arg], click PATH [X Y], type PATH TEXT, toggle PATH on|off, select PATH N (the N-th button under PATH), wait SECONDS, pick FILE, pause on|off (the app goes to the background or comes back), show, quit.
 		/// Runs the scene whose windows are the children of screenRoot, with the commands read from input, printing to output. Returns the exit code.</summary>
 		public static int Run(Transform windows, TextReader input, TextWriter output)
 		{
@@ -69,9 +69,15 @@ namespace UnityEngine
 				case "pause": PlayerLoop.Pause(rest == "on"); break;
 				case "click":
 					{
-						// A tap: the pointer goes down on the object (a button or any pointer handler, e.g. a grid tile), then clicks.
+						// A tap: the pointer goes down on the object (a button or any pointer handler, e.g. a grid tile), then clicks;
+						// `click PATH X Y` taps that point of it (from its position).
+						var parts = rest.Split(' ');
+						float x = 0, y = 0;
+						bool point = parts.Length > 2 && float.TryParse(parts[parts.Length - 2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out x)
+							&& float.TryParse(parts[parts.Length - 1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out y);
+						if (point) rest = string.Join(" ", parts, 0, parts.Length - 2);
 						var go = FindObject(rest, o => o.GetComponents<EventSystems.IPointerClickHandler>().Length + o.GetComponents<EventSystems.IPointerDownHandler>().Length > 0);
-						var e = new EventSystems.PointerEventData();
+						var e = new EventSystems.PointerEventData { position = go.transform.TransformPoint(new Vector2(x, y)) };
 						foreach (var h in go.GetComponents<EventSystems.IPointerDownHandler>()) h.OnPointerDown(e);
 						foreach (var h in go.GetComponents<EventSystems.IPointerClickHandler>()) h.OnPointerClick(e);
 						break;
