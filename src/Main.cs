@@ -45,10 +45,27 @@ public static class SceneStart
 			cm.eventIcons = new[] { "popup_disease", "popup_news" }.Concat(Enumerable.Range(1, 2).Select(i => "event_icon_" + i)).Select(Sprite.Blank).ToList();
 		});
 		Create<CountryMap>("CountryMap", map => {
-			// One render a master country: the block heads ("id:") of the master country file.
+			// One render a master country: the block heads ("id:") of the master country file. The map's art is absent: each
+			// is a blank box on the WorldMap layer, in a row along the map, with its default and selected materials.
+			var materials = new[] { new Material { name = "countryDefault" }, new Material { name = "countrySelected" } };
+			int place = 0;
 			foreach (string line in File.ReadAllLines(Path.Combine(Resources.Folder, "World/countries.txt")).Where(l => l.EndsWith(":") && !l.StartsWith(" ")))
-				new GameObject(line.TrimEnd(':'), typeof(Renderer), typeof(CountryRender)).transform.SetParent(map.transform);
+			{
+				var render = new GameObject(line.TrimEnd(':'), typeof(Renderer), typeof(CountryRender), typeof(BoxCollider));
+				render.transform.SetParent(map.transform);
+				render.transform.position = new Vector3(300 * place++, 0, 0);
+				render.layer = LayerMask.NameToLayer("WorldMap");
+				render.GetComponent<BoxCollider>().size = new Vector3(200, 200, 1);
+				render.GetComponent<CountryRender>().defaultMat = render.GetComponent<Renderer>().sharedMaterial = materials[0];
+				render.GetComponent<CountryRender>().selectedMat = materials[1];
+			}
+			// Its camera (the scene's one) looks at the map from in front; the markers of a tap's probes (the point and two
+			// rings of eight around it) start hidden.
+			map.mainCam.transform.position = new Vector3(0, 0, -10);
+			map.tapObjs = Enumerable.Range(1, 17).Select(i => new GameObject("tap" + i)).Select(tap => { tap.SetActive(false); tap.transform.SetParent(map.transform); return tap.transform; }).ToArray();
 		});
+		// A tap on the world map window's map goes to the country map.
+		((GameObject)Resources.Load("UI/Windows/UIScenarioEditor_WorldMap_Window")).GetComponent<UIScenarioEditor_WorldMap_Window>().mapGrp.AddComponent<CountryImage>();
 		// The publish and backup windows' slots: the three entries that a page shows (displayAmount).
 		foreach (var window in new[] { "PublishScenarioWindow", "BackupScenarioWindow" }.Select(w => ((GameObject)Resources.Load("UI/Windows/" + w)).GetComponent<PublishScenarioWindow>()))
 			for (int i = 0; i < 3; i++) {

@@ -48,6 +48,20 @@ public class WorldLabTests
 	}
 
 	[Fact]
+	public void TappingACountryOnTheMapShowsIt()
+	{
+		using var app = new App();
+		// The start's placeholders lie in a row from the screen's centre rightwards, 300 pixels apart: arvania, belmora, corvia.
+		string screen = app.Run(NewScenarioWorldLab.Concat(new[] {
+			"call UIScenarioEditor_WorldLab_Window.ClickCountries", "click mapGrp 1560 540", "click mapGrp 1260 540", "click mapGrp 960 900",
+		}).ToArray());
+		Assert.Equal("", app.ErrorLines());
+		Assert.Contains("currentCountryLbl: \"Corvia\"", After(screen, "click mapGrp 1560 540"));
+		Assert.Contains("currentCountryLbl: \"Belmora\"", After(screen, "click mapGrp 960 900"));
+		Assert.DoesNotContain("\n! ", After(screen, "click mapGrp 1560 540"));
+	}
+
+	[Fact]
 	public void CountryEditsAreSavedAndComeBack()
 	{
 		using var app = new App();
