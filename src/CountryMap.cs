@@ -94,8 +94,8 @@ public class CountryMap : MonoBehaviour {
                 rad += angle;
             }
 
-            // The first time this is true is ctr 8, which ends the loop as a miss since MAX_GROUP
-            // is 2; with the first ring from ctr 1 to 7, at most 9 probes are made.
+            // True at ctr 8 and 16: each ends a ring, and the second ends the loop as a miss since
+            // MAX_GROUP is 2; with the rings from ctr 1 to 8 and 9 to 16, at most 17 probes are made.
             if (ctr > 1 && (ctr + 1) % 8 == 1)
             {
                 groupCtr++;
