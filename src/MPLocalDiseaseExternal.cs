@@ -19,12 +19,6 @@ public class MPLocalDiseaseExternal
     [DllImport("PlagueExternalMP")]
     public static extern int LandTransfer(IntPtr d, IntPtr ld, IntPtr c, IntPtr nld, IntPtr nc, int landRoutesMult);
 
-    [DllImport("PlagueExternalMP")]
-    public static extern int AirTransfer(IntPtr d, IntPtr sourceLd, IntPtr sourceC, IntPtr destinationLd, IntPtr destinationC);
-
-    [DllImport("PlagueExternalMP")]
-    public static extern int SeaTransfer(IntPtr d, IntPtr sourceLd, IntPtr sourceC, IntPtr destinationLd, IntPtr destinationC);
-
     //////////// LocalDiseaseTest ///////////////
     public static void LocalDiseaseTest(MPLocalDiseaseData ld)
     {
@@ -69,40 +63,6 @@ public class MPLocalDiseaseExternal
         GCHandle pinner4 = GCHandle.Alloc(nld, GCHandleType.Pinned);
         GCHandle pinner5 = GCHandle.Alloc(nc, GCHandleType.Pinned);
         int ret = LandTransfer(pinner.AddrOfPinnedObject(), pinner2.AddrOfPinnedObject(), pinner3.AddrOfPinnedObject(), pinner4.AddrOfPinnedObject(), pinner5.AddrOfPinnedObject(), landRoutesMult);
-        pinner.Free();
-        pinner2.Free();
-        pinner3.Free();
-        pinner4.Free();
-        pinner5.Free();
-        return ret > 0;
-    }
-
-    //////////// AirTransfer ///////////////
-    public static bool AirTransfer(MPDiseaseData d, MPLocalDiseaseData sourceLd, MPCountryData sourceC, MPLocalDiseaseData destinationLd, MPCountryData destinationC)
-    {
-        GCHandle pinner = GCHandle.Alloc(d, GCHandleType.Pinned);
-        GCHandle pinner2 = GCHandle.Alloc(sourceLd, GCHandleType.Pinned);
-        GCHandle pinner3 = GCHandle.Alloc(sourceC, GCHandleType.Pinned);
-        GCHandle pinner4 = GCHandle.Alloc(destinationLd, GCHandleType.Pinned);
-        GCHandle pinner5 = GCHandle.Alloc(destinationC, GCHandleType.Pinned);
-        int ret = AirTransfer(pinner.AddrOfPinnedObject(), pinner2.AddrOfPinnedObject(), pinner3.AddrOfPinnedObject(), pinner4.AddrOfPinnedObject(), pinner5.AddrOfPinnedObject());
-        pinner.Free();
-        pinner2.Free();
-        pinner3.Free();
-        pinner4.Free();
-        pinner5.Free();
-        return ret > 0;
-    }
-
-    //////////// SeaTransfer ///////////////
-    public static bool SeaTransfer(MPDiseaseData d, MPLocalDiseaseData sourceLd, MPCountryData sourceC, MPLocalDiseaseData destinationLd, MPCountryData destinationC)
-    {
-        GCHandle pinner = GCHandle.Alloc(d, GCHandleType.Pinned);
-        GCHandle pinner2 = GCHandle.Alloc(sourceLd, GCHandleType.Pinned);
-        GCHandle pinner3 = GCHandle.Alloc(sourceC, GCHandleType.Pinned);
-        GCHandle pinner4 = GCHandle.Alloc(destinationLd, GCHandleType.Pinned);
-        GCHandle pinner5 = GCHandle.Alloc(destinationC, GCHandleType.Pinned);
-        int ret = SeaTransfer(pinner.AddrOfPinnedObject(), pinner2.AddrOfPinnedObject(), pinner3.AddrOfPinnedObject(), pinner4.AddrOfPinnedObject(), pinner5.AddrOfPinnedObject());
         pinner.Free();
         pinner2.Free();
         pinner3.Free();
