@@ -82,7 +82,8 @@ public class RegisterWindow : ScenarioCreatorWindow
             CloseSelf();
         } else {
             WindowManager.instance.OpenWindow<LogInWindow>(new LogInWindowParams {
-                nextAction = param.nextAction
+                nextAction = param.nextAction,
+                closeFunc = param.closeFunc
             }, 0);
         }
     }

@@ -47,9 +47,12 @@ public class AccountTests
 		Assert.Contains("-- opened RegisterConfirmEmailWindow", output);
 		Assert.Contains("\"username\":\"newbie\"", Post(Url(server) + "/account/login", ("email", email), ("password", "secret")));
 
-		output = Step(app.Run(register), "call RegisterWindow.ClickRegister");
-		Assert.Contains("mainLbl: \"this email is already registered\"", output);
-		Assert.DoesNotContain("RegisterConfirmEmailWindow", output);
+		output = app.Run(register.Concat(new[] { "call AccountAlertWindow.ClickClose", "call RegisterWindow.ClickLogIn", "type emailIpt " + email,
+			"type passwordIpt secret", "call LogInWindow.ClickLogIn" }).ToArray());
+		Assert.Contains("mainLbl: \"this email is already registered\"", Step(output, "call RegisterWindow.ClickRegister"));
+		Assert.DoesNotContain("RegisterConfirmEmailWindow", Step(output, "call RegisterWindow.ClickRegister"));
+		// Logged in from the register window, the settings show the user.
+		Assert.Contains("profileLbl: \"Logged in as newbie\"", Step(output, "call LogInWindow.ClickLogIn"));
 		Assert.Equal("", app.ErrorLines());
 	}
 
@@ -85,6 +88,14 @@ public class AccountTests
 
 		output = Step(app.Run("call MainMenuWindow.ClickSettings"), "call MainMenuWindow.ClickSettings");
 		Assert.Contains("profileLbl: \"Logged in as tester\"", output);
+		Assert.Equal("", app.ErrorLines());
+	}
+
+	[Fact]
+	public void LogInWithTheServerUnreachableSaysSo()
+	{
+		using var app = new App { Hosts = "s.scenarios.example=http://127.0.0.1:1" };
+		Assert.Contains("-- opened AccountAlertWindow", Step(app.Run(LogIn("nobody@test.example").Take(5).ToArray()), "call LogInWindow.ClickLogIn"));
 		Assert.Equal("", app.ErrorLines());
 	}
 

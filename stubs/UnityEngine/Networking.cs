@@ -137,7 +137,7 @@ namespace UnityEngine
 			return new System.Text.Json.JsonSerializerOptions { IncludeFields = true, TypeInfoResolver = resolver };
 		}
 
-		public static T FromJson<T>(string json) { return System.Text.Json.JsonSerializer.Deserialize<T>(json, options); }
+		public static T FromJson<T>(string json) { return string.IsNullOrEmpty(json) ? default(T) : System.Text.Json.JsonSerializer.Deserialize<T>(json, options); }
 		public static string ToJson(object obj) { return System.Text.Json.JsonSerializer.Serialize(obj, obj.GetType(), options); }
 	}
 }
