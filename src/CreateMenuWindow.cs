@@ -51,11 +51,9 @@ public class CreateMenuWindow : ScenarioCreatorWindow
             }
             else
             {
-                // NextAction has no Backup value, so Publish is passed as the follow-up action
-                // after registering.
                 WindowManager.instance.OpenWindowOverlay<RegisterWindow>(new RegisterWindowParams()
                 {
-                    nextAction = ShareMenuWindow.NextAction.Publish
+                    nextAction = ShareMenuWindow.NextAction.BackUp
                 });
             }
         }

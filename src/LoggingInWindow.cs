@@ -40,6 +40,7 @@ public class LoggingInWindow : ScenarioCreatorWindow
                 ScenarioCreator.instance.GoToPublishScenarioScreen();
                 break;
             case ShareMenuWindow.NextAction.BackUp:
+                ScenarioCreator.instance.GoToBackupScenarioScreen();
                 break;
             default:
                 WindowManager.instance.CloseWindow();

@@ -153,12 +153,18 @@ public class ServerScenarioTests
 	[Fact]
 	public void LoggedOutPublishAndBackupSendToRegisterThenLogIn()
 	{
-		using var app = new App();
+		using var server = new Server();
+		using var app = new App { Hosts = server.Hosts };
+		string email = NewAccount(server);
+		// Terms agreed on this device, logged out (as when the log-in at start failed).
+		File.WriteAllText(Path.Combine(app.DataPath, "prefs"), "{\"hasAgreedToTerms\":\"i:1\"}");
 		string output = app.Run("call MainMenuWindow.ClickShare", "call ShareMenuWindow.ClickPublish", "call RegisterWindow.ClickLogIn",
-			"call LogInWindow.ClickBack", "call ShareMenuWindow.ClickHome", "call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickBackup");
+			"call LogInWindow.ClickBack", "call ShareMenuWindow.ClickHome", "call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickBackup",
+			"call RegisterWindow.ClickLogIn", "type emailIpt " + email, "type passwordIpt secret", "call LogInWindow.ClickLogIn");
 		Assert.Contains("-- opened RegisterWindow", Step(output, "call ShareMenuWindow.ClickPublish"));
-		Assert.Contains("-- opened LogInWindow", Step(output, "call RegisterWindow.ClickLogIn"));
+		Assert.Contains("-- opened LogInWindow", Step(output, "call RegisterWindow.ClickLogIn", true));
 		Assert.Contains("-- opened RegisterWindow", Step(output, "call CreateMenuWindow.ClickBackup"));
+		Assert.Contains("-- opened BackupScenarioWindow", Step(output, "call LogInWindow.ClickLogIn"));
 		Assert.Equal("", app.ErrorLines());
 	}
 
