@@ -35,16 +35,16 @@ public class AudioToggle : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Either button flips the state; neither forces a fixed value.
+	/// The on button sets the state on, the off button sets it off.
 	/// </summary>
 	public void DoClickOn() {
-		Toggle(!isOn);
+		Toggle(true);
 		// inform listeners
 		if (onToggle != null) onToggle(isOn);
 	}
 
 	public void DoClickOff() {
-		Toggle(!isOn);
+		Toggle(false);
 		// inform listeners
 		if (onToggle != null) onToggle(isOn);
 	}

@@ -9,7 +9,7 @@ public class MerchWindow : ScenarioCreatorWindow
     }
 
     public void ClickGetIt() {
-        
+        UnityEngine.Application.OpenURL("https://studio.example/merch");
     }
 
     public void ClickClose() {

@@ -21,8 +21,9 @@ public class SettingsTests
 		Assert.Contains("\"isMusicOn\":\"i:0\"", Prefs(app));
 		Assert.Contains("\"isAutoSaveOn\":\"i:0\"", Prefs(app));
 
-		// Either button flips the switch, so from the kept state (off) each click turns it on.
-		app.Run("call MainMenuWindow.ClickSettings", "call AudioToggle#1.DoClickOn", "call AudioToggle#2.DoClickOn", "call AudioToggle#3.DoClickOn");
+		// Off keeps a switch off, and On sets it on, pressed twice too.
+		app.Run("call MainMenuWindow.ClickSettings", "call AudioToggle#1.DoClickOff", "call AudioToggle#1.DoClickOn", "call AudioToggle#2.DoClickOn",
+			"call AudioToggle#3.DoClickOn", "call AudioToggle#3.DoClickOn");
 		Assert.Contains("\"isSoundOn\":\"i:1\"", Prefs(app));
 		Assert.Contains("\"isMusicOn\":\"i:1\"", Prefs(app));
 		Assert.Contains("\"isAutoSaveOn\":\"i:1\"", Prefs(app));
@@ -51,11 +52,12 @@ public class SettingsTests
 		using var app = new App();
 		string output = app.Run("call MainMenuWindow.ClickAbout", "call AboutWindow.ClickContact", "call AboutWindow.ClickRateUs", "call AboutWindow.ClickFacebook",
 			"call AboutWindow.ClickTwitter", "call AboutWindow.ClickTerms", "call TermsWindow.ClickClose", "call AboutWindow.ClickClose",
-			"call MainMenuWindow.ClickFlag", "call FlagWindow.ClickGetItNow", "call FlagWindow.ClickClose", "call MainMenuWindow.ClickMerch", "call MerchWindow.ClickClose");
+			"call MainMenuWindow.ClickFlag", "call FlagWindow.ClickGetItNow", "call FlagWindow.ClickClose", "call MainMenuWindow.ClickMerch", "call MerchWindow.ClickGetIt", "call MerchWindow.ClickClose");
 		Assert.Contains("OpenURL: mailto:support@studio.example?subject=Android%20Scenario%20Creator", output);
 		Assert.Contains("OpenURL: market://details?id=com.talleria.scenariocreator", output);
 		Assert.Contains("OpenURL: https://www.facebook.com/ExampleStudio/", output);
 		Assert.Contains("OpenURL: https://twitter.com/ExampleStudio", output);
+		Assert.Contains("OpenURL: https://studio.example/merch", Step(output, "call MerchWindow.ClickGetIt"));
 		Assert.Contains("OpenURL: market://details?id=com.example.scenariogame", Step(output, "call FlagWindow.ClickGetItNow"));
 		string terms = Step(output, "call AboutWindow.ClickTerms");
 		Assert.Contains("bodyLbl: \"By using the scenario creator you agree to these terms.", terms);
