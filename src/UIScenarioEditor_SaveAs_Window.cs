@@ -164,6 +164,6 @@ public class UIScenarioEditor_SaveAs_Window : ScenarioCreatorWindow
 
     public void ClickTooltip()
     {
-        WindowManager.instance.OpenWindowOverlay<TooltipWindow>(new TooltipWindowParams() { message = "Help_SCM_Scenario_SaveAs" });
+        WindowManager.instance.OpenWindowOverlay<TooltipWindow>(new TooltipWindowParams() { message = CLocalisationManager.GetText("Help_SCM_Scenario_SaveAs") });
     }
 }

@@ -167,7 +167,7 @@ public class WindowManager : MonoBehaviour
 		if(historyStack.Count > 0)
 			historyStack.Pop();
 		//get the previous window
-		WindowAction prev = historyStack.Count > 0 ? historyStack.Pop() : null;
+		WindowAction prev = historyStack.Count > 0 ? historyStack.Peek() : null;
 		if(prev != null)
 		{
 			if(currentWindow != null)

@@ -82,10 +82,13 @@ public class LocalScenarioTests
 		Assert.True(File.Exists(Scenario(app, "Alpha", "govactions_standard.txt")));
 		Assert.False(File.Exists(Scenario(app, "Alpha", "countries.txt")));
 
-		// Save As keeping the scenario's own name saves its edits there.
-		app.Run(SelectOnly.Concat(new[] { "call LoadScenarioWindow.ClickLoad", "call UIScenarioEditor_Home_Window.ClickEventsLab", Menu,
-			"call UIScenarioEditor_Options_Window.ClickSaveAs", "call UIScenarioEditor_SaveAs_Window.ClickSave" }).ToArray());
+		// Save As keeping the scenario's own name saves its edits there; from a lab, a second Save As returns to that lab too.
+		string[] saveAs = { "call UIScenarioEditor_EventsLab_Window.ClickMenu", "call UIScenarioEditor_Options_Window.ClickSaveAs", "call UIScenarioEditor_SaveAs_Window.ClickSave",
+			"call ScenarioSavedConfirmationWindow.ClickOK" };
+		output = app.Run(SelectOnly.Concat(new[] { "call LoadScenarioWindow.ClickLoad", "call UIScenarioEditor_Home_Window.ClickEventsLab", "call UIScenarioEditor_Home_Window.ClickEventsLab" })
+			.Concat(saveAs).Concat(saveAs).ToArray());
 		Assert.True(File.Exists(Scenario(app, "Alpha", "events.txt")));
+		Assert.Contains("-- opened UIScenarioEditor_EventsLab_Window", Step(output, "call ScenarioSavedConfirmationWindow.ClickOK"));
 		Assert.Equal("", app.ErrorLines());
 	}
 
@@ -93,7 +96,9 @@ public class LocalScenarioTests
 	public void SaveAsHidesSaveForAnEmptyName()
 	{
 		using var app = new App();
-		string output = app.Run(Create, CreateNew, Menu, "call UIScenarioEditor_Options_Window.ClickSaveAs", "type filenameIpt", "type filenameIpt Beta");
+		string output = app.Run(Create, CreateNew, Menu, "call UIScenarioEditor_Options_Window.ClickSaveAs", "call UIScenarioEditor_SaveAs_Window.ClickTooltip",
+			"call TooltipWindow.ClickClose", "type filenameIpt", "type filenameIpt Beta");
+		Assert.Contains("messageLbl: \"Help: scenario save as.\"", Step(output, "call UIScenarioEditor_SaveAs_Window.ClickTooltip"));
 		Assert.DoesNotContain("saveBtn", Step(output, "type filenameIpt"));
 		Assert.Contains("saveBtn", Step(output, "type filenameIpt Beta"));
 	}
