@@ -267,14 +267,13 @@ public class CountryData
     }
 
     /// <summary>
-    /// Turning the toggle on clears the extended text; turning it off restores the master country's
+    /// Turning the toggle on keeps the extended text; turning it off restores the master country's
     /// text, looked up by id.
     /// </summary>
     void DescriptionToggle_onChanged(Property obj)
     {
         if (descriptionToggle.value)
         {
-            extendedDescription.SetValue(string.Empty);
             return;
         }
 

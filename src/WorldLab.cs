@@ -352,9 +352,7 @@ public class WorldLab : Lab
         {
             if (!text.StartsWith("#"))
             {
-                // Splits on every colon and keeps only the second part, so a value containing a
-                // colon is cut short.
-                string[] array = text.Split(':');
+                string[] array = text.Split(new[] { ':' }, 2);
                 string key = array[0].Trim();
                 if (array.Length == 1)
                 {
@@ -407,6 +405,11 @@ public class WorldLab : Lab
             randomCountry.id.ImportValue(CountryData.RANDOM_COUNTRY_ID);
             randomCountry.Init();
             randomCountry.title.ImportValue("Random");
+        }
+        else
+        {
+            // The toggle is not saved: it is on when the extended description differs from the built-in country's.
+            worldLab.countries.ForEach(c => c.descriptionToggle.value = c.extendedDescription.value != FindCountry(c.id.value).extendedDescription.value);
         }
 
         // Update the master country references for quicker lookup.
