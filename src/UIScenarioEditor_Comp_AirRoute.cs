@@ -39,7 +39,7 @@ public class UIScenarioEditor_Comp_AirRoute : UIScenarioEditor_CompCore
         // currentCountry must be one of the route's two endpoints; whichever endpoint is not
         // current becomes the focus.
         focusCountry = airRoute.country1.id.value == currentCountry.id.value ? airRoute.country2 : airRoute.country1;
-        selectionLbl.text = focusCountry != null ? CLocalisationManager.GetText(focusCountry.title.value, true) : string.Empty;
+        selectionLbl.text = focusCountry != null ? CLocalisationManager.GetText((ScenarioCreator.instance.currentScenario.worldLab.FindCountryById(focusCountry.id.value) ?? focusCountry).title.value, true) : string.Empty;
 
 		daysIpt.text = airRoute.days.ToString();
     }

@@ -52,7 +52,7 @@ public class UIScenarioEditor_Comp_SeaRoute : UIScenarioEditor_CompCore
 		// Shows the route's other end, which is country2 when the current country is country1 and
 		// country1 otherwise.
 		CountryData country = (seaRoute.country1.id.value == currentCountry.id.value) ? seaRoute.country2 : seaRoute.country1;
-		titleLbl.text = (country == null) ? string.Empty : CLocalisationManager.GetText(country.title.value);
+		titleLbl.text = (country == null) ? string.Empty : CLocalisationManager.GetText(ScenarioCreator.instance.currentScenario.worldLab.FindCountryById(country.id.value).title.value);
 		
 		bool isOn = seaRoute.isOn;
 		on_offInd.SetActive(!isOn);

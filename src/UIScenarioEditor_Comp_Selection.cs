@@ -60,7 +60,7 @@ public class UIScenarioEditor_Comp_Selection : UIScenarioEditor_CompCore
 			// shown as it is.
 			if (property.value != null && property.value.Length > 0)
 			{
-				selectionLbl.text = CLocalisationManager.GetText(WorldLab.FindCountry(property.value).title.value, true);
+				selectionLbl.text = CLocalisationManager.GetText((ScenarioCreator.instance.currentScenario.worldLab?.FindCountryById(property.value) ?? WorldLab.FindCountry(property.value)).title.value, true);
 			}
 			else
 			{

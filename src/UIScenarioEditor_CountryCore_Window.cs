@@ -192,9 +192,10 @@ public class UIScenarioEditor_CountryCore_Window : ScenarioCreatorWindow
 
 	public void ClickBack()
 	{
+		ScenarioCreator.instance.currentScenario.worldLab.SortCountries();
 		WindowManager.instance.OpenWindow<UIScenarioEditor_WorldMap_Window>(new UIScenarioEditor_WorldMap_WindowParams(){
 			worldLabSubType = param.subType,
-			currentCountryIndex = param.countryIndex,
+			currentCountryIndex = ScenarioCreator.instance.currentScenario.worldLab.GetCountryIndex(currentCountry),
 			viewType = param.viewType
 		}, -1);
 	}
