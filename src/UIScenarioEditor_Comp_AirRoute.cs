@@ -59,6 +59,7 @@ public class UIScenarioEditor_Comp_AirRoute : UIScenarioEditor_CompCore
 		if (int.TryParse(text, out days))
 		{
 			airRoute.days = days;
+			ScenarioCreator.instance.currentScenario.SetDirty();
 		}
 		Refresh();
 	}

@@ -55,6 +55,7 @@ public class UIScenarioEditor_Comp_AirRouteSelection_Window : ScenarioCreatorWin
 		} else {
 			param.airRoute.country1 = countryDict [val];
 		}
+		ScenarioCreator.instance.currentScenario.SetDirty ();
 
 		CloseSelf ();
 	}

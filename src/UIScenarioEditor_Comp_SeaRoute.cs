@@ -80,6 +80,7 @@ public class UIScenarioEditor_Comp_SeaRoute : UIScenarioEditor_CompCore
 		if (Int32.TryParse(text, out val))
 		{
 			seaRoute.days = val;
+			ScenarioCreator.instance.currentScenario.SetDirty();
 		}
 		Refresh();
 	}
@@ -87,6 +88,7 @@ public class UIScenarioEditor_Comp_SeaRoute : UIScenarioEditor_CompCore
 	public void DoClickOn()
 	{
 		seaRoute.isOn = true;
+		ScenarioCreator.instance.currentScenario.SetDirty();
 		Refresh();
 		// The on and off clicks raise the change event, but editing the days does not.
 		TriggerOnChange();
@@ -96,6 +98,7 @@ public class UIScenarioEditor_Comp_SeaRoute : UIScenarioEditor_CompCore
 	public void DoClickOff()
 	{
 		seaRoute.isOn = false;
+		ScenarioCreator.instance.currentScenario.SetDirty();
 		Refresh();
 		TriggerOnChange();
 	}

@@ -105,6 +105,7 @@ public class UIScenarioEditor_WorldRouteCore_Window : ScenarioCreatorWindow
 	private void ComponentItem_onDelete(UIScenarioEditor_Comp_AirRoute airRouteItem)
 	{
 		ScenarioCreator.instance.currentScenario.worldLab.RemoveAirRoute(airRouteItem.airRoute);
+		ScenarioCreator.instance.currentScenario.SetDirty();
 		RedrawComponents();
 	}
 
@@ -237,6 +238,7 @@ public class UIScenarioEditor_WorldRouteCore_Window : ScenarioCreatorWindow
 	public void ClickAdd()
 	{
 		ScenarioCreator.instance.currentScenario.worldLab.CreateAirRoute(currentCountry, null);
+		ScenarioCreator.instance.currentScenario.SetDirty();
 		RedrawComponents();
 	}
 
