@@ -1,3 +1,5 @@
+using static DiseaseLabTests;
+
 /// <summary>The world lab jobs, from the editor home of a new scenario, through save and reopen.</summary>
 public class WorldLabTests
 {
@@ -20,6 +22,12 @@ public class WorldLabTests
 	};
 
 	static string After(string screen, string command) => screen.Substring(screen.LastIndexOf("> " + command));
+
+	/// <summary>From a route editor: Exit asks before leaving unsaved work; No, then save.</summary>
+	static readonly string[] ExitAsksThenSave = {
+		"call UIScenarioEditor_WorldRouteCore_Window.ClickMenu", "call UIScenarioEditor_Options_Window.ClickExit",
+		"call AlertWindow.ClickNo", "call UIScenarioEditor_Options_Window.ClickSave", "call ScenarioSavedConfirmationWindow.ClickOK",
+	};
 
 	[Fact]
 	public void WorldLabOpensEachSubTypeOnTheMapAndAsksBeforeTurningOff()
@@ -54,27 +62,71 @@ public class WorldLabTests
 		app.Run(NewScenarioWorldLab.Concat(new[] {
 			"call UIScenarioEditor_WorldLab_Window.ClickCountries",
 			"call UIScenarioEditor_WorldMap_Window.ClickEdit",
-			"type itemHolder/Text(Clone)/textIpt Arvland",
+			"type itemHolder/Text(Clone)/textIpt Arvland: North",
 			"type itemHolder/Long(Clone)/textIpt 43000000",
 			"call UIScenarioEditor_CountryCore_Window.ClickNextCountry",
 			"type itemHolder/Integer(Clone)/textIpt 350",
 			"call UIScenarioEditor_CountryMenuButton#3.Click",
+			"call UIScenarioEditor_Comp_Toggle.DoClickOn",
+			"type itemHolder/LongText(Clone)#2/textIpt Harbour city...",
 		}).Concat(SaveAs("UIScenarioEditor_CountryCore_Window", "Countries")).ToArray());
 		Assert.Equal("", app.ErrorLines());
 		string countries = File.ReadAllText(Path.Combine(app.Files, "scenarios/Countries/countries.txt"));
-		Assert.Contains("arvania:\n name:Arvland\n airport:1\n original_population:43000000\n", countries.Replace("\r", ""));
-		Assert.Contains(" medical_budget:350\n", countries.Substring(countries.IndexOf("belmora:")).Replace("\r", ""));
+		Assert.Contains("arvania:\n name:Arvland: North\n airport:1\n original_population:43000000\n", countries.Replace("\r", ""));
+		string belmoraSaved = countries.Substring(countries.IndexOf("belmora:")).Replace("\r", "");
+		Assert.Contains(" medical_budget:350\n", belmoraSaved);
+		Assert.Contains(" country_description_extended:Harbour city...\n", belmoraSaved);
 
+		// Belmora's own extended description shows with its toggle on, switching it on keeps it, and it is saved again unchanged.
 		string screen = app.Run(ReopenWorldLab.Concat(new[] {
 			"call UIScenarioEditor_WorldLab_Window.ClickCountries",
 			"call UIScenarioEditor_WorldMap_Window.ClickScrollCountryNext",
 			"call UIScenarioEditor_WorldMap_Window.ClickEdit",
+			"call UIScenarioEditor_CountryMenuButton#3.Click",
+			"call UIScenarioEditor_Comp_Toggle.DoClickOn",
+			"call UIScenarioEditor_CountryCore_Window.ClickMenu", "call UIScenarioEditor_Options_Window.ClickSave",
 		}).ToArray());
 		Assert.Equal("", app.ErrorLines());
-		Assert.Contains("countryItemPfb(Clone)#1/mainLbl: \"Arvland\"", screen);
-		string belmora = After(screen, "call UIScenarioEditor_WorldMap_Window.ClickEdit");
+		Assert.Contains("countryItemPfb(Clone)#1/mainLbl: \"Arvland: North\"", screen);
+		string belmora = Step(screen, "call UIScenarioEditor_WorldMap_Window.ClickEdit");
 		Assert.Contains("titleLbl: \"Belmora\"", belmora);
 		Assert.Contains("itemHolder/Integer(Clone)/textIpt: input \"350\"", belmora);
+		Assert.Contains("LongText(Clone)#2/textIpt: input \"Harbour city...\"", Step(screen, "call UIScenarioEditor_CountryMenuButton#3.Click"));
+		Assert.Contains("LongText(Clone)#2/textIpt: input \"Harbour city...\"", Step(screen, "call UIScenarioEditor_Comp_Toggle.DoClickOn"));
+		Assert.Equal(countries, File.ReadAllText(Path.Combine(app.Files, "scenarios/Countries/countries.txt")));
+	}
+
+	[Fact]
+	public void ARenamedCountryStaysCurrentAndShowsItsNewNameInRoutesAndAsStartCountry()
+	{
+		using var app = new App();
+		string screen = app.Run(NewScenarioWorldLab.Concat(new[] {
+			"call UIScenarioEditor_WorldLab_Window.ClickCountries",
+			"call UIScenarioEditor_WorldMap_Window.ClickEdit",
+			"type itemHolder/Text(Clone)/textIpt Zentia",
+			"call UIScenarioEditor_CountryCore_Window.ClickBack",
+			"call UIScenarioEditor_WorldMap_Window.ClickBack",
+			// Corvia's air routes, then its sea routes.
+			"call UIScenarioEditor_WorldLab_Window.ClickAirRoutes",
+			"call UIScenarioEditor_WorldMap_Window.ClickScrollCountryNext",
+			"call UIScenarioEditor_WorldMap_Window.ClickEdit",
+			"call UIScenarioEditor_WorldRouteCore_Window.ClickBack",
+			"call UIScenarioEditor_WorldMap_Window.ClickBack",
+			"call UIScenarioEditor_WorldLab_Window.ClickSeaRoutes",
+			"call UIScenarioEditor_WorldMap_Window.ClickScrollCountryNext",
+			"call UIScenarioEditor_WorldMap_Window.ClickEdit",
+			"call UIScenarioEditor_WorldRouteCore_Window.ClickBack",
+			"call UIScenarioEditor_WorldMap_Window.ClickBack",
+			"call UIScenarioEditor_WorldLab_Window.ClickBack",
+			"call UIScenarioEditor_Home_Window.ClickScenarioData", "call UIScenarioEditor_ScenarioData_Window.ClickScenarioData",
+			"call UIScenarioEditor_LabMenuButton#4.Click", "call UIScenarioEditor_Comp_Toggle.DoClickOn",
+			"call UIScenarioEditor_Comp_Selection.ClickChange", "call UIScenarioEditor_SelectionItem#3.Click",
+		}).ToArray());
+		Assert.Equal("", app.ErrorLines());
+		Assert.Contains("currentCountryLbl: \"Zentia\"", Step(screen, "call UIScenarioEditor_CountryCore_Window.ClickBack"));
+		Assert.Contains("AirRoute(Clone)/selectionLbl: \"Zentia\"", Step(screen, "call UIScenarioEditor_WorldMap_Window.ClickEdit", 2));
+		Assert.Contains("SeaRoute(Clone)#1/titleLbl: \"Zentia\"", Step(screen, "call UIScenarioEditor_WorldMap_Window.ClickEdit", 3));
+		Assert.Contains("Selection(Clone)/selectionLbl: \"Zentia\"", Step(screen, "call UIScenarioEditor_SelectionItem#3.Click"));
 	}
 
 	[Fact]
@@ -120,5 +172,17 @@ public class WorldLabTests
 		string arvaniaSea = After(screen, "call UIScenarioEditor_WorldMap_Window.ClickEdit");
 		Assert.Contains("itemHolder/SeaRoute(Clone)/titleLbl: \"Corvia\"", arvaniaSea);
 		Assert.DoesNotContain("daysIpt", arvaniaSea);
+
+		// Each route edit asks before Exit leaves it unsaved.
+		screen = app.Run(Steps(ReopenWorldLab, new[] { "call UIScenarioEditor_WorldLab_Window.ClickSeaRoutes", "call UIScenarioEditor_WorldMap_Window.ClickEdit",
+			"call UIScenarioEditor_Comp_SeaRoute.DoClickOn" }, ExitAsksThenSave, new[] { "type itemHolder/SeaRoute(Clone)/daysIpt 6" }, ExitAsksThenSave,
+			new[] { "call UIScenarioEditor_Comp_SeaRoute.DoClickOff" }, ExitAsksThenSave, new[] { "call UIScenarioEditor_WorldRouteCore_Window.ClickBack",
+			"call UIScenarioEditor_WorldMap_Window.ClickBack", "call UIScenarioEditor_WorldLab_Window.ClickAirRoutes", "call UIScenarioEditor_WorldMap_Window.ClickEdit",
+			"type itemHolder/AirRoute(Clone)/daysIpt 3" }, ExitAsksThenSave, new[] { "call UIScenarioEditor_Comp_AirRoute.ClickChange",
+			"call UIScenarioEditor_SelectionItem#3.Click" }, ExitAsksThenSave, new[] { "call UIScenarioEditor_WorldRouteCore_Window.ClickAdd" }, ExitAsksThenSave,
+			new[] { "call UIScenarioEditor_Comp_AirRoute#1.ClickDelete" }, ExitAsksThenSave));
+		Assert.Equal("", app.ErrorLines());
+		for (int n = 1; n <= 7; n++)
+			Assert.Contains("messageLbl: \"Close without saving?\"", Step(screen, "call UIScenarioEditor_Options_Window.ClickExit", n));
 	}
 }
