@@ -33,9 +33,9 @@ public class UIScenarioEditor_Comp_Float : UIScenarioEditor_CompCore
 	public override void Refresh()
 	{
 		titleLbl.text = CLocalisationManager.GetText(property.textId);
-		// Prints with many decimals and then strips trailing zeros and the dot, so 2.5 shows as
-		// "2.5" and 3 shows as "3" with no exponent form.
-		textIpt.text = string.Format("{0:f99}", property.value).TrimEnd('0').TrimEnd('.');
+		// Prints the float's own digits with no trailing zeros and no exponent form, so 0.45 shows
+		// as "0.45", 2.5 as "2.5" and 3 as "3".
+		textIpt.text = property.value.ToString("0." + new string('#', 99));
 	}
 
 	private void OnEndEdit(string text)
