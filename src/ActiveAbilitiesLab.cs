@@ -148,8 +148,7 @@ public class ActiveAbilitiesLab : Lab
                 continue;
             }
 
-            // Only split[1] is used, so any text after a second ':' in a value is dropped.
-            string[] split = line.Split(':');
+            string[] split = line.Split(new char[] { ':' }, 2);
             string prop = split[0].Trim();
 
             if (split.Length == 1)

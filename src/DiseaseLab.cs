@@ -479,9 +479,7 @@ public class DiseaseLab : Lab
                 continue;   
             }
             
-            // Only the text between the first and second colon is used as the value. Anything
-            // after a second colon is dropped.
-            string[] stringParams = s.Split(':');
+            string[] stringParams = s.Split(new char[] { ':' }, 2);
             string param = stringParams[0].Trim();
             if(param.StartsWith("#")) continue;
             

@@ -169,9 +169,7 @@ public class GovActionsLabCore : Lab
 				continue;
 			}
 
-			// Only the text before the second ':' is read as the value, so values containing ':'
-			// are cut short.
-			string[] parts = line.Split(':');
+			string[] parts = line.Split(new char[] { ':' }, 2);
 			string key = parts[0].Trim();
 			if (parts.Length == 1)
 			{

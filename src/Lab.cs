@@ -29,15 +29,15 @@ public abstract class Lab
     }
 
     /// <summary>
-    /// Reads "key:value" lines; lines without ':' are skipped and text after a second ':' is
-    /// dropped.
+    /// Reads "key:value" lines; lines without ':' are skipped and the value is everything after the
+    /// first ':'.
     /// </summary>
     public virtual void Import(string mainContent)
     {
         var lines = CExtraUtils.GetLines(mainContent);
         foreach (string line in lines)
         {
-            string[] parts = line.Split(':');
+            string[] parts = line.Split(new char[] { ':' }, 2);
             if (parts.Length > 1)
             {
                 string key = parts[0].Trim();

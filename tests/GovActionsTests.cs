@@ -19,7 +19,7 @@ public class GovActionsTests
 			"call UIScenarioEditor_GovActionsList_Window.ClickDuplicateGovAction",
 			// The copy is selected: renamed; then the next action gets a trigger priority of 30.
 			"call UIScenarioEditor_GovActionsList_Window.ClickEdit",
-			"type itemHolder/Text(Clone)/textIpt Brain Scans",
+			"type itemHolder/Text(Clone)/textIpt Brain Scans: Phase 2",
 			"call UIScenarioEditor_GovActionCore_Window.ClickNextGovAction",
 			"call UIScenarioEditor_GovActionMenuButton#2.Click",
 			"type itemHolder/Integer(Clone)#1/textIpt 30",
@@ -31,7 +31,7 @@ public class GovActionsTests
 		Assert.Equal("", app.ErrorLines());
 		Assert.Contains("titleLbl: \"City Lockdown Copy\"", After(screen, "call UIScenarioEditor_GovActionCore_Window.ClickNextGovAction"));
 		Assert.Contains("Delete the government action Quarantine Wards?", screen);
-		string[] expected = { "Brain Scan Checks", "Brain Scans", "City Lockdown Copy", "Unnamed Government Action" };
+		string[] expected = { "Brain Scan Checks", "Brain Scans: Phase 2", "City Lockdown Copy", "Unnamed Government Action" };
 		var actions = File.ReadAllText(Path.Combine(app.Files, "scenarios/GovActions/govactions_neurax.txt")).Replace("\r", "")
 			.Split("\n\n", StringSplitOptions.RemoveEmptyEntries).Where(a => a.Contains("action_name:")).ToList();
 		Assert.Equal(expected, actions.Select(a => a.Split("action_name:")[1].Split('\n')[0]));
