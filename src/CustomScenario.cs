@@ -776,9 +776,9 @@ public class CustomScenario
 				}
 			}
 			
-			// aa.txt is written only for NECROA or SIMIAN_FLU scenarios. Other disease types drop
-			// active abilities on save even when the lab exists.
-			if (activeAbilitiesLab != null && (scenarioData.diseaseType.values.Contains(Disease.EDiseaseType.NECROA) || scenarioData.diseaseType.values.Contains(Disease.EDiseaseType.SIMIAN_FLU)))
+			// aa.txt is written for the disease types that have active abilities: NECROA, SIMIAN_FLU
+			// and VAMPIRE.
+			if (activeAbilitiesLab != null && (scenarioData.diseaseType.values.Contains(Disease.EDiseaseType.NECROA) || scenarioData.diseaseType.values.Contains(Disease.EDiseaseType.SIMIAN_FLU) || scenarioData.diseaseType.values.Contains(Disease.EDiseaseType.VAMPIRE)))
 			{
 				using (var sw = File.CreateText(directoryInfo.FullName + "/aa.txt"))
 				{
