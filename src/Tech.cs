@@ -25,8 +25,8 @@ public class Tech
 
 	/// <summary>
 	/// Maps a property id to its property. It is filled by InitProperty for every property the
-	/// constructor builds. When several properties share an id, the entry holds the one registered
-	/// last.
+	/// constructor builds. When several properties share an id, the entry holds the one shown for
+	/// the scenario's disease type, else the first.
 	/// </summary>
 	protected Dictionary<string, Property> propertyCache = new Dictionary<string, Property>();
 
@@ -57,10 +57,10 @@ public class Tech
 	public Tech(CustomScenario scenario)
 	{
 		this.scenario = scenario;
-		// Subsection order sets display order and registration order. Ids repeated in later
-		// subsections overwrite earlier ones in propertyCache. For example,
-		// change_to_horde_water_speed appears three times, and its last copy, in the vampire
-		// group, is the one lookups by id return.
+		// Subsection order sets display order and registration order. An id repeated in a later
+		// subsection takes its place in propertyCache only when that copy is shown for the
+		// scenario's disease type. For example, change_to_horde_water_speed appears three times,
+		// and lookups by id return the Necroa, Simian Flu or vampire copy as the disease type shows.
 		subSections.AddRange(new List<LabSubSection>
 		{
 			new LabSubSection
@@ -1267,7 +1267,7 @@ public class Tech
 			LabSubSection labSubSection = subSections[i];
 			for (int j = 0; j < labSubSection.properties.Count; j++)
 			{
-				InitProperty(labSubSection.properties[j]);
+				InitProperty(labSubSection.properties[j], labSubSection);
 			}
 		}
 		// FindProperty casts to the requested type. An id whose property is of another type throws
@@ -1294,14 +1294,17 @@ public class Tech
 
 	/// <summary>
 	/// Init runs before the scenario is assigned, so Property.Init cannot depend on the scenario.
-	/// The indexer overwrites rather than throws, so duplicate ids are allowed and the last one
-	/// wins.
+	/// Duplicate ids are allowed: a later copy replaces the first only when it and its subsection
+	/// are shown for the scenario's disease type.
 	/// </summary>
-	protected void InitProperty(Property prop)
+	protected void InitProperty(Property prop, LabSubSection labSubSection)
 	{
 		prop.Init();
 		prop.scenario = scenario;
-		propertyCache[prop.id] = prop;
+		if (!propertyCache.ContainsKey(prop.id) || (scenario != null && Requirement.DoesMatch(scenario, labSubSection.properties, labSubSection.showRequirements) && Requirement.DoesMatch(scenario, labSubSection.properties, prop.showRequirements)))
+		{
+			propertyCache[prop.id] = prop;
+		}
 	}
 
 	/// <summary>
@@ -1361,8 +1364,8 @@ public class Tech
 	/// <summary>
 	/// Builds a fresh upgrade with the same scenario (the open one for a master upgrade, which has
 	/// none), then copies each property through its export and import form. Properties sharing an
-	/// id all read the source property held in propertyCache for that id, which is the last one
-	/// registered.
+	/// id all read the source property held in propertyCache for that id, the one shown for the
+	/// scenario's disease type.
 	/// </summary>
 	public Tech Clone()
 	{
