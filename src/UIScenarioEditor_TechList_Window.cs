@@ -46,7 +46,12 @@ public class UIScenarioEditor_TechList_Window : ScenarioCreatorWindow
     #region callbacks
     void TechItem_onClick(UIScenarioEditor_TechItem tech)
     {
-
+        WindowManager.instance.OpenWindow<UIScenarioEditor_TechCore_Window>(new UIScenarioEditor_TechCore_WindowParams
+        {
+            techIndex = ScenarioCreator.instance.currentScenario.diseaseLab.GetTechIndex(param.techType, tech.tech),
+            techList = param.techList,
+            techType = param.techType
+        }, 0);
     }
     #endregion
 
@@ -76,6 +81,7 @@ public class UIScenarioEditor_TechList_Window : ScenarioCreatorWindow
     {
         Tech newTech = ScenarioCreator.instance.currentScenario.diseaseLab.CreateNewTech(param.techType);
 
+        DrawTechs();
         TechItem_onClick(techItems[techItems.Count - 1]);
     }
 
