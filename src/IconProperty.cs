@@ -122,8 +122,7 @@ public class IconProperty : Property
             append = "_" + UnityEngine.Random.Range(0, 9999999);
         }
         
-        this.texture = texture;
-        SetValue(scanFilename + append + extension);
+        SetValue(scanFilename + append + extension, texture);
     }
 
     public void Reset()
@@ -171,8 +170,18 @@ public class IconProperty : Property
 
     public override void SetValue(string val)
     {
+        SetValue(val, null);
+    }
+
+    /// <summary>
+    /// Sets the value with the texture that is its picture; a null texture is found from the value
+    /// when it is next asked for.
+    /// </summary>
+    public void SetValue(string val, Texture2D texture)
+    {
         previousValue = value;
         value = val;
+        this.texture = texture;
         OnUpdated();
     }
 
