@@ -33,8 +33,10 @@ public class UIScenarioEditor_ChooseIcon_Window : ScenarioCreatorWindow
 	public Button uploadBtn;
 
 	private UIScenarioEditor_ChooseIcon_WindowParams param;
-	private string originalIconName;
-	private Texture2D originalTexture;
+	private IconProperty[] originalIcons;
+	private string[] originalIconNames;
+	private Texture2D[] originalTextures;
+	private string originalHexType;
 	private UIScenarioEditor_IconHolder selectedIcon;
 	private UIScenarioEditor_ChooseIcon_Window.TechSubType currentTechSubType;
 	private TechHex previewHex;
@@ -345,9 +347,12 @@ public class UIScenarioEditor_ChooseIcon_Window : ScenarioCreatorWindow
 	// protected
 	protected override IEnumerator ProcessOpen (WindowParams parameters, int dir) {
 		param = parameters as UIScenarioEditor_ChooseIcon_WindowParams;
-		if (param.iconProperty != null) {
-			// Kept so Cancel can restore it. Tech fields have no such snapshot.
-			originalIconName = param.iconProperty.value;
+		// Kept so Cancel can restore them: the icon property, or the tech's icons and hex colour.
+		originalIcons = param.iconProperty != null ? new IconProperty[] { param.iconProperty } : new IconProperty[] { param.tech.baseGraphic, param.tech.graphicOverlay, param.tech.techOverlay };
+		originalIconNames = Array.ConvertAll (originalIcons, icon => icon.value);
+		originalTextures = Array.ConvertAll (originalIcons, icon => icon.texture);
+		if (param.tech != null) {
+			originalHexType = param.tech.hexType.value;
 		}
 
 		InitTabs ();
@@ -366,9 +371,11 @@ public class UIScenarioEditor_ChooseIcon_Window : ScenarioCreatorWindow
 
 	// button action
 	public void ClickCancel () {
-		// Only a plain icon property is reverted. Tech edits were written on click and stay.
-		if (param.iconProperty != null) {
-			param.iconProperty.SetValue (originalIconName);
+		for (int i = 0; i < originalIcons.Length; i ++) {
+			originalIcons [i].SetValue (originalIconNames [i], originalTextures [i]);
+		}
+		if (param.tech != null) {
+			param.tech.hexType.SetValue (originalHexType);
 		}
 		CloseSelf ();
 	}
