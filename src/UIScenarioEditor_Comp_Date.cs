@@ -42,7 +42,7 @@ public class UIScenarioEditor_Comp_Date : UIScenarioEditor_CompCore
         int.TryParse(text, out num);
         try
         {
-            property.value = new DateTime(property.value.Year, property.value.Month, num);
+            property.SetValue(new DateTime(property.value.Year, property.value.Month, num));
         }
         catch (Exception)
         {
@@ -55,8 +55,8 @@ public class UIScenarioEditor_Comp_Date : UIScenarioEditor_CompCore
         text = text.Trim();
         int num = 0;
         int.TryParse(text, out num);
-        // The month is clamped to 1..12. The old day can still be invalid for the new month, e.g.
-        // 31 moved to month 2, and then the date stays unchanged.
+        // The month is clamped to 1..12, and SetMonth clamps the day to its length, e.g. 31 moved to
+        // month 2 gives 28 or 29.
         if (num < 1)
         {
             num = 1;
@@ -65,13 +65,7 @@ public class UIScenarioEditor_Comp_Date : UIScenarioEditor_CompCore
         {
             num = 12;
         }
-        try
-        {
-            property.value = new DateTime(property.value.Year, num, property.value.Day);
-        }
-        catch (Exception)
-        {
-        }
+        property.SetMonth((Game.Month)num);
         Refresh();
     }
 
@@ -92,7 +86,7 @@ public class UIScenarioEditor_Comp_Date : UIScenarioEditor_CompCore
         // Text that does not parse gives year 0, which DateTime rejects, so the old date is kept.
         try
         {
-            property.value = new DateTime(num, property.value.Month, property.value.Day);
+            property.SetValue(new DateTime(num, property.value.Month, property.value.Day));
         }
         catch (Exception)
         {
