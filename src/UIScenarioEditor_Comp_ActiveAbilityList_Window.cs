@@ -62,6 +62,7 @@ public class UIScenarioEditor_Comp_ActiveAbilityList_Window : ScenarioCreatorWin
 
 	private void Item_onClick (int index, string val) {
 		param.selected.Clear ();
+		ScenarioCreator.instance.currentScenario.SetDirty ();
 		// "None" carries an empty id, so the list is left empty.
 		if (val.Length > 0) {
 			param.selected.Add (val);

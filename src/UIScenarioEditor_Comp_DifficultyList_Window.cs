@@ -44,6 +44,7 @@ public class UIScenarioEditor_Comp_DifficultyList_Window : ScenarioCreatorWindow
 	/// </summary>
 	private void Item_onClick (int index, string val) {
 		Difficulty difficulty = EnumUtil.ParseEnum<Difficulty> (val);
+		ScenarioCreator.instance.currentScenario.SetDirty ();
 		if (param.selected.Contains (difficulty)) {
 			param.selected.Remove (difficulty);
 		} else {
