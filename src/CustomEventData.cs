@@ -361,15 +361,12 @@ public class CustomEventData
 
     /// <summary>
     /// Creates a new event with default values, then copies every property value from this one by
-    /// id, so the copy also gets this event's title.
+    /// id and the conditions and outcomes; the copy's title and name get " Copy".
     /// </summary>
     public CustomEventData Clone()
     {
         var newEvent = new CustomEventData(scenario);
 
-        // This suffix is overwritten when the title property is set below, since the title
-        // handler resets the name.
-        newEvent.customEvent.name += UnityEngine.Random.Range(0, 999999);
   		var sectionCount = newEvent.subSections.Count;
         for (int i = 0; i < sectionCount; i++)
         {
@@ -382,6 +379,8 @@ public class CustomEventData
                 property.SetValue(existProp.GetExportValue(true));
             }
         }
+        newEvent.title.SetValue(newEvent.title.value + " Copy");
+        UIScenarioEditor_EventCore_Window.XMLFromTree(newEvent.customEvent, TreeFromXML(this.customEvent));
 
         return newEvent;
     }

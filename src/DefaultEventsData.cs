@@ -93,8 +93,10 @@ public class DefaultEventsData : Lab
     {
         if (isOn)
         {
-            // Repeated "on" events add the id again, and Remove drops only one copy per call.
-            this.currentDefaultEvents.Add(id);
+            if (!this.currentDefaultEvents.Contains(id))
+            {
+                this.currentDefaultEvents.Add(id);
+            }
         }
         else
         {

@@ -84,26 +84,31 @@ public class EventsTests
 	public void EventsLabSwitchesDefaultEventsAndAddsDuplicatesAndDeletesEvents()
 	{
 		using var app = new App();
-		string output = app.Run(Commands(NewScenarioEventsLab, Add, Edit, "type textIpt Alpha", Back, Add, Edit, "type textIpt Beta", Back,
+		string output = app.Run(Commands(NewScenarioEventsLab, Add, Edit, "type textIpt Alpha", Conditions, AddBlock, Outcomes, AddBlock, Back, Add, Edit, "type textIpt Beta", Back,
 			"call UIScenarioEditor_EventItem#1.Click", "call UIScenarioEditor_EventsList_Window.ClickDuplicateEvent",
 			"call UIScenarioEditor_EventItem#3.Click", "call UIScenarioEditor_EventsList_Window.ClickDeleteEvent", "call AlertWindow.ClickYes",
 			"call UIScenarioEditor_EventsList_Window.ClickDeleteAllEvents", "call AlertWindow.ClickNo",
 			"call UIScenarioEditor_EventsList_Window.ClickBack", "call UIScenarioEditor_EventsLab_Window.ClickDefaultEvents",
+			"call UIScenarioEditor_Comp_Toggle#1.DoClickOn", "call UIScenarioEditor_Comp_Toggle#1.DoClickOff",
 			"call UIScenarioEditor_Comp_Toggle#2.DoClickOff", "call UIScenarioEditor_Comp_Toggle#4.DoClickOff", "call UIScenarioEditor_Comp_Toggle#4.DoClickOn",
 			SaveAs("UIScenarioEditor_LabCore_Window", "Lab")));
-		Assert.Contains("UIScenarioEditor_EventItem(Clone)#2/mainLbl: \"Alpha\"", Step(output, "call UIScenarioEditor_EventsList_Window.ClickDuplicateEvent"));
+		Assert.Contains("UIScenarioEditor_EventItem(Clone)#2/mainLbl: \"Alpha Copy\"", Step(output, "call UIScenarioEditor_EventsList_Window.ClickDuplicateEvent"));
 		Assert.DoesNotContain("Beta", Step(output, "call AlertWindow.ClickYes"));
 		Assert.Contains("UIScenarioEditor_EventItem(Clone)#2", Step(output, "call AlertWindow.ClickNo"));
-		Assert.Contains("scen_default_events:general_narrative,tutorial,nature,human,disease,transmission,symptom_combos,cure", File.ReadAllText(Path.Combine(app.Files, "scenarios", "Lab", "scenario.txt")));
-		Assert.Equal(2, EventsFile(app, "Lab").Split("<GameEvent Name=\"Alpha\"").Length - 1);
+		Assert.Contains("scen_default_events:tutorial,nature,human,disease,transmission,symptom_combos,cure", File.ReadAllText(Path.Combine(app.Files, "scenarios", "Lab", "scenario.txt")));
+		// The copy has its own name and the original's condition and outcome.
+		string Event(string name) => EventsFile(app, "Lab").Split("<GameEvent Name=\"" + name + "\"")[1].Split("</GameEvent>")[0];
+		Assert.Contains("<Conditions>", Event("Alpha Copy"));
+		Assert.Contains("<Outcome LogicalOp=\"ALWAYS\">", Event("Alpha Copy"));
+		Assert.Equal(Event("Alpha"), Event("Alpha Copy"));
 
 		// Reopened and saved again, the scenario keeps both.
 		output = app.Run(Commands(ReopenEventsList, "call UIScenarioEditor_EventsList_Window.ClickMenu", "call UIScenarioEditor_Options_Window.ClickSave"));
 		Assert.Contains("UIScenarioEditor_EventItem(Clone)#1/mainLbl: \"Alpha\"", output);
-		Assert.Contains("UIScenarioEditor_EventItem(Clone)#2/mainLbl: \"Alpha\"", output);
+		Assert.Contains("UIScenarioEditor_EventItem(Clone)#2/mainLbl: \"Alpha Copy\"", output);
 		Assert.Contains("mainLbl: \"Scenario saved.\"", Step(output, "call UIScenarioEditor_Options_Window.ClickSave"));
-		Assert.Contains("scen_default_events:general_narrative,tutorial,nature,human,disease,transmission,symptom_combos,cure", File.ReadAllText(Path.Combine(app.Files, "scenarios", "Lab", "scenario.txt")));
-		Assert.Equal(2, EventsFile(app, "Lab").Split("<GameEvent Name=\"Alpha\"").Length - 1);
+		Assert.Contains("scen_default_events:tutorial,nature,human,disease,transmission,symptom_combos,cure", File.ReadAllText(Path.Combine(app.Files, "scenarios", "Lab", "scenario.txt")));
+		Assert.Equal(Event("Alpha"), Event("Alpha Copy"));
 		Assert.Equal("", app.ErrorLines());
 	}
 
