@@ -272,9 +272,7 @@ public class Block : MonoBehaviour
         // never holds a destroyed block.
         if (Container.RemoveChild(this))
         {
-            // This always resets the event core window, even when a block was selected through the
-            // condition window.
-            UIScenarioEditor_EventCore_Window.instance.ResetSelectedBlock();
+            GetCurrentWindow().ResetSelectedBlock();
             UnityEngine.GameObject.Destroy(this.gameObject);
         }
     }

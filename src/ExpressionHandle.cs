@@ -58,7 +58,7 @@ public class ExpressionHandle : BlockHandle {
 
 	// Open the appropriate overlay depending on the tree
 	private void OpenExpressionEditor () {
-		OpenEditor (EditorOverlayType.Expression, UIScenarioEditor_EventCore_Window.instance.Scope);
+		OpenEditor (EditorOverlayType.Expression, UIScenarioEditor_Event_Outcome_Condition_Window.instance != null ? UIScenarioEditor_Event_Outcome_Condition_Window.instance.Scope : UIScenarioEditor_EventCore_Window.instance.Scope);
 	}
 
 	//-----------------------------------------------------------------------------------------

@@ -16,7 +16,7 @@ public class IfBlock : OutcomeBlock
 
 	#region Public Fields
 	/// <summary>
-	/// Else is set only through AddElseBlock; else blocks rebuilt from a syntax tree do not set it.
+	/// Else is set by AddElseBlock and when the blocks are rebuilt from a syntax tree.
 	/// </summary>
 	public ElseBlockContainer Elses => elses;
 	public ElseBlock Else { get; private set; }
@@ -85,6 +85,7 @@ public class IfBlock : OutcomeBlock
 			effects.SyntaxTree = value.Find("effects");
 			condition.SyntaxTree = value.Find("condition");
 			elses.SyntaxTree = value.Find("elses");
+			Else = elses.GetComponentInChildren<ElseBlock>(true);
 		}
 	}
 	#endregion

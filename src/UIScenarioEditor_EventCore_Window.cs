@@ -50,7 +50,7 @@ public class UIScenarioEditor_EventCore_Window : ScenarioCreatorWindow, IBlockSe
 	List<UIScenarioEditor_CompCore> components = new List<UIScenarioEditor_CompCore>();
 	Dictionary<CustomEventData.LabSubSection, UIScenarioEditor_EventMenuButton> labMenuDict = new Dictionary<CustomEventData.LabSubSection, UIScenarioEditor_EventMenuButton>();
 
-	CustomEventData currentCustomEvent;
+	public CustomEventData currentCustomEvent;
 	int eventChange;
 
 	public ExpressionMenu.Scope Scope;

@@ -344,9 +344,9 @@ public class UIScenarioEditor_Event_Outcome_Condition_Window : HandleEditorOverl
 
         Scope = param.Scope;
 
-        // Always edits the first event of the lab and shows subsections 1 and 2, which start on
+        // Edits the event open in the event editor and shows subsections 1 and 2, which start on
         // the first of these.
-        currentCustomEvent = ScenarioCreator.instance.currentScenario.eventsLab.events[0];
+        currentCustomEvent = UIScenarioEditor_EventCore_Window.instance.currentCustomEvent;
         availableSubSections.Add(currentCustomEvent.subSections[1]);
         availableSubSections.Add(currentCustomEvent.subSections[2]);
         currentLabSubSection = availableSubSections[0];
@@ -381,7 +381,7 @@ public class UIScenarioEditor_Event_Outcome_Condition_Window : HandleEditorOverl
         }
         else if (currentLabSubSection.id == "UI_Event_Local_Conditions")
         {
-            if (currentCustomEvent.isSimpleMode || !globalConditionsPanel.ElsesValid)
+            if (currentCustomEvent.isSimpleMode || !localConditionsPanel.ElsesValid)
             {
                 localConditionsPanel.ClickedAddAnd();
             }

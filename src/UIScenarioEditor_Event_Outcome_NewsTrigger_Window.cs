@@ -313,12 +313,18 @@ public class UIScenarioEditor_Event_Outcome_NewsTrigger_Window : HandleEditorOve
 	void TriggerPopup_onChanged(Property obj)
     {
 		// Switching the popup off clears its title, text and icon in the outcome. Switching it on
-		// restores nothing.
+		// restores them from the fields.
 		if (!(obj as ToggleProperty).value)
 		{
 			outcomeRoot.popupTitle.text = string.Empty;
 			outcomeRoot.popupMessage.text = string.Empty;
 			outcomeRoot.popupIcon = string.Empty;
+		}
+		else
+		{
+			outcomeRoot.popupTitle.text = currentLab.popupTitle.value;
+			outcomeRoot.popupMessage.text = currentLab.popupText.value;
+			outcomeRoot.popupIcon = currentLab.popupIcon.value;
 		}
     }
 
@@ -327,6 +333,10 @@ public class UIScenarioEditor_Event_Outcome_NewsTrigger_Window : HandleEditorOve
 		if (!(obj as ToggleProperty).value)
 		{
 			outcomeRoot.newsMessage.text = string.Empty;
+		}
+		else
+		{
+			outcomeRoot.newsMessage.text = currentLab.newsContent.value;
 		}
     }
 

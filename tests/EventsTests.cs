@@ -210,11 +210,17 @@ public class EventsTests
 		using var app = new App();
 		string picked = Path.Combine(app.DataPath, "outbreak.png");
 		File.WriteAllBytes(picked, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAgAAAAGCAYAAAD+Bd/7AAAAEklEQVR4nGP4z8DwHx9mGAoKAP3CX6FlCOtUAAAAAElFTkSuQmCC"));
-		string output = app.Run(Commands(NewScenarioEventsLab, Add, Add, Edit, Advanced, Outcomes,
+		const string ConditionAdd = "call UIScenarioEditor_Event_Outcome_Condition_Window.ClickAdd", ConditionDelete = "call UIScenarioEditor_Event_Outcome_Condition_Window.ClickDelete";
+		// the second event of the list, not the first (a simple one)
+		string output = app.Run(Commands(NewScenarioEventsLab, Add, Add, "call UIScenarioEditor_EventItem#2.Click", Edit, Advanced, Outcomes,
 			AddBlock, "call UIScenarioEditor_SelectionItem#2.Click", AddBlock, "call UIScenarioEditor_SelectionItem#3.Click",
 			AddBlock, "call UIScenarioEditor_SelectionItem#4.Click", AddBlock, "call UIScenarioEditor_SelectionItem#1.Click",
-			// the if's condition, in the condition window
-			"toggle container/table/000. Statement 1/condition/handle on", EditBlock, "call UIScenarioEditor_Event_Outcome_Condition_Window.ClickAdd",
+			// the if's condition, in the condition window: two rows, an or joined to the selected first, which is deleted; a local row added and deleted
+			"toggle container/table/000. Statement 1/condition/handle on", EditBlock, ConditionAdd, ConditionAdd, "call UIScenarioEditor_SelectionItem#1.Click",
+			"toggle globalConditionsPanel/container/table/000. Statement 1/selectionHandle/handle on", ConditionAdd, "call UIScenarioEditor_SelectionItem#2.Click",
+			ConditionDelete, "call AlertWindow.ClickYes", "call UIScenarioEditor_EventSubMenuButton#2.Click", ConditionAdd,
+			"toggle localConditionsPanel/container/table/000. Statement 1/selectionHandle/handle on", ConditionDelete, "call AlertWindow.ClickYes",
+			"call UIScenarioEditor_EventSubMenuButton#1.Click",
 			"toggle globalConditionsPanel/container/table/000. Statement 1/selectionHandle/handle on", "call UIScenarioEditor_Event_Outcome_Condition_Window.ClickEdit",
 			"call UIScenarioEditor_SelectionItem#1.Click", "call ExpressionEditorRow#1.ClickChangeVariable", "call UIScenarioEditor_SelectionItem#3.Click", PickInfectivity,
 			"call ExpressionEditorRow#2.ClickChangeVariable", "call UIScenarioEditor_SelectionItem#1.Click", "type literalEditor/input 7",
@@ -222,18 +228,37 @@ public class EventsTests
 			// the if's news popup with an uploaded image
 			"toggle container/table/000. Statement 1/effects/table/000. Statement 1/selectionHandle/handle on", EditBlock, "call UIScenarioEditor_SelectionItem#2.Click",
 			"type Text(Clone)/textIpt Outbreak", "call UIScenarioEditor_Comp_IconSelect.ClickChange", "call UIScenarioEditor_ChooseIcon_Window.ClickUpload", "pick " + picked,
+			"call UIScenarioEditor_Comp_Toggle#1.DoClickOff", "call UIScenarioEditor_Comp_Toggle#1.DoClickOn", "call UIScenarioEditor_LabMenuButton#2.Click",
+			"type LongText(Clone)/textIpt Spreading", "call UIScenarioEditor_Comp_Toggle#1.DoClickOff", "call UIScenarioEditor_Comp_Toggle#1.DoClickOn",
 			"call UIScenarioEditor_Event_Outcome_NewsTrigger_Window.ClickApply",
 			"toggle elses/table/000. Statement 2/effects/table/000. Statement 1/selectionHandle/handle on", Assign(3, "2"),
 			"toggle elses/table/001. Statement 3/effects/table/000. Statement 1/selectionHandle/handle on", Assign(1, "0"),
 			"toggle container/table/003. Statement 4/effects/table/000. Statement 1/selectionHandle/handle on", Assign(2, "1"),
 			SaveAs("UIScenarioEditor_EventCore_Window", "Outcomes")));
 		Assert.Equal("", app.ErrorLines());
+		// the event's own advanced mode asks the second row's type; the or joins the selected row; the local add needs no choice
+		Assert.Contains("-- opened UIScenarioEditor_Comp_Event_SelectConditionType_Window", Step(output, ConditionAdd, ConditionAdd));
+		Assert.Contains("globalConditionsPanel/container/table/000. Statement 1/expressions/subconditions/table/001. Statement 2/description: \"Or\"",
+			Step(output, "call UIScenarioEditor_SelectionItem#2.Click", "toggle globalConditionsPanel/container/table/000. Statement 1/selectionHandle/handle on"));
+		Assert.DoesNotContain("-- opened", Step(output, ConditionAdd));
+		// a deleted row leaves this window with no selection and the event editor with its own
+		string deleted = Step(output, "call AlertWindow.ClickYes");
+		int conditionWindow = deleted.IndexOf("[UIScenarioEditor_Event_Outcome_Condition_Window");
+		Assert.Contains("editBtn: button\n", deleted.Substring(0, conditionWindow));
+		Assert.Contains("deleteBtn: button (off)", deleted.Substring(conditionWindow));
+		// the global panel's picker offers the global variables
+		Assert.Contains("mainLbl: \"Population (3)\"", Step(output, "call UIScenarioEditor_SelectionItem#3.Click", "call ExpressionEditorRow#1.ClickChangeVariable"));
 		string events = EventsFile(app, "Outcomes");
 		Assert.Equal(new[] { "IF", "ELSEIF", "ELSE", "ALWAYS" }, events.Split("LogicalOp=\"").Skip(1).Select(p => p.Substring(0, p.IndexOf('"'))));
 		Assert.Contains("<PopupIcon>outbreak.png</PopupIcon>", events);
+		Assert.Contains("<NewsMessage OnlyIfNotNoticed=\"false\">Spreading<", events);
 		Assert.True(File.Exists(Path.Combine(app.Files, "scenarios", "Outcomes", "outbreak.png")));
 
-		output = app.Run(Commands(ReopenEventsList, "call UIScenarioEditor_EventItem#1.Click", Edit, Outcomes));
+		// Reopened, the if already has its else: another is refused.
+		output = app.Run(Commands(ReopenEventsList, "call UIScenarioEditor_EventItem#2.Click", Edit, Outcomes,
+			"toggle container/table/000. Statement 1/selectionHandle/handle on", AddBlock, "call UIScenarioEditor_SelectionItem#4.Click",
+			"call UIScenarioEditor_EventCore_Window.ClickMenu", "call UIScenarioEditor_Options_Window.ClickSave"));
+		Assert.Equal(new[] { "IF", "ELSEIF", "ELSE", "ALWAYS" }, EventsFile(app, "Outcomes").Split("LogicalOp=\"").Skip(1).Select(p => p.Substring(0, p.IndexOf('"'))));
 		string outcomes = Step(output, Outcomes);
 		Assert.Contains("000. Statement 1/condition/summary: \"Infectivity = 7 and \"", outcomes);
 		Assert.Contains("000. Statement 1/effects/table/000. Statement 1/effect/summary: \"Outbreak\"", outcomes);
