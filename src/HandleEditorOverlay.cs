@@ -87,6 +87,7 @@ public class HandleEditorOverlay : ScenarioCreatorWindow {
 		// The edited tree is written back only on Ok; closing by other routes leaves the handle's
 		// tree as it was.
 		Handle.SyntaxTree = SyntaxTree;
+		ScenarioCreator.instance.currentScenario.SetDirty ();
 		CloseSelf ();
 	}
 		

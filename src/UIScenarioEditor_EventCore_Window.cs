@@ -521,6 +521,7 @@ public class UIScenarioEditor_EventCore_Window : ScenarioCreatorWindow, IBlockSe
 	public void SaveCurrentEvent()
     {
 		XMLFromTree(currentCustomEvent.customEvent, SyntaxTree);
+		ScenarioCreator.instance.currentScenario.SetDirty();
 	}
 
     /// <summary>
@@ -623,24 +624,28 @@ public class UIScenarioEditor_EventCore_Window : ScenarioCreatorWindow, IBlockSe
 				});
 			}
 		}
+        ScenarioCreator.instance.currentScenario.SetDirty();
     }
 
     public void ClickMoveUp()
     {
         if (SelectedBlock != null)
             SelectedBlock.ClickedMoveUp();
+        ScenarioCreator.instance.currentScenario.SetDirty();
     }
 
     public void ClickMoveDown()
     {
         if (SelectedBlock != null)
             SelectedBlock.ClickedMoveDown();
+        ScenarioCreator.instance.currentScenario.SetDirty();
     }
 
     public void ClickDuplicate()
     {
         if (SelectedBlock != null)
             SelectedBlock.ClickedDuplicate();
+        ScenarioCreator.instance.currentScenario.SetDirty();
     }
 
     public void ClickDelete()
@@ -661,6 +666,7 @@ public class UIScenarioEditor_EventCore_Window : ScenarioCreatorWindow, IBlockSe
     private void ConfirmDelete()
     {
     	SelectedBlock.ClickedDelete();
+    	ScenarioCreator.instance.currentScenario.SetDirty();
     }
 
     public void DeleteAll()

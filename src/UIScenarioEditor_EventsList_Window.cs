@@ -146,6 +146,7 @@ public class UIScenarioEditor_EventsList_Window : ScenarioCreatorWindow
 			yesFunc = () =>
 			{
 				ScenarioCreator.instance.currentScenario.eventsLab.DeleteEvent(doomedEvent);
+				ScenarioCreator.instance.currentScenario.SetDirty();
 				DrawEvents();
 				selectedEventItem = null;
 				RefreshButtons();

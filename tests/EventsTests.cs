@@ -311,4 +311,16 @@ public class EventsTests
 		Assert.Contains(saved, EventsFile(app, "Wealth"));
 		Assert.Equal("", app.ErrorLines());
 	}
+
+	[Fact]
+	public void AnEditedEventAndADeletedEventAskBeforeClosingUnsaved()
+	{
+		using var app = new App();
+		string[] Exit = { "call UIScenarioEditor_EventsList_Window.ClickMenu", "call UIScenarioEditor_Options_Window.ClickExit" };
+		string output = app.Run(Commands(NewScenarioEventsLab, Add, SaveAs("UIScenarioEditor_EventsList_Window", "Edits"), Edit, Outcomes, AddBlock, Back, Exit,
+			"call AlertWindow.ClickNo", "call UIScenarioEditor_Options_Window.ClickSave", "call ScenarioSavedConfirmationWindow.ClickOK",
+			"call UIScenarioEditor_EventItem#1.Click", "call UIScenarioEditor_EventsList_Window.ClickDeleteEvent", "call AlertWindow.ClickYes", Exit));
+		Assert.Contains("messageLbl: \"Close without saving?\"", Step(output, Exit[1], Back));
+		Assert.Contains("messageLbl: \"Close without saving?\"", Step(output, Exit[1], "call UIScenarioEditor_EventsList_Window.ClickDeleteEvent"));
+	}
 }
