@@ -84,26 +84,31 @@ public class EventsTests
 	public void EventsLabSwitchesDefaultEventsAndAddsDuplicatesAndDeletesEvents()
 	{
 		using var app = new App();
-		string output = app.Run(Commands(NewScenarioEventsLab, Add, Edit, "type textIpt Alpha", Back, Add, Edit, "type textIpt Beta", Back,
+		string output = app.Run(Commands(NewScenarioEventsLab, Add, Edit, "type textIpt Alpha", Conditions, AddBlock, Outcomes, AddBlock, Back, Add, Edit, "type textIpt Beta", Back,
 			"call UIScenarioEditor_EventItem#1.Click", "call UIScenarioEditor_EventsList_Window.ClickDuplicateEvent",
 			"call UIScenarioEditor_EventItem#3.Click", "call UIScenarioEditor_EventsList_Window.ClickDeleteEvent", "call AlertWindow.ClickYes",
 			"call UIScenarioEditor_EventsList_Window.ClickDeleteAllEvents", "call AlertWindow.ClickNo",
 			"call UIScenarioEditor_EventsList_Window.ClickBack", "call UIScenarioEditor_EventsLab_Window.ClickDefaultEvents",
+			"call UIScenarioEditor_Comp_Toggle#1.DoClickOn", "call UIScenarioEditor_Comp_Toggle#1.DoClickOff",
 			"call UIScenarioEditor_Comp_Toggle#2.DoClickOff", "call UIScenarioEditor_Comp_Toggle#4.DoClickOff", "call UIScenarioEditor_Comp_Toggle#4.DoClickOn",
 			SaveAs("UIScenarioEditor_LabCore_Window", "Lab")));
-		Assert.Contains("UIScenarioEditor_EventItem(Clone)#2/mainLbl: \"Alpha\"", Step(output, "call UIScenarioEditor_EventsList_Window.ClickDuplicateEvent"));
+		Assert.Contains("UIScenarioEditor_EventItem(Clone)#2/mainLbl: \"Alpha Copy\"", Step(output, "call UIScenarioEditor_EventsList_Window.ClickDuplicateEvent"));
 		Assert.DoesNotContain("Beta", Step(output, "call AlertWindow.ClickYes"));
 		Assert.Contains("UIScenarioEditor_EventItem(Clone)#2", Step(output, "call AlertWindow.ClickNo"));
-		Assert.Contains("scen_default_events:general_narrative,tutorial,nature,human,disease,transmission,symptom_combos,cure", File.ReadAllText(Path.Combine(app.Files, "scenarios", "Lab", "scenario.txt")));
-		Assert.Equal(2, EventsFile(app, "Lab").Split("<GameEvent Name=\"Alpha\"").Length - 1);
+		Assert.Contains("scen_default_events:tutorial,nature,human,disease,transmission,symptom_combos,cure", File.ReadAllText(Path.Combine(app.Files, "scenarios", "Lab", "scenario.txt")));
+		// The copy has its own name and the original's condition and outcome.
+		string Event(string name) => EventsFile(app, "Lab").Split("<GameEvent Name=\"" + name + "\"")[1].Split("</GameEvent>")[0];
+		Assert.Contains("<Conditions>", Event("Alpha Copy"));
+		Assert.Contains("<Outcome LogicalOp=\"ALWAYS\">", Event("Alpha Copy"));
+		Assert.Equal(Event("Alpha"), Event("Alpha Copy"));
 
 		// Reopened and saved again, the scenario keeps both.
 		output = app.Run(Commands(ReopenEventsList, "call UIScenarioEditor_EventsList_Window.ClickMenu", "call UIScenarioEditor_Options_Window.ClickSave"));
 		Assert.Contains("UIScenarioEditor_EventItem(Clone)#1/mainLbl: \"Alpha\"", output);
-		Assert.Contains("UIScenarioEditor_EventItem(Clone)#2/mainLbl: \"Alpha\"", output);
+		Assert.Contains("UIScenarioEditor_EventItem(Clone)#2/mainLbl: \"Alpha Copy\"", output);
 		Assert.Contains("mainLbl: \"Scenario saved.\"", Step(output, "call UIScenarioEditor_Options_Window.ClickSave"));
-		Assert.Contains("scen_default_events:general_narrative,tutorial,nature,human,disease,transmission,symptom_combos,cure", File.ReadAllText(Path.Combine(app.Files, "scenarios", "Lab", "scenario.txt")));
-		Assert.Equal(2, EventsFile(app, "Lab").Split("<GameEvent Name=\"Alpha\"").Length - 1);
+		Assert.Contains("scen_default_events:tutorial,nature,human,disease,transmission,symptom_combos,cure", File.ReadAllText(Path.Combine(app.Files, "scenarios", "Lab", "scenario.txt")));
+		Assert.Equal(Event("Alpha"), Event("Alpha Copy"));
 		Assert.Equal("", app.ErrorLines());
 	}
 
@@ -205,11 +210,17 @@ public class EventsTests
 		using var app = new App();
 		string picked = Path.Combine(app.DataPath, "outbreak.png");
 		File.WriteAllBytes(picked, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAgAAAAGCAYAAAD+Bd/7AAAAEklEQVR4nGP4z8DwHx9mGAoKAP3CX6FlCOtUAAAAAElFTkSuQmCC"));
-		string output = app.Run(Commands(NewScenarioEventsLab, Add, Add, Edit, Advanced, Outcomes,
+		const string ConditionAdd = "call UIScenarioEditor_Event_Outcome_Condition_Window.ClickAdd", ConditionDelete = "call UIScenarioEditor_Event_Outcome_Condition_Window.ClickDelete";
+		// the second event of the list, not the first (a simple one)
+		string output = app.Run(Commands(NewScenarioEventsLab, Add, Add, "call UIScenarioEditor_EventItem#2.Click", Edit, Advanced, Outcomes,
 			AddBlock, "call UIScenarioEditor_SelectionItem#2.Click", AddBlock, "call UIScenarioEditor_SelectionItem#3.Click",
 			AddBlock, "call UIScenarioEditor_SelectionItem#4.Click", AddBlock, "call UIScenarioEditor_SelectionItem#1.Click",
-			// the if's condition, in the condition window
-			"toggle container/table/000. Statement 1/condition/handle on", EditBlock, "call UIScenarioEditor_Event_Outcome_Condition_Window.ClickAdd",
+			// the if's condition, in the condition window: two rows, an or joined to the selected first, which is deleted; a local row added and deleted
+			"toggle container/table/000. Statement 1/condition/handle on", EditBlock, ConditionAdd, ConditionAdd, "call UIScenarioEditor_SelectionItem#1.Click",
+			"toggle globalConditionsPanel/container/table/000. Statement 1/selectionHandle/handle on", ConditionAdd, "call UIScenarioEditor_SelectionItem#2.Click",
+			ConditionDelete, "call AlertWindow.ClickYes", "call UIScenarioEditor_EventSubMenuButton#2.Click", ConditionAdd,
+			"toggle localConditionsPanel/container/table/000. Statement 1/selectionHandle/handle on", ConditionDelete, "call AlertWindow.ClickYes",
+			"call UIScenarioEditor_EventSubMenuButton#1.Click",
 			"toggle globalConditionsPanel/container/table/000. Statement 1/selectionHandle/handle on", "call UIScenarioEditor_Event_Outcome_Condition_Window.ClickEdit",
 			"call UIScenarioEditor_SelectionItem#1.Click", "call ExpressionEditorRow#1.ClickChangeVariable", "call UIScenarioEditor_SelectionItem#3.Click", PickInfectivity,
 			"call ExpressionEditorRow#2.ClickChangeVariable", "call UIScenarioEditor_SelectionItem#1.Click", "type literalEditor/input 7",
@@ -217,18 +228,37 @@ public class EventsTests
 			// the if's news popup with an uploaded image
 			"toggle container/table/000. Statement 1/effects/table/000. Statement 1/selectionHandle/handle on", EditBlock, "call UIScenarioEditor_SelectionItem#2.Click",
 			"type Text(Clone)/textIpt Outbreak", "call UIScenarioEditor_Comp_IconSelect.ClickChange", "call UIScenarioEditor_ChooseIcon_Window.ClickUpload", "pick " + picked,
+			"call UIScenarioEditor_Comp_Toggle#1.DoClickOff", "call UIScenarioEditor_Comp_Toggle#1.DoClickOn", "call UIScenarioEditor_LabMenuButton#2.Click",
+			"type LongText(Clone)/textIpt Spreading", "call UIScenarioEditor_Comp_Toggle#1.DoClickOff", "call UIScenarioEditor_Comp_Toggle#1.DoClickOn",
 			"call UIScenarioEditor_Event_Outcome_NewsTrigger_Window.ClickApply",
 			"toggle elses/table/000. Statement 2/effects/table/000. Statement 1/selectionHandle/handle on", Assign(3, "2"),
 			"toggle elses/table/001. Statement 3/effects/table/000. Statement 1/selectionHandle/handle on", Assign(1, "0"),
 			"toggle container/table/003. Statement 4/effects/table/000. Statement 1/selectionHandle/handle on", Assign(2, "1"),
 			SaveAs("UIScenarioEditor_EventCore_Window", "Outcomes")));
 		Assert.Equal("", app.ErrorLines());
+		// the event's own advanced mode asks the second row's type; the or joins the selected row; the local add needs no choice
+		Assert.Contains("-- opened UIScenarioEditor_Comp_Event_SelectConditionType_Window", Step(output, ConditionAdd, ConditionAdd));
+		Assert.Contains("globalConditionsPanel/container/table/000. Statement 1/expressions/subconditions/table/001. Statement 2/description: \"Or\"",
+			Step(output, "call UIScenarioEditor_SelectionItem#2.Click", "toggle globalConditionsPanel/container/table/000. Statement 1/selectionHandle/handle on"));
+		Assert.DoesNotContain("-- opened", Step(output, ConditionAdd));
+		// a deleted row leaves this window with no selection and the event editor with its own
+		string deleted = Step(output, "call AlertWindow.ClickYes");
+		int conditionWindow = deleted.IndexOf("[UIScenarioEditor_Event_Outcome_Condition_Window");
+		Assert.Contains("editBtn: button\n", deleted.Substring(0, conditionWindow));
+		Assert.Contains("deleteBtn: button (off)", deleted.Substring(conditionWindow));
+		// the global panel's picker offers the global variables
+		Assert.Contains("mainLbl: \"Population (3)\"", Step(output, "call UIScenarioEditor_SelectionItem#3.Click", "call ExpressionEditorRow#1.ClickChangeVariable"));
 		string events = EventsFile(app, "Outcomes");
 		Assert.Equal(new[] { "IF", "ELSEIF", "ELSE", "ALWAYS" }, events.Split("LogicalOp=\"").Skip(1).Select(p => p.Substring(0, p.IndexOf('"'))));
 		Assert.Contains("<PopupIcon>outbreak.png</PopupIcon>", events);
+		Assert.Contains("<NewsMessage OnlyIfNotNoticed=\"false\">Spreading<", events);
 		Assert.True(File.Exists(Path.Combine(app.Files, "scenarios", "Outcomes", "outbreak.png")));
 
-		output = app.Run(Commands(ReopenEventsList, "call UIScenarioEditor_EventItem#1.Click", Edit, Outcomes));
+		// Reopened, the if already has its else: another is refused.
+		output = app.Run(Commands(ReopenEventsList, "call UIScenarioEditor_EventItem#2.Click", Edit, Outcomes,
+			"toggle container/table/000. Statement 1/selectionHandle/handle on", AddBlock, "call UIScenarioEditor_SelectionItem#4.Click",
+			"call UIScenarioEditor_EventCore_Window.ClickMenu", "call UIScenarioEditor_Options_Window.ClickSave"));
+		Assert.Equal(new[] { "IF", "ELSEIF", "ELSE", "ALWAYS" }, EventsFile(app, "Outcomes").Split("LogicalOp=\"").Skip(1).Select(p => p.Substring(0, p.IndexOf('"'))));
 		string outcomes = Step(output, Outcomes);
 		Assert.Contains("000. Statement 1/condition/summary: \"Infectivity = 7 and \"", outcomes);
 		Assert.Contains("000. Statement 1/effects/table/000. Statement 1/effect/summary: \"Outbreak\"", outcomes);
@@ -280,5 +310,17 @@ public class EventsTests
 		Assert.Contains("inlineCondition/summary: \"Wealthy Country = True\"", Step(output, "call UIScenarioEditor_EventMenuButton#3.Click"));
 		Assert.Contains(saved, EventsFile(app, "Wealth"));
 		Assert.Equal("", app.ErrorLines());
+	}
+
+	[Fact]
+	public void AnEditedEventAndADeletedEventAskBeforeClosingUnsaved()
+	{
+		using var app = new App();
+		string[] Exit = { "call UIScenarioEditor_EventsList_Window.ClickMenu", "call UIScenarioEditor_Options_Window.ClickExit" };
+		string output = app.Run(Commands(NewScenarioEventsLab, Add, SaveAs("UIScenarioEditor_EventsList_Window", "Edits"), Edit, Outcomes, AddBlock, Back, Exit,
+			"call AlertWindow.ClickNo", "call UIScenarioEditor_Options_Window.ClickSave", "call ScenarioSavedConfirmationWindow.ClickOK",
+			"call UIScenarioEditor_EventItem#1.Click", "call UIScenarioEditor_EventsList_Window.ClickDeleteEvent", "call AlertWindow.ClickYes", Exit));
+		Assert.Contains("messageLbl: \"Close without saving?\"", Step(output, Exit[1], Back));
+		Assert.Contains("messageLbl: \"Close without saving?\"", Step(output, Exit[1], "call UIScenarioEditor_EventsList_Window.ClickDeleteEvent"));
 	}
 }
