@@ -796,9 +796,13 @@ public class CustomScenario
 				}
 			}
 
-			// isDirty is cleared only after every file is written. Any exception leaves the
+			// isDirty is cleared only after every file is written, and only when the scenario is saved
+			// under its own name, not as the autosave or the tester copy. Any exception leaves the
 			// scenario marked dirty and returns false.
-			isDirty = false;
+			if (metaData.filename != AUTOSAVE_FILENAME && metaData.filename != TESTER_FILENAME)
+			{
+				isDirty = false;
+			}
 		    return true;
 		}
 		catch(Exception e)
@@ -823,8 +827,8 @@ public class CustomScenario
 
 	public void CreateTestingZip()
 	{
-		// The dirty flag is captured before Save, because Save clears it. An autosave afterwards
-		// puts the unsaved state back.
+		// The dirty flag is captured before Save, because Save clears the autosave. An autosave
+		// afterwards puts the unsaved state back.
 		var isDirty = ScenarioCreator.instance.currentScenario.isDirty;
 		var originalFilename = this.metaData.filename;
 		// Passing false keeps the user's real folder in place, so the tester copy is written

@@ -7,8 +7,8 @@ using TMPro;
 public class MainMenuWindow : ScenarioCreatorWindow
 {
     protected override IEnumerator ProcessOpen(WindowParams parameters, int dir) {
-        ScenarioCreator.instance.CheckIfAutoSaveExists();
         ScenarioCreator.instance.FinishEditing();
+        ScenarioCreator.instance.CheckIfAutoSaveExists();
         return base.ProcessOpen(parameters, dir);
     }
 

@@ -202,8 +202,11 @@ public class LocalScenarioTests
 	public void TestBuildsTheTestZipAndTellsThatTheGameIsMissing()
 	{
 		using var app = new App();
-		string output = app.Run(Create, CreateNew, Menu, "call UIScenarioEditor_Options_Window.ClickTest");
+		string output = app.Run(Create, CreateNew, "call UIScenarioEditor_Home_Window.ClickWorldLab", Menu, "call UIScenarioEditor_Options_Window.ClickTest",
+			"call NoPlagueIncWindow.ClickClose", "call UIScenarioEditor_Home_Window.ClickBack", "call AlertWindow.ClickYes", "call CreateMenuWindow.ClickHome");
 		Assert.Contains("-- opened NoPlagueIncWindow", Step(output, "call UIScenarioEditor_Options_Window.ClickTest"));
+		Assert.Contains("messageLbl: \"Close without saving?\"", Step(output, "call UIScenarioEditor_Home_Window.ClickBack"));
+		Assert.DoesNotContain("RecoverAutoSaveWindow", Step(output, "call CreateMenuWindow.ClickHome"));
 		Assert.True(File.Exists(Path.Combine(app.Files, "scenarios", "__tester__.plagueinc")));
 		Assert.False(Directory.Exists(Scenario(app, "__tester__")));
 	}
