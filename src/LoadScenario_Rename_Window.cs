@@ -40,8 +40,7 @@ public class LoadScenario_Rename_Window : ScenarioCreatorWindow
         // Blank names are ignored, yet the window still closes.
         if (trimmedFileName.Length > 0 && param.cloud == false)
         {
-            // The untrimmed text is what gets passed to the rename.
-            User.me.RenameScenario(param.scenario, filenameIpt.text);
+            User.me.RenameScenario(param.scenario, trimmedFileName);
         }
 
         CloseSelf();

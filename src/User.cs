@@ -299,6 +299,7 @@ public class User
 
 	public void RenameScenario(CustomScenario scenario, string newName)
 	{
+		scenarios.RemoveAll(_scenario => _scenario != scenario && _scenario.metaData.filename == newName);
 		scenario.SetFilename(newName);
 
 		if (onScenariosUpdated != null)
@@ -323,6 +324,7 @@ public class User
 		newScenario.SetFilename(newFilename, false);
 		if (CustomScenario.DoesScenarioExist(newFilename))
 			CustomScenario.DeleteScenario(newFilename);
+		scenarios.RemoveAll(_scenario => _scenario.metaData.filename == newFilename);
 
 		string myPath = newScenario.GetMyStoragePath();
 		Directory.CreateDirectory(myPath);

@@ -77,8 +77,10 @@ public class LocalScenarioTests
 		using var app = new App();
 		app.Run(SaveNew("Alpha", "World"));
 		string output = app.Run(Create, CreateNew, "call UIScenarioEditor_Home_Window.ClickGovActionsLab", Menu, "call UIScenarioEditor_Options_Window.ClickSaveAs",
-			"call SaveScenario_ScenarioEntry.Click", "call UIScenarioEditor_SaveAs_Window.ClickSave", "call ScenarioSavedConfirmationWindow.ClickOK");
+			"call SaveScenario_ScenarioEntry.Click", "call UIScenarioEditor_SaveAs_Window.ClickSave", "call ScenarioSavedConfirmationWindow.ClickOK",
+			"call UIScenarioEditor_Home_Window.ClickBack", "call CreateMenuWindow.ClickLoad");
 		Assert.Contains("filenameIpt: input \"Alpha\"", Step(output, "call SaveScenario_ScenarioEntry.Click"));
+		Assert.Contains("LoadScenario_ScenarioEntry(Clone)/filenameLbl: \"Alpha\"", Step(output, "call CreateMenuWindow.ClickLoad"));
 		Assert.True(File.Exists(Scenario(app, "Alpha", "govactions_standard.txt")));
 		Assert.False(File.Exists(Scenario(app, "Alpha", "countries.txt")));
 
@@ -176,12 +178,15 @@ public class LocalScenarioTests
 		const string More = "call LoadScenarioWindow.ClickShowMoreActions";
 		const string Delete = "call LoadScenario_MoreActions_Window.ClickDelete";
 		string output = app.Run(SelectOnly.Concat(new[] { More, "call LoadScenario_MoreActions_Window.ClickRename", "type filenameIpt Delta", "call LoadScenario_Rename_Window.ClickSave",
-			More, "call LoadScenario_MoreActions_Window.ClickDuplicate", More, Delete, "call AlertWindow.ClickNo", More, Delete, "call AlertWindow.ClickYes" }).ToArray());
-		Assert.Contains("filenameLbl: \"Delta\"", Step(output, "call LoadScenario_Rename_Window.ClickSave"));
-		Assert.Contains("filenameLbl: \"Delta_Copy1\"", Step(output, "call LoadScenario_MoreActions_Window.ClickDuplicate"));
+			More, "call LoadScenario_MoreActions_Window.ClickDuplicate", More, Delete, "call AlertWindow.ClickNo", More, Delete, "call AlertWindow.ClickYes",
+			"call LoadScenario_ScenarioEntry.Click", More, "call LoadScenario_MoreActions_Window.ClickDuplicate", More, "call LoadScenario_MoreActions_Window.ClickRename", "type filenameIpt   Delta", "call LoadScenario_Rename_Window.ClickSave" }).ToArray());
+		Assert.Contains("filenameLbl: \"Delta\"", Step(output, "call LoadScenario_Rename_Window.ClickSave", true));
+		Assert.Contains("filenameLbl: \"Delta_Copy1\"", Step(output, "call LoadScenario_MoreActions_Window.ClickDuplicate", true));
 		Assert.Contains("[AlertWindow", Step(output, Delete, true));
 		Assert.Contains("Delta_Copy1", Step(output, "call AlertWindow.ClickNo"));
 		Assert.DoesNotContain("Delta_Copy1", Step(output, "call AlertWindow.ClickYes"));
+		// One entry: the copy renamed onto "  Delta" replaces Delta in the list, as on disk.
+		Assert.Contains("LoadScenario_ScenarioEntry(Clone)/filenameLbl: \"Delta\"", Step(output, "call LoadScenario_Rename_Window.ClickSave"));
 		Assert.True(File.Exists(Scenario(app, "Delta", "countries.txt")));
 		Assert.Equal(new[] { "Delta" }, Directory.GetDirectories(Path.Combine(app.Files, "scenarios")).Select(Path.GetFileName).ToArray());
 		Assert.Equal("", app.ErrorLines());
