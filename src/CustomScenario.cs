@@ -140,6 +140,11 @@ public class CustomScenario
 			sw.WriteLine(" import_text:{0}", string.Empty);
 			sw.WriteLine(" category_tag:{0}", string.Empty);
 
+			if (scenario.translationsData != null)
+			{
+				languageTags = scenario.translationsData.languageTagList.GetExportValue(true);
+			}
+
 			// language_tags is written only when translation tags exist. Import leaves
 			// languageTags unchanged when the line is absent.
 			if (scenario.translationsData != null && scenario.translationsData.languageTagList.values.Count > 0)

@@ -245,6 +245,10 @@ public class ScenarioTranslationsData : Lab
     public void CustomExport(string fullPath)
     {
         Dictionary<string, string> data = CLocalisationManager.LoadLocalCustomLanguages(scenario.GetMyStoragePath());
+        foreach (KeyValuePair<string, string> pair in importedLanguages)
+        {
+            data.TryAdd(pair.Key, pair.Value);
+        }
 
         foreach (KeyValuePair<string, string> pair in data)
         {

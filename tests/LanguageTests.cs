@@ -56,7 +56,8 @@ public class LanguageTests
 		using var app = new App();
 		string output = app.Run(Steps(NewTranslations, MainLanguage(2), Enable(1), new[] {
 			"call UIScenarioEditor_Comp_LanguageTagList.ClickChange", "call UIScenarioEditor_SelectionItem#1.Click", "call UIScenarioEditor_Comp_LanguageTagSelection_Window.ClickClose",
-			"call UIScenarioEditor_Comp_DefaultLanguage.ClickChange", "call UIScenarioEditor_SelectionItem#1.Click" }, SaveAs("Tags")));
+			"call UIScenarioEditor_Comp_DefaultLanguage.ClickChange", "call UIScenarioEditor_SelectionItem#1.Click" }, SaveAs("Tags"), new[] {
+			"call ScenarioSavedConfirmationWindow.ClickOK", "call UIScenarioEditor_LabCore_Window.ClickMenu", "call UIScenarioEditor_Options_Window.ClickSave" }));
 		Assert.Contains("MainLanguage(Clone)/selectionLbl: \"Deutsch\"", Step(output, "call AlertWindow.ClickYes"));
 		Assert.Contains("LanguageTagList(Clone)/selectionLbl: \"English\"", Step(output, "call UIScenarioEditor_Comp_LanguageTagSelection_Window.ClickClose"));
 		Assert.Contains("DefaultLanguage(Clone)/selectionLbl: \"English\"", Step(output, "call UIScenarioEditor_SelectionItem#1.Click"));
@@ -66,6 +67,7 @@ public class LanguageTests
 		Assert.Contains("scen_main_language:German", scenario);
 		Assert.Contains("scen_default_language:English", scenario);
 		Assert.True(File.Exists(Path.Combine(folder, "de.txt")));
+		Assert.True(File.Exists(Path.Combine(folder, "en.txt")));
 	}
 
 	[Fact]
