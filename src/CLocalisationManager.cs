@@ -607,18 +607,19 @@ public static class CLocalisationManager {
 	}
 
 	public static bool ImportCustomLanguageFile(string languageName, string localpath, string path,string comparitor="\r\n",string backup="\n",string backup2="\r") {
-		string data = LoadCustomLanguageFile(languageName, path, comparitor, backup, backup2);
+		string data = File.Exists(path) ? File.ReadAllText(path) : null;
 		Debug.Log ("[SCM]---------------- INNER data:" + data);
 		if (data == null) {
 			return false;
 		}
-		// Parses the same text a second time, only to check it has at least one pair before
-		// rewriting it in normalised export form at localpath.
+		// The text is stored only once it has at least one pair, then rewritten in normalised
+		// export form at localpath; a refused file leaves the earlier import in place.
 		Dictionary<string, string> data2 = LanguageDataToPairs(localpath, data, "\r\n", "\n", "\r");
 
 		if (data2 == null || data2.Count == 0) {
 			return false;
 		}
+		importedCustomLocalisations[languageName] = data2;
 		data = LanguagePairsToData(languageName,data2,null);
 
 		File.WriteAllText(localpath,data);

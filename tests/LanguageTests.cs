@@ -78,15 +78,19 @@ public class LanguageTests
 		string folder = Path.Combine(app.Files, "scenarios", "Tr");
 		string title = System.Text.RegularExpressions.Regex.Match(File.ReadAllText(Path.Combine(folder, "en.txt")), "\"(MyScenario\\d+)\"").Groups[1].Value;
 
-		string output = app.Run(Steps(OpenTranslations, Enable(1), Enable(2)));
+		string output = app.Run(Steps(OpenTranslations, Enumerable.Range(1, 10).SelectMany(n => Enable(n))));
 		Assert.Contains("Device: shared de.txt", output);
+		Assert.DoesNotContain("Cannot find", string.Concat(Directory.GetFiles(Path.Combine(app.Files, "share")).Select(File.ReadAllText)));
 		string shared = File.ReadAllText(Path.Combine(app.Files, "share", "fr.txt"));
 		Assert.Contains("# Traduisez le texte à droite de chaque ligne.", shared);
 		Assert.Contains("\"" + title + "\" = \" \";", shared);
 
 		string file = Path.Combine(app.DataPath, "fr-edited.txt");
 		File.WriteAllText(file, shared.Replace("= \" \";", "= \"Mon scénario\";"));
+		string empty = Path.Combine(app.DataPath, "fr-empty.txt");
+		File.WriteAllText(empty, "");
 		output = app.Run(Steps(OpenTranslations, Enable(1), Enable(2), new[] { "call UIScenarioEditor_Comp_LanguageEntry#2.ClickImport", "pick " + file, "call AccountAlertWindow.ClickClose",
+			"call UIScenarioEditor_Comp_LanguageEntry#2.ClickImport", "pick " + empty, "call AccountAlertWindow.ClickClose",
 			"call UIScenarioEditor_LabCore_Window.ClickMenu", "call UIScenarioEditor_Options_Window.ClickSave" }));
 		Assert.Contains("mainLbl: \"Import successful.\"", Step(output, "pick " + file));
 		Assert.Contains("[ScenarioSavedConfirmationWindow", Step(output, "call UIScenarioEditor_Options_Window.ClickSave"));
