@@ -31,7 +31,7 @@ public class LocalScenarioTests
 	}
 
 	/// <summary>Runs the program and ends it without quit, as Android ends an app (OnApplicationQuit does not run).</summary>
-	static void RunKilled(App app, params string[] commands)
+	internal static void RunKilled(App app, params string[] commands)
 	{
 		var psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "ScenarioCreator.dll")) { RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = AppContext.BaseDirectory };
 		psi.Environment["UNITY_DATA_PATH"] = app.DataPath;

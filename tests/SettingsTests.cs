@@ -38,11 +38,9 @@ public class SettingsTests
 		var commands = new List<string> { "call MainMenuWindow.ClickSettings" };
 		if (!isOn) commands.Add("call AudioToggle#3.DoClickOff");
 		commands.AddRange(new[] { "call SettingsWindow.ClickClose", "call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickCreateNew",
-			"call UIScenarioEditor_Home_Window.ClickEventsLab", "wait 130", "call UIScenarioEditor_Home_Window.ClickMenu", "call UIScenarioEditor_Options_Window.ClickExit" });
-		string exit = Step(app.Run(commands.ToArray()), "call UIScenarioEditor_Options_Window.ClickExit");
-		// A scenario saved by the timer is no longer dirty, so exit asks nothing.
-		Assert.Equal(!isOn, exit.Contains("messageLbl: \"Close without saving?\""));
-		Assert.Equal(isOn, exit.Contains("-- opened MainMenuWindow"));
+			"call UIScenarioEditor_Home_Window.ClickEventsLab", "wait 130" });
+		LocalScenarioTests.RunKilled(app, commands.ToArray());
+		Assert.Equal(isOn, Directory.Exists(Path.Combine(app.Files, "scenarios", "__autosave__")));
 	}
 
 	[Fact]
