@@ -140,6 +140,11 @@ public class CustomScenario
 			sw.WriteLine(" import_text:{0}", string.Empty);
 			sw.WriteLine(" category_tag:{0}", string.Empty);
 
+			if (scenario.translationsData != null)
+			{
+				languageTags = scenario.translationsData.languageTagList.GetExportValue(true);
+			}
+
 			// language_tags is written only when translation tags exist. Import leaves
 			// languageTags unchanged when the line is absent.
 			if (scenario.translationsData != null && scenario.translationsData.languageTagList.values.Count > 0)
@@ -796,9 +801,13 @@ public class CustomScenario
 				}
 			}
 
-			// isDirty is cleared only after every file is written. Any exception leaves the
+			// isDirty is cleared only after every file is written, and only when the scenario is saved
+			// under its own name, not as the autosave or the tester copy. Any exception leaves the
 			// scenario marked dirty and returns false.
-			isDirty = false;
+			if (metaData.filename != AUTOSAVE_FILENAME && metaData.filename != TESTER_FILENAME)
+			{
+				isDirty = false;
+			}
 		    return true;
 		}
 		catch(Exception e)
@@ -823,8 +832,8 @@ public class CustomScenario
 
 	public void CreateTestingZip()
 	{
-		// The dirty flag is captured before Save, because Save clears it. An autosave afterwards
-		// puts the unsaved state back.
+		// The dirty flag is captured before Save, because Save clears the autosave. An autosave
+		// afterwards puts the unsaved state back.
 		var isDirty = ScenarioCreator.instance.currentScenario.isDirty;
 		var originalFilename = this.metaData.filename;
 		// Passing false keeps the user's real folder in place, so the tester copy is written
