@@ -19,21 +19,25 @@ public static class SceneStart
 		var canvas = Create<Canvas>("Canvas");
 		var holder = new GameObject("WindowHolder", typeof(RectTransform));
 		holder.transform.SetParent(canvas.transform);
-		Create<WindowManager>("WindowManager", wm => {
+		Create<WindowManager>("WindowManager", wm =>
+		{
 			wm.canvas = canvas;
 			wm.windowHolder = holder.transform;
 			wm.windowHolderRT = (RectTransform)holder.transform;
 		});
 		Create<EncodedResources>("EncodedResources", er => er.resources = Directory.GetFiles(Path.Combine(Resources.Folder, "Data/Languages"))
 			.Select(f => new EncodedResources.Resource { name = Path.GetFileNameWithoutExtension(f), path = "Data/Languages/" + Path.GetFileName(f), asset = new TextAsset(File.ReadAllText(f)) }).ToArray());
-		Create<AudioManager>("AudioManager", am => {
+		Create<AudioManager>("AudioManager", am =>
+		{
 			am.audioClips = new[] { "buttonclick", "UI_Click", "vampire_created" }.Select(n => new AudioClip { name = n }).ToList();
 			am.scenarioMusics = Enumerable.Range(1, 2).Select(i => new AudioMusicClip { clip = new AudioClip { name = "scenario_music_" + i, length = 180f }, volume = 1f }).ToList();
 		});
 		Create<AssetPoolManager>("AssetPoolManager", pm => pm.items = new[] { typeof(LoadScenario_ScenarioEntry), typeof(SaveScenario_ScenarioEntry), typeof(PublishScenario_ScenarioEntry), typeof(UIScenarioEditor_EventItem) }
 			.Select(t => new AssetPoolManager.AssetListItem { prefab = (AssetPoolItem)Prefabs.Template(t, t.Name).GetComponent(t), initialCount = 10 }).ToList());
-		Create<UIScenarioEditor_CacheManager>("UIScenarioEditor_CacheManager", cm => {
-			cm.definitions = Enum.GetValues(typeof(Property.Type)).Cast<Property.Type>().Select(type => new UIScenarioEditor_CacheManager.CacheItem {
+		Create<UIScenarioEditor_CacheManager>("UIScenarioEditor_CacheManager", cm =>
+		{
+			cm.definitions = Enum.GetValues(typeof(Property.Type)).Cast<Property.Type>().Select(type => new UIScenarioEditor_CacheManager.CacheItem
+			{
 				type = type,
 				gameObject = (UIScenarioEditor_CompCore)Prefabs.Template(ComponentClass(type), type.ToString()).GetComponent(ComponentClass(type)),
 				count = 5
@@ -44,7 +48,8 @@ public static class SceneStart
 			cm.scenarioIcons = new[] { "scenario_DEFAULT" }.Concat(Enumerable.Range(1, 3).Select(i => "scenario_icon_" + i)).Select(Sprite.Blank).ToList();
 			cm.eventIcons = new[] { "popup_disease", "popup_news" }.Concat(Enumerable.Range(1, 2).Select(i => "event_icon_" + i)).Select(Sprite.Blank).ToList();
 		});
-		Create<CountryMap>("CountryMap", map => {
+		Create<CountryMap>("CountryMap", map =>
+		{
 			// One render a master country: the block heads ("id:") of the master country file. The map's art is absent: each
 			// is a blank box on the WorldMap layer, in a row along the map, with its default and selected materials.
 			var materials = new[] { new Material { name = "countryDefault" }, new Material { name = "countrySelected" } };
@@ -68,7 +73,8 @@ public static class SceneStart
 		((GameObject)Resources.Load("UI/Windows/UIScenarioEditor_WorldMap_Window")).GetComponent<UIScenarioEditor_WorldMap_Window>().mapGrp.AddComponent<CountryImage>();
 		// The publish and backup windows' slots: the three entries that a page shows (displayAmount).
 		foreach (var window in new[] { "PublishScenarioWindow", "BackupScenarioWindow" }.Select(w => ((GameObject)Resources.Load("UI/Windows/" + w)).GetComponent<PublishScenarioWindow>()))
-			for (int i = 0; i < 3; i++) {
+			for (int i = 0; i < 3; i++)
+			{
 				var entry = Prefabs.Template(typeof(PublishScenario_ScenarioEntry), "scenarioEntry");
 				entry.transform.SetParent(window.transform);
 				entry.SetActive(true);
@@ -76,7 +82,8 @@ public static class SceneStart
 			}
 		// The icon chooser's four tabs (hex colour, trait icon, overlay, numeral), each a button with its label.
 		var chooseIcon = ((GameObject)Resources.Load("UI/Windows/UIScenarioEditor_ChooseIcon_Window")).GetComponent<UIScenarioEditor_ChooseIcon_Window>();
-		for (int i = 1; i <= 4; i++) {
+		for (int i = 1; i <= 4; i++)
+		{
 			var tab = Prefabs.Template(typeof(UnityEngine.UI.Button), "tab" + i);
 			tab.transform.SetParent(chooseIcon.tabHolderGrp.transform);
 			tab.SetActive(true);
@@ -88,7 +95,8 @@ public static class SceneStart
 		}
 		// The editors that step through their items with a quick fade have an animator controller on the window; the
 		// other windows fade in and out by iTween.
-		foreach (var w in new[] { "UIScenarioEditor_CountryCore_Window", "UIScenarioEditor_WorldRouteCore_Window", "UIScenarioEditor_GovActionCore_Window", "UIScenarioEditor_TechCore_Window", "UIScenarioEditor_EventCore_Window" }) {
+		foreach (var w in new[] { "UIScenarioEditor_CountryCore_Window", "UIScenarioEditor_WorldRouteCore_Window", "UIScenarioEditor_GovActionCore_Window", "UIScenarioEditor_TechCore_Window", "UIScenarioEditor_EventCore_Window" })
+		{
 			var window = (GameObject)Resources.Load("UI/Windows/" + w);
 			window.GetComponent<ScenarioCreatorWindow>().animator = window.AddComponent<Animator>();
 		}
