@@ -26,15 +26,6 @@ public class AccountTests
 		"call MainMenuWindow.ClickSettings", "call SettingsWindow.ClickLogIn", "type emailIpt " + email, "type passwordIpt " + password,
 		"call LogInWindow.ClickLogIn", "call SettingsWindow.ClickClose" };
 
-	/// <summary>What the program printed for that command (its last run, or its first).</summary>
-	internal static string Step(string output, string command, bool first = false)
-	{
-		int i = first ? output.IndexOf("> " + command + "\n") : output.LastIndexOf("> " + command + "\n");
-		Assert.True(i >= 0, command + " was not run\n" + output);
-		int end = output.IndexOf("\n> ", i + 2);
-		return end < 0 ? output.Substring(i) : output.Substring(i, end - i);
-	}
-
 	[Fact]
 	public void RegisterCreatesTheAccountThenRefusesTheSameEmail()
 	{

@@ -14,7 +14,12 @@ public sealed class App : IDisposable
 	public App() { Directory.CreateDirectory(DataPath); }
 
 	/// <summary>Starts the program, types the commands and quit, and gives what it printed.</summary>
-	public string Run(params string[] commands)
+	public string Run(params string[] commands) => Launch(commands.Append("quit"));
+
+	/// <summary>Runs the program and ends it without quit, as Android ends an app (OnApplicationQuit does not run).</summary>
+	public string RunKilled(params string[] commands) => Launch(commands);
+
+	string Launch(IEnumerable<string> commands)
 	{
 		var psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "ScenarioCreator.dll"))
 		{
@@ -29,7 +34,6 @@ public sealed class App : IDisposable
 		using var p = Process.Start(psi);
 		var err = p.StandardError.ReadToEndAsync();
 		foreach (var c in commands) p.StandardInput.WriteLine(c);
-		p.StandardInput.WriteLine("quit");
 		p.StandardInput.Close();
 		string output = p.StandardOutput.ReadToEnd();
 		Assert.True(p.WaitForExit(120000), "the program did not end");
@@ -45,6 +49,32 @@ public sealed class App : IDisposable
 	public string ErrorLines() => string.Join("\n", Errors.Split('\n').Where(l => l.StartsWith("Error") || l.StartsWith("Exception")));
 
 	public string Files => Path.Combine(DataPath, "files");
+
+	/// <summary>What the program printed for a run of that command: its n-th (from 1), else its last.</summary>
+	public static string Step(string output, string command, int n = 0)
+	{
+		string head = "> " + command + "\n";
+		int i = n == 0 ? output.LastIndexOf(head) : -1;
+		for (int k = 0; k < n && (k == 0 || i >= 0); k++) i = output.IndexOf(head, i + 1);
+		Assert.True(i >= 0, command + " was not run" + (n > 0 ? " " + n + " times" : "") + "\n" + output);
+		int end = output.IndexOf("\n> ", i + 1);
+		return end < 0 ? output.Substring(i) : output.Substring(i, end - i);
+	}
+
+	/// <summary>What the program printed from the last run of that command on.</summary>
+	public static string After(string screen, string command) => screen.Substring(screen.LastIndexOf("> " + command));
+
+	public static string[] Steps(params IEnumerable<string>[] parts) => parts.SelectMany(p => p).ToArray();
+
+	/// <summary>From an editor window with a menu: saves the open scenario under that name.</summary>
+	public static string[] SaveAs(string window, string name) => new[] { "call " + window + ".ClickMenu", "call UIScenarioEditor_Options_Window.ClickSave",
+		"type filenameIpt " + name, "call UIScenarioEditor_SaveAs_Window.ClickSave", "call ScenarioSavedConfirmationWindow.ClickOK" };
+
+	/// <summary>Creates a scenario with those labs on and saves it under that name with Save &amp; Exit, back to the main menu.</summary>
+	public static string[] SaveNew(string name, params string[] labs) => Steps(new[] { "call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickCreateNew" },
+		labs.Select(l => "call UIScenarioEditor_Home_Window.Click" + l + "Lab"), new[] { "call UIScenarioEditor_Home_Window.ClickMenu",
+		"call UIScenarioEditor_Options_Window.ClickSaveAndExit", "type filenameIpt " + name, "call UIScenarioEditor_SaveAs_Window.ClickSave",
+		"call ScenarioSavedConfirmationWindow.ClickOK" });
 
 	public void Dispose() { try { Directory.Delete(DataPath, true); } catch (IOException) { } }
 }

@@ -12,24 +12,6 @@ public class DiseaseLabTests
 	/// <summary>Confirms the template picked in the open template picker.</summary>
 	static readonly string[] ConfirmTemplate = { "call UIScenarioEditor_ChooseDisease_Window.ClickConfirm", "call AlertWindow.ClickYes" };
 
-	static string[] SaveAs(string window, string name) => new[] { "call " + window + ".ClickMenu", "call UIScenarioEditor_Options_Window.ClickSave",
-		"type filenameIpt " + name, "call UIScenarioEditor_SaveAs_Window.ClickSave" };
-
-	internal static string[] Steps(params IEnumerable<string>[] parts) => parts.SelectMany(p => p).ToArray();
-
-	/// <summary>What the program printed for the n-th run of that command.</summary>
-	internal static string Step(string output, string command, int n = 1)
-	{
-		int i = -1;
-		for (int k = 0; k < n; k++)
-		{
-			i = output.IndexOf("> " + command + "\n", i + 1);
-			Assert.True(i >= 0, command + " was not run " + n + " times\n" + output);
-		}
-		int end = output.IndexOf("\n> ", i + 1);
-		return end < 0 ? output.Substring(i) : output.Substring(i, end - i);
-	}
-
 	internal static string Saved(App app, string name, string file) => File.ReadAllText(Path.Combine(app.Files, "scenarios", name, file));
 
 	[Fact]
@@ -44,7 +26,7 @@ public class DiseaseLabTests
 			"call UIScenarioEditor_DiseaseLab_Window.ClickBack",
 			"call UIScenarioEditor_Home_Window.ClickCloseDiseaseLab",
 			"call AlertWindow.ClickNo" }, SaveAs("UIScenarioEditor_Home_Window", "lab")));
-		Assert.Contains("closeDiseaseLabBtn: button", Step(output, "call UIScenarioEditor_Home_Window.ClickDiseaseLab"));
+		Assert.Contains("closeDiseaseLabBtn: button", Step(output, "call UIScenarioEditor_Home_Window.ClickDiseaseLab", 1));
 		Assert.Contains("-- opened UIScenarioEditor_DiseaseLab_Window", Step(output, "call UIScenarioEditor_Home_Window.ClickDiseaseLab", 2));
 		Assert.Contains("Changing the disease type resets the disease. Continue?", Step(output, "call UIScenarioEditor_ChooseDisease_Window.ClickConfirm"));
 		Assert.Contains("Selection(Clone)/selectionLbl: \"Virus\"", Step(output, "call AlertWindow.ClickYes"));
@@ -127,7 +109,7 @@ public class DiseaseLabTests
 		Assert.Contains("currentTechLbl: \"Coughing\"", Step(output, "call UIScenarioEditor_TechGrid_Window.ClickDuplicateTech"));
 		Assert.Contains("TechList(Clone)#1/selectionLbl: \"Fever\"", Step(output, "call UIScenarioEditor_Comp_TechList_Window.ClickClose"));
 		Assert.Contains("titleLbl: \"Water 1\"", Step(output, "call UIScenarioEditor_TechCore_Window.ClickNextTech"));
-		Assert.Contains("Delete the trait Fever?", Step(output, "call UIScenarioEditor_TechGrid_Window.ClickDeleteTech"));
+		Assert.Contains("Delete the trait Fever?", Step(output, "call UIScenarioEditor_TechGrid_Window.ClickDeleteTech", 1));
 		Assert.Contains("Delete all traits", Step(output, "call UIScenarioEditor_TechGrid_Window.ClickDeleteAllTechs"));
 		Assert.Contains("Reset all traits in this tree?", Step(output, "call UIScenarioEditor_TechGrid_Window.ClickResetAllTechs"));
 		Assert.Equal("", app.ErrorLines());
@@ -140,7 +122,7 @@ public class DiseaseLabTests
 			"call UIScenarioEditor_TechGrid_Window.ClickBack", "call UIScenarioEditor_DiseaseLab_Window.ClickTransmissions", "click techHexPfb(Clone)#1" }));
 		var names = new[] { "Coughing", "[Empty]", "Water 1", "Coughing", "Sneeze: Wet" };
 		for (int i = 0; i < slots.Length; i++)
-			Assert.Contains("currentTechLbl: \"" + names[i] + "\"", Step(output, "click techHexPfb(Clone)#" + slots[i]));
+			Assert.Contains("currentTechLbl: \"" + names[i] + "\"", Step(output, "click techHexPfb(Clone)#" + slots[i], 1));
 		Assert.Contains("currentTechLbl: \"[Empty]\"", Step(output, "click techHexPfb(Clone)#1", 2));
 		Assert.Contains("currentTechLbl: \"Air 1\"", Step(output, "click techHexPfb(Clone)#1", 3));
 		Assert.Equal("", app.ErrorLines());

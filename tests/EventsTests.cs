@@ -19,21 +19,7 @@ public class EventsTests
 	/// <summary>Picks the first variable of the variable picker (Infectivity) and applies it.</summary>
 	static readonly string[] PickInfectivity = { "call UIScenarioEditor_TreeCategoryItem#1.Click", "call UIScenarioEditor_TreeItem#1.Click", "call UIScenarioEditor_Comp_Event_Select_Variable_Window.ClickedApply" };
 
-	/// <summary>Saves the open scenario under that name from the window's menu.</summary>
-	static string[] SaveAs(string window, string name) => new[] { "call " + window + ".ClickMenu", "call UIScenarioEditor_Options_Window.ClickSave",
-		"type filenameIpt " + name, "call UIScenarioEditor_SaveAs_Window.ClickSave", "call ScenarioSavedConfirmationWindow.ClickOK" };
-
 	static string[] Commands(params object[] parts) => parts.SelectMany(p => p as string[] ?? new[] { (string)p }).ToArray();
-
-	/// <summary>What the program printed for that command (its last run, or its first run after the command given).</summary>
-	static string Step(string output, string command, string after = null)
-	{
-		string head = "> " + command + "\n";
-		int i = after == null ? output.LastIndexOf(head) : output.IndexOf(head, output.IndexOf("> " + after + "\n") + 1);
-		Assert.True(i >= 0, command + " was not run\n" + output);
-		int end = output.IndexOf("\n> ", i + head.Length - 1);
-		return end < 0 ? output.Substring(i) : output.Substring(i, end - i);
-	}
 
 	static string EventsFile(App app, string name) => File.ReadAllText(Path.Combine(app.Files, "scenarios", name, "events.txt"));
 
@@ -237,9 +223,9 @@ public class EventsTests
 			SaveAs("UIScenarioEditor_EventCore_Window", "Outcomes")));
 		Assert.Equal("", app.ErrorLines());
 		// the event's own advanced mode asks the second row's type; the or joins the selected row; the local add needs no choice
-		Assert.Contains("-- opened UIScenarioEditor_Comp_Event_SelectConditionType_Window", Step(output, ConditionAdd, ConditionAdd));
+		Assert.Contains("-- opened UIScenarioEditor_Comp_Event_SelectConditionType_Window", Step(output, ConditionAdd, 2));
 		Assert.Contains("globalConditionsPanel/container/table/000. Statement 1/expressions/subconditions/table/001. Statement 2/description: \"Or\"",
-			Step(output, "call UIScenarioEditor_SelectionItem#2.Click", "toggle globalConditionsPanel/container/table/000. Statement 1/selectionHandle/handle on"));
+			Step(output, "call UIScenarioEditor_SelectionItem#2.Click", 2));
 		Assert.DoesNotContain("-- opened", Step(output, ConditionAdd));
 		// a deleted row leaves this window with no selection and the event editor with its own
 		string deleted = Step(output, "call AlertWindow.ClickYes");
@@ -247,7 +233,7 @@ public class EventsTests
 		Assert.Contains("editBtn: button\n", deleted.Substring(0, conditionWindow));
 		Assert.Contains("deleteBtn: button (off)", deleted.Substring(conditionWindow));
 		// the global panel's picker offers the global variables
-		Assert.Contains("mainLbl: \"Population (3)\"", Step(output, "call UIScenarioEditor_SelectionItem#3.Click", "call ExpressionEditorRow#1.ClickChangeVariable"));
+		Assert.Contains("mainLbl: \"Population (3)\"", Step(output, "call UIScenarioEditor_SelectionItem#3.Click", 2));
 		string events = EventsFile(app, "Outcomes");
 		Assert.Equal(new[] { "IF", "ELSEIF", "ELSE", "ALWAYS" }, events.Split("LogicalOp=\"").Skip(1).Select(p => p.Substring(0, p.IndexOf('"'))));
 		Assert.Contains("<PopupIcon>outbreak.png</PopupIcon>", events);
@@ -280,11 +266,11 @@ public class EventsTests
 			"call UIScenarioEditor_EventCore_Window.ClickDelete", "call AlertWindow.ClickYes", "wait 0.1",
 			SaveAs("UIScenarioEditor_EventCore_Window", "Blocks")));
 		string Titles(string screen) => string.Join(",", screen.Split('\n').Where(l => l.Contains("effect/summary")).Select(l => l.Split('"')[1]));
-		Assert.Equal("Second,First", Titles(Step(output, "wait 0.1", "call UIScenarioEditor_EventCore_Window.ClickMoveDown")));
-		Assert.Equal("Second,First,First", Titles(Step(output, "wait 0.1", "call UIScenarioEditor_EventCore_Window.ClickDuplicate")));
-		Assert.Contains("000. Statement 1/selectionHandle/handle: toggle on", Step(output, "wait 0.1", "call UIScenarioEditor_EventCore_Window.ClickMoveUp"));
-		Assert.Equal("First,Second,First", Titles(Step(output, "wait 0.1", "call UIScenarioEditor_EventCore_Window.ClickMoveUp")));
-		Assert.Equal("Second,First", Titles(Step(output, "wait 0.1", "call AlertWindow.ClickYes")));
+		Assert.Equal("Second,First", Titles(Step(output, "wait 0.1", 1)));
+		Assert.Equal("Second,First,First", Titles(Step(output, "wait 0.1", 2)));
+		Assert.Contains("000. Statement 1/selectionHandle/handle: toggle on", Step(output, "wait 0.1", 3));
+		Assert.Equal("First,Second,First", Titles(Step(output, "wait 0.1", 3)));
+		Assert.Equal("Second,First", Titles(Step(output, "wait 0.1")));
 		Assert.Equal("", app.ErrorLines());
 
 		output = app.Run(Commands(ReopenEventsList, "call UIScenarioEditor_EventItem#1.Click", Edit, Outcomes));
@@ -320,7 +306,7 @@ public class EventsTests
 		string output = app.Run(Commands(NewScenarioEventsLab, Add, SaveAs("UIScenarioEditor_EventsList_Window", "Edits"), Edit, Outcomes, AddBlock, Back, Exit,
 			"call AlertWindow.ClickNo", "call UIScenarioEditor_Options_Window.ClickSave", "call ScenarioSavedConfirmationWindow.ClickOK",
 			"call UIScenarioEditor_EventItem#1.Click", "call UIScenarioEditor_EventsList_Window.ClickDeleteEvent", "call AlertWindow.ClickYes", Exit));
-		Assert.Contains("messageLbl: \"Close without saving?\"", Step(output, Exit[1], Back));
-		Assert.Contains("messageLbl: \"Close without saving?\"", Step(output, Exit[1], "call UIScenarioEditor_EventsList_Window.ClickDeleteEvent"));
+		Assert.Contains("messageLbl: \"Close without saving?\"", Step(output, Exit[1], 1));
+		Assert.Contains("messageLbl: \"Close without saving?\"", Step(output, Exit[1]));
 	}
 }

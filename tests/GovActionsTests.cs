@@ -1,8 +1,6 @@
 /// <summary>The government actions job, from the editor home of a new scenario, through save and reopen.</summary>
 public class GovActionsTests
 {
-	static string After(string screen, string command) => screen.Substring(screen.LastIndexOf("> " + command));
-
 	[Fact]
 	public void ActionsAddedImportedDuplicatedEditedAndDeletedAreSavedAndComeBack()
 	{

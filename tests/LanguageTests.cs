@@ -13,24 +13,9 @@ public class LanguageTests
 	/// <summary>Enables the N-th language entry and confirms.</summary>
 	static string[] Enable(int n) => new[] { "call UIScenarioEditor_Comp_LanguageEntry#" + n + ".ClickEnable", "call AlertWindow.ClickYes" };
 
-	/// <summary>Saves the open scenario under a new name from the lab's menu.</summary>
-	static string[] SaveAs(string name) => new[] { "call UIScenarioEditor_LabCore_Window.ClickMenu", "call UIScenarioEditor_Options_Window.ClickSave",
-		"type filenameIpt " + name, "call UIScenarioEditor_SaveAs_Window.ClickSave" };
-
 	/// <summary>Opens the only saved scenario's translations lab.</summary>
 	static readonly string[] OpenTranslations = { "call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickLoad", "call LoadScenario_ScenarioEntry.Click",
 		"call LoadScenarioWindow.ClickLoad", "call UIScenarioEditor_Home_Window.ClickScenarioData", Translations };
-
-	static string[] Steps(params IEnumerable<string>[] parts) => parts.SelectMany(p => p).ToArray();
-
-	/// <summary>What the program printed for the last run of that command.</summary>
-	static string Step(string output, string command)
-	{
-		int i = output.LastIndexOf("> " + command + "\n");
-		Assert.True(i >= 0, command + " was not run\n" + output);
-		int end = output.IndexOf("\n> ", i + 2);
-		return end < 0 ? output.Substring(i) : output.Substring(i, end - i);
-	}
 
 	[Fact]
 	public void ChosenAppLanguageShowsInOpenWindowsAndAtTheNextStart()
@@ -56,7 +41,7 @@ public class LanguageTests
 		using var app = new App();
 		string output = app.Run(Steps(NewTranslations, MainLanguage(2), Enable(1), new[] {
 			"call UIScenarioEditor_Comp_LanguageTagList.ClickChange", "call UIScenarioEditor_SelectionItem#1.Click", "call UIScenarioEditor_Comp_LanguageTagSelection_Window.ClickClose",
-			"call UIScenarioEditor_Comp_DefaultLanguage.ClickChange", "call UIScenarioEditor_SelectionItem#1.Click" }, SaveAs("Tags"), new[] {
+			"call UIScenarioEditor_Comp_DefaultLanguage.ClickChange", "call UIScenarioEditor_SelectionItem#1.Click" }, SaveAs("UIScenarioEditor_LabCore_Window", "Tags"), new[] {
 			"call ScenarioSavedConfirmationWindow.ClickOK", "call UIScenarioEditor_LabCore_Window.ClickMenu", "call UIScenarioEditor_Options_Window.ClickSave" }));
 		Assert.Contains("MainLanguage(Clone)/selectionLbl: \"Deutsch\"", Step(output, "call AlertWindow.ClickYes"));
 		Assert.Contains("LanguageTagList(Clone)/selectionLbl: \"English\"", Step(output, "call UIScenarioEditor_Comp_LanguageTagSelection_Window.ClickClose"));
@@ -74,7 +59,7 @@ public class LanguageTests
 	public void TranslationIsExportedImportedIntoItsLanguageAndKeptAfterSaveAndReopen()
 	{
 		using var app = new App();
-		app.Run(Steps(NewTranslations, MainLanguage(1), SaveAs("Tr")));
+		app.Run(Steps(NewTranslations, MainLanguage(1), SaveAs("UIScenarioEditor_LabCore_Window", "Tr")));
 		string folder = Path.Combine(app.Files, "scenarios", "Tr");
 		string title = System.Text.RegularExpressions.Regex.Match(File.ReadAllText(Path.Combine(folder, "en.txt")), "\"(MyScenario\\d+)\"").Groups[1].Value;
 
@@ -116,7 +101,7 @@ public class LanguageTests
 	public void LanguageFileOpenedFromOutsideIsCopiedIntoTheChosenScenario()
 	{
 		using var app = new App();
-		app.Run(Steps(NewTranslations, SaveAs("Out")));
+		app.Run(Steps(NewTranslations, SaveAs("UIScenarioEditor_LabCore_Window", "Out")));
 		string file = Path.Combine(app.DataPath, "de.txt");
 		File.WriteAllText(file, "\"Title\" = \"Titel\";\n");
 		string output = app.Run("call ScenarioCreator.ImportLocalisationFile file://" + file, "call LoadScenario_ScenarioEntry.Click", "call ImportLanguageFileScenarioWindow.ClickImport", "call AccountAlertWindow.ClickClose");

@@ -1,5 +1,3 @@
-using System.Diagnostics;
-
 /// <summary>The local scenario jobs of the main menu and the editor's options, driven as a user does.</summary>
 public class LocalScenarioTests
 {
@@ -7,40 +5,8 @@ public class LocalScenarioTests
 	const string CreateNew = "call CreateMenuWindow.ClickCreateNew";
 	const string Menu = "call UIScenarioEditor_Home_Window.ClickMenu";
 
-	/// <summary>Creates a scenario with those labs on and saves it under that name with Save &amp; Exit.</summary>
-	static string[] SaveNew(string name, params string[] labs)
-	{
-		var c = new List<string> { Create, CreateNew };
-		c.AddRange(labs.Select(l => "call UIScenarioEditor_Home_Window.Click" + l + "Lab"));
-		c.AddRange(new[] { Menu, "call UIScenarioEditor_Options_Window.ClickSaveAndExit", "type filenameIpt " + name,
-			"call UIScenarioEditor_SaveAs_Window.ClickSave", "call ScenarioSavedConfirmationWindow.ClickOK" });
-		return c.ToArray();
-	}
-
 	/// <summary>Opens the list of saved scenarios and selects the only one.</summary>
 	static readonly string[] SelectOnly = { Create, "call CreateMenuWindow.ClickLoad", "call LoadScenario_ScenarioEntry.Click" };
-
-	/// <summary>What the program printed for that command (its last run, or its first).</summary>
-	static string Step(string output, string command, bool first = false)
-	{
-		string head = "> " + command + "\n";
-		int i = first ? output.IndexOf(head) : output.LastIndexOf(head);
-		Assert.True(i >= 0, command + " was not run\n" + output);
-		int end = output.IndexOf("\n> ", i + head.Length - 1);
-		return end < 0 ? output.Substring(i) : output.Substring(i, end - i);
-	}
-
-	/// <summary>Runs the program and ends it without quit, as Android ends an app (OnApplicationQuit does not run).</summary>
-	internal static void RunKilled(App app, params string[] commands)
-	{
-		var psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "ScenarioCreator.dll")) { RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = AppContext.BaseDirectory };
-		psi.Environment["UNITY_DATA_PATH"] = app.DataPath;
-		using var p = Process.Start(psi);
-		foreach (var c in commands) p.StandardInput.WriteLine(c);
-		p.StandardInput.Close();
-		p.StandardOutput.ReadToEnd();
-		Assert.True(p.WaitForExit(120000));
-	}
 
 	static string Scenario(App app, string name, string file = "") => Path.Combine(app.Files, "scenarios", name, file);
 
@@ -61,7 +27,7 @@ public class LocalScenarioTests
 		string output = app.Run(Create, CreateNew, "call UIScenarioEditor_Home_Window.ClickDiseaseLab", "call UIScenarioEditor_Home_Window.ClickEventsLab",
 			Menu, "call UIScenarioEditor_Options_Window.ClickSave", "type filenameIpt Alpha", "call UIScenarioEditor_SaveAs_Window.ClickSave",
 			"call ScenarioSavedConfirmationWindow.ClickOK", "call UIScenarioEditor_Home_Window.ClickWorldLab", Menu, "call UIScenarioEditor_Options_Window.ClickSave");
-		Assert.Contains("-- opened UIScenarioEditor_SaveAs_Window", Step(output, "call UIScenarioEditor_Options_Window.ClickSave", true));
+		Assert.Contains("-- opened UIScenarioEditor_SaveAs_Window", Step(output, "call UIScenarioEditor_Options_Window.ClickSave", 1));
 		string second = Step(output, "call UIScenarioEditor_Options_Window.ClickSave");
 		Assert.DoesNotContain("SaveAs_Window", second);
 		Assert.Contains("mainLbl: \"Scenario saved.\"", second);
@@ -126,12 +92,12 @@ public class LocalScenarioTests
 	{
 		using (var app = new App())
 		{
-			RunKilled(app, Create, CreateNew, "call UIScenarioEditor_Home_Window.ClickWorldLab", "wait 130");
+			app.RunKilled(Create, CreateNew, "call UIScenarioEditor_Home_Window.ClickWorldLab", "wait 130");
 			Assert.True(File.Exists(Scenario(app, "__autosave__", "countries.txt")));
 		}
 		using (var app = new App())
 		{
-			RunKilled(app, Create, CreateNew, "call UIScenarioEditor_Home_Window.ClickEventsLab", "pause on");
+			app.RunKilled(Create, CreateNew, "call UIScenarioEditor_Home_Window.ClickEventsLab", "pause on");
 			Assert.True(File.Exists(Scenario(app, "__autosave__", "events.txt")));
 		}
 		using (var app = new App())
@@ -185,9 +151,9 @@ public class LocalScenarioTests
 		string output = app.Run(SelectOnly.Concat(new[] { More, "call LoadScenario_MoreActions_Window.ClickRename", "type filenameIpt Delta", "call LoadScenario_Rename_Window.ClickSave",
 			More, "call LoadScenario_MoreActions_Window.ClickDuplicate", More, Delete, "call AlertWindow.ClickNo", More, Delete, "call AlertWindow.ClickYes",
 			"call LoadScenario_ScenarioEntry.Click", More, "call LoadScenario_MoreActions_Window.ClickDuplicate", More, "call LoadScenario_MoreActions_Window.ClickRename", "type filenameIpt   Delta", "call LoadScenario_Rename_Window.ClickSave" }).ToArray());
-		Assert.Contains("filenameLbl: \"Delta\"", Step(output, "call LoadScenario_Rename_Window.ClickSave", true));
-		Assert.Contains("filenameLbl: \"Delta_Copy1\"", Step(output, "call LoadScenario_MoreActions_Window.ClickDuplicate", true));
-		Assert.Contains("[AlertWindow", Step(output, Delete, true));
+		Assert.Contains("filenameLbl: \"Delta\"", Step(output, "call LoadScenario_Rename_Window.ClickSave", 1));
+		Assert.Contains("filenameLbl: \"Delta_Copy1\"", Step(output, "call LoadScenario_MoreActions_Window.ClickDuplicate", 1));
+		Assert.Contains("[AlertWindow", Step(output, Delete, 1));
 		Assert.Contains("Delta_Copy1", Step(output, "call AlertWindow.ClickNo"));
 		Assert.DoesNotContain("Delta_Copy1", Step(output, "call AlertWindow.ClickYes"));
 		// One entry: the copy renamed onto "  Delta" replaces Delta in the list, as on disk.

@@ -9,9 +9,6 @@ public class ScenarioInfoTests
 	static readonly string[] ReopenInfo = { "call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickLoad", "call LoadScenario_ScenarioEntry.Click",
 		"call LoadScenarioWindow.ClickLoad", "call UIScenarioEditor_Home_Window.ClickScenarioData", "call UIScenarioEditor_ScenarioData_Window.ClickScenarioData" };
 
-	static string[] SaveAs(string name) => new[] { "call UIScenarioEditor_LabCore_Window.ClickMenu", "call UIScenarioEditor_Options_Window.ClickSave",
-		"type filenameIpt " + name, "call UIScenarioEditor_SaveAs_Window.ClickSave", "call ScenarioSavedConfirmationWindow.ClickOK" };
-
 	[Fact]
 	public void EachKindOfValueIsEditedSavedAndReopened()
 	{
@@ -37,7 +34,7 @@ public class ScenarioInfoTests
 			"call UIScenarioEditor_Comp_DifficultyList_Window.ClickClose",
 			"call UIScenarioEditor_Comp_Toggle#4.DoClickOff",
 			"call UIScenarioEditor_Comp_Toggle#5.DoClickOn",
-			"type yearIpt 2030", "type dayIpt 31", "type monthIpt 2" }, SaveAs("info")));
+			"type yearIpt 2030", "type dayIpt 31", "type monthIpt 2" }, SaveAs("UIScenarioEditor_LabCore_Window", "info")));
 		Assert.Equal("", app.ErrorLines());
 		var lines = Saved(app, "info", "scenario.txt").Split('\n').Select(l => l.Trim()).ToList();
 		Assert.Contains("scen_title:Ward 9: Lockdown", lines);
@@ -59,13 +56,13 @@ public class ScenarioInfoTests
 		string country = Step(output, "call UIScenarioEditor_LabMenuButton#4.Click");
 		Assert.Contains("Selection(Clone)/selectionLbl: \"Belmora\"", country);
 		Assert.Contains("Integer(Clone)#1/textIpt: input \"10\"", country);
-		string advanced = Step(output, "call UIScenarioEditor_LabMenuButton#6.Click");
+		string advanced = Step(output, "call UIScenarioEditor_LabMenuButton#6.Click", 1);
 		Assert.Contains("Float(Clone)/textIpt: input \"-0.15\"", advanced);
 		Assert.Contains("DifficultyList(Clone)/selectionLbl: \"Brutal\"", advanced);
 		Assert.Contains("DateTime(Clone)/dayIpt: input \"28\"", advanced);
 		Assert.Contains("DateTime(Clone)/monthIpt: input \"2\"", advanced);
 		Assert.Contains("DateTime(Clone)/yearIpt: input \"2030\"", advanced);
-		Assert.Contains("Close without saving?", Step(output, "call UIScenarioEditor_Options_Window.ClickExit"));
+		Assert.Contains("Close without saving?", Step(output, "call UIScenarioEditor_Options_Window.ClickExit", 1));
 		Assert.Contains("Close without saving?", Step(output, "call UIScenarioEditor_Options_Window.ClickExit", 2));
 		Assert.Equal("", app.ErrorLines());
 	}
@@ -80,7 +77,7 @@ public class ScenarioInfoTests
 		string output = app.Run(Steps(OpenInfo, new[] {
 			"call UIScenarioEditor_Comp_IconSelect.ClickChange",
 			"call UIScenarioEditor_ChooseIcon_Window.ClickUpload",
-			"pick " + picked }, SaveAs("icons")));
+			"pick " + picked }, SaveAs("UIScenarioEditor_LabCore_Window", "icons")));
 		Assert.Contains("-- opened UploadImageLoadingWindow", Step(output, "pick " + picked));
 		Assert.Contains("mainLbl: \"Scenario saved.\"", Step(output, "call UIScenarioEditor_SaveAs_Window.ClickSave"));
 		Assert.Equal("", app.ErrorLines());

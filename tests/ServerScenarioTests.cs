@@ -1,18 +1,9 @@
-using System.Diagnostics;
-using System.Net.Sockets;
-using System.Reflection;
 using static AccountTests;
 
 /// <summary>The server scenario jobs of a logged-in user who has agreed to the terms: publish, back up, download, unpublish, delete, and the debug scenario manager.</summary>
 public class ServerScenarioTests
 {
 	const string Refused = "mainLbl: \"purchase could not be verified\"";
-
-	/// <summary>Creates a scenario and saves it under that name, back to the main menu.</summary>
-	static string[] SaveNew(string name) => new[] {
-		"call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickCreateNew", "call UIScenarioEditor_Home_Window.ClickMenu",
-		"call UIScenarioEditor_Options_Window.ClickSaveAndExit", "type filenameIpt " + name, "call UIScenarioEditor_SaveAs_Window.ClickSave",
-		"call ScenarioSavedConfirmationWindow.ClickOK" };
 
 	static readonly string[] AgreeToTerms = { "call MainMenuWindow.ClickShare", "call ShareMenuWindow.ClickPublish", "call TermsWindow.ClickAgree" };
 
@@ -23,31 +14,11 @@ public class ServerScenarioTests
 		return Get(url + "/plague/scenarios?sid=" + sid);
 	}
 
-	/// <summary>A server stand-in of the test's own, on a data folder seeded with an account (password "secret") holding a published and a backed-up scenario.
-	/// </summary>
-	static Process StartSeeded(string email, out string url, out string data)
-	{
-		url = data = null;
-		data = Path.Combine(Path.GetTempPath(), "sc-seeded-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(data);
-		string hash = Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes("00secret")));
-		File.WriteAllText(Path.Combine(data, "accounts.json"), "[{\"id\":1,\"email\":\"" + email + "\",\"username\":\"tester\",\"salt\":\"00\",\"hash\":\"" + hash + "\",\"scenarios\":[" +
-			"{\"uniqId\":101,\"filename\":\"Pub1\",\"title\":\"Published One\",\"visibility\":0,\"dateUpdated\":\"01/03/2026 10:00:00\"}," +
-			"{\"uniqId\":102,\"filename\":\"Back1\",\"title\":\"Backup One\",\"visibility\":2,\"dateUpdated\":\"01/04/2026 10:00:00\"}]}]");
-		var listener = new TcpListener(System.Net.IPAddress.Loopback, 0);
-		listener.Start();
-		int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-		listener.Stop();
-		string root = typeof(Server).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "RepoRoot").Value;
-		var p = Process.Start(new ProcessStartInfo("dotnet", $"run --no-build --project \"{root}/stubs/ScenarioServer\" -- --urls http://127.0.0.1:{port} --data \"{data}\"") { RedirectStandardOutput = true, RedirectStandardError = true });
-		url = "http://127.0.0.1:" + port;
-		for (int i = 0; i < 100; i++)
-		{
-			try { using var c = new TcpClient("127.0.0.1", port); return p; }
-			catch (SocketException) { Thread.Sleep(200); }
-		}
-		throw new Exception("the server stand-in did not start");
-	}
+	/// <summary>A server stand-in of the test's own, seeded with an account (password "secret") holding a published and a backed-up scenario.</summary>
+	static Server Seeded(string email) => new Server("[{\"id\":1,\"email\":\"" + email + "\",\"username\":\"tester\",\"salt\":\"00\",\"hash\":\"" +
+		Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes("00secret"))) + "\",\"scenarios\":[" +
+		"{\"uniqId\":101,\"filename\":\"Pub1\",\"title\":\"Published One\",\"visibility\":0,\"dateUpdated\":\"01/03/2026 10:00:00\"}," +
+		"{\"uniqId\":102,\"filename\":\"Back1\",\"title\":\"Backup One\",\"visibility\":2,\"dateUpdated\":\"01/04/2026 10:00:00\"}]}]");
 
 	[Fact]
 	public void PublishAndBackupShowTheSlotsAndTheUploadIsRefused()
@@ -78,16 +49,11 @@ public class ServerScenarioTests
 	public void DownloadOfABackupIsRefused()
 	{
 		string email = Guid.NewGuid().ToString("N") + "@test.example";
-		using var server = StartSeeded(email, out string url, out string data);
-		using var app = new App { Hosts = "s.scenarios.example=" + url };
-		string output;
-		try
-		{
-			output = app.Run(LogIn(email).Concat(AgreeToTerms).Concat(new[] {
-				"call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickBackup", "call PublishScenario_ScenarioEntry.Click",
-				"call BackupScenarioInfoWindow.ClickManage", "call UIScenarioEditor_Backup_Manage_Window.ClickDownload" }).ToArray());
-		}
-		finally { server.Kill(true); }
+		using var server = Seeded(email);
+		using var app = new App { Hosts = server.Hosts };
+		string output = app.Run(LogIn(email).Concat(AgreeToTerms).Concat(new[] {
+			"call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickBackup", "call PublishScenario_ScenarioEntry.Click",
+			"call BackupScenarioInfoWindow.ClickManage", "call UIScenarioEditor_Backup_Manage_Window.ClickDownload" }).ToArray());
 		Assert.Contains("scenarioEntry#1/nameLbl: \"Backup One\"", Step(output, "call CreateMenuWindow.ClickBackup"));
 		output = Step(output, "call UIScenarioEditor_Backup_Manage_Window.ClickDownload");
 		Assert.Contains("-- opened DownloadingWindow", output);
@@ -99,30 +65,24 @@ public class ServerScenarioTests
 	public void UnpublishAndDeleteRemoveTheStoredScenarios()
 	{
 		string email = Guid.NewGuid().ToString("N") + "@test.example";
-		using var server = StartSeeded(email, out string url, out string data);
-		using var app = new App { Hosts = "s.scenarios.example=" + url };
-		string output, stored;
-		try
-		{
-			output = app.Run(LogIn(email).Concat(AgreeToTerms).Concat(new[] {
-				"call MainMenuWindow.ClickShare", "call ShareMenuWindow.ClickPublish", "call AlertWindow.ClickNo", "call PublishScenario_ScenarioEntry.Click",
-				"call PublishedScenarioInfoWindow.ClickUnpublish", "call AlertWindow.ClickYes",
-				"call PublishScenarioWindow.ClickBack", "call ShareMenuWindow.ClickHome", "call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickBackup",
-				"call PublishScenario_ScenarioEntry.Click", "call BackupScenarioInfoWindow.ClickManage", "call UIScenarioEditor_Backup_Manage_Window.ClickDelete",
-				"call AlertWindow.ClickYes" }).ToArray());
-			stored = Stored(url, email);
-		}
-		finally { server.Kill(true); }
-		Assert.Contains("titleLbl: \"Published One\"", Step(output, "call PublishScenario_ScenarioEntry.Click", true));
-		string unpublish = Step(output, "call AlertWindow.ClickYes", true);
+		using var server = Seeded(email);
+		using var app = new App { Hosts = server.Hosts };
+		string output = app.Run(LogIn(email).Concat(AgreeToTerms).Concat(new[] {
+			"call MainMenuWindow.ClickShare", "call ShareMenuWindow.ClickPublish", "call AlertWindow.ClickNo", "call PublishScenario_ScenarioEntry.Click",
+			"call PublishedScenarioInfoWindow.ClickUnpublish", "call AlertWindow.ClickYes",
+			"call PublishScenarioWindow.ClickBack", "call ShareMenuWindow.ClickHome", "call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickBackup",
+			"call PublishScenario_ScenarioEntry.Click", "call BackupScenarioInfoWindow.ClickManage", "call UIScenarioEditor_Backup_Manage_Window.ClickDelete",
+			"call AlertWindow.ClickYes" }).ToArray());
+		Assert.Contains("titleLbl: \"Published One\"", Step(output, "call PublishScenario_ScenarioEntry.Click", 1));
+		string unpublish = Step(output, "call AlertWindow.ClickYes", 1);
 		Assert.Contains("-- opened UnpublishingWindow", unpublish);
 		Assert.Contains("scenarioEntry#1/nameLbl: \"Empty Slot\"", unpublish);
 		Assert.Contains("titleLbl: \"Backup One\"", Step(output, "call PublishScenario_ScenarioEntry.Click"));
 		string delete = Step(output, "call AlertWindow.ClickYes");
 		Assert.Contains("-- opened DeleteWindow", delete);
 		Assert.Contains("scenarioEntry#1/nameLbl: \"Empty Slot\"", delete);
-		Assert.Contains("\"totalResults\":0", stored);
-		Assert.Contains("\"scenarios\": []", File.ReadAllText(Path.Combine(data, "accounts.json")));
+		Assert.Contains("\"totalResults\":0", Stored(Url(server), email));
+		Assert.Contains("\"scenarios\": []", File.ReadAllText(Path.Combine(server.Data, "accounts.json")));
 		Assert.Equal("", app.ErrorLines());
 	}
 
@@ -162,7 +122,7 @@ public class ServerScenarioTests
 			"call LogInWindow.ClickBack", "call ShareMenuWindow.ClickHome", "call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickBackup",
 			"call RegisterWindow.ClickLogIn", "type emailIpt " + email, "type passwordIpt secret", "call LogInWindow.ClickLogIn");
 		Assert.Contains("-- opened RegisterWindow", Step(output, "call ShareMenuWindow.ClickPublish"));
-		Assert.Contains("-- opened LogInWindow", Step(output, "call RegisterWindow.ClickLogIn", true));
+		Assert.Contains("-- opened LogInWindow", Step(output, "call RegisterWindow.ClickLogIn", 1));
 		Assert.Contains("-- opened RegisterWindow", Step(output, "call CreateMenuWindow.ClickBackup"));
 		Assert.Contains("-- opened BackupScenarioWindow", Step(output, "call LogInWindow.ClickLogIn"));
 		Assert.Equal("", app.ErrorLines());

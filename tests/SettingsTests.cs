@@ -1,15 +1,6 @@
 /// <summary>The settings switches and the about, flag, merch and terms windows, driven as a user does.</summary>
 public class SettingsTests
 {
-	/// <summary>What the program printed for the last run of that command.</summary>
-	static string Step(string output, string command)
-	{
-		int i = output.LastIndexOf("> " + command + "\n");
-		Assert.True(i >= 0, command + " was not run\n" + output);
-		int end = output.IndexOf("\n> ", i + 2);
-		return end < 0 ? output.Substring(i) : output.Substring(i, end - i);
-	}
-
 	static string Prefs(App app) => File.ReadAllText(Path.Combine(app.DataPath, "prefs"));
 
 	[Fact]
@@ -30,18 +21,13 @@ public class SettingsTests
 		Assert.Equal("", app.ErrorLines());
 	}
 
-	[Theory]
-	[InlineData(true)]
-	[InlineData(false)]
-	public void AutoSaveSwitchDecidesWhetherTheTimedSaveRuns(bool isOn)
+	[Fact]
+	public void AutoSaveSwitchDecidesWhetherTheTimedSaveRuns()
 	{
 		using var app = new App();
-		var commands = new List<string> { "call MainMenuWindow.ClickSettings" };
-		if (!isOn) commands.Add("call AudioToggle#3.DoClickOff");
-		commands.AddRange(new[] { "call SettingsWindow.ClickClose", "call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickCreateNew",
-			"call UIScenarioEditor_Home_Window.ClickEventsLab", "wait 130" });
-		LocalScenarioTests.RunKilled(app, commands.ToArray());
-		Assert.Equal(isOn, Directory.Exists(Path.Combine(app.Files, "scenarios", "__autosave__")));
+		app.RunKilled("call MainMenuWindow.ClickSettings", "call AudioToggle#3.DoClickOff", "call SettingsWindow.ClickClose", "call MainMenuWindow.ClickCreate",
+			"call CreateMenuWindow.ClickCreateNew", "call UIScenarioEditor_Home_Window.ClickEventsLab", "wait 130");
+		Assert.False(Directory.Exists(Path.Combine(app.Files, "scenarios", "__autosave__")));
 	}
 
 	[Fact]

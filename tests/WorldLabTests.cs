@@ -1,5 +1,3 @@
-using static DiseaseLabTests;
-
 /// <summary>The world lab jobs, from the editor home of a new scenario, through save and reopen.</summary>
 public class WorldLabTests
 {
@@ -8,20 +6,12 @@ public class WorldLabTests
 		"call UIScenarioEditor_Home_Window.ClickWorldLab", "call UIScenarioEditor_Home_Window.ClickWorldLab",
 	};
 
-	/// <summary>From an editor window with a menu: save as that name.</summary>
-	static string[] SaveAs(string window, string name) => new[] {
-		"call " + window + ".ClickMenu", "call UIScenarioEditor_Options_Window.ClickSave",
-		"type filenameIpt " + name, "call UIScenarioEditor_SaveAs_Window.ClickSave",
-	};
-
 	/// <summary>Reopens the only saved scenario and opens its world lab.</summary>
 	static readonly string[] ReopenWorldLab = {
 		"call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickLoad",
 		"call LoadScenario_ScenarioEntry.Click", "call LoadScenarioWindow.ClickLoad",
 		"call UIScenarioEditor_Home_Window.ClickWorldLab",
 	};
-
-	static string After(string screen, string command) => screen.Substring(screen.LastIndexOf("> " + command));
 
 	/// <summary>From a route editor: Exit asks before leaving unsaved work; No, then save.</summary>
 	static readonly string[] ExitAsksThenSave = {
