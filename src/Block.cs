@@ -158,7 +158,7 @@ public class Block : MonoBehaviour
     /// The condition window takes priority whenever its instance exists; otherwise the event core
     /// window gets the selection.
     /// </summary>
-    private IBlockSelector GetCurrentWindow()
+    public static IBlockSelector GetCurrentWindow()
     {
         if (UIScenarioEditor_Event_Outcome_Condition_Window.instance != null)
         {

@@ -66,7 +66,7 @@ public class ConditionPanel : BlockPanel {
 	}
 
 	public void ClickedAddOr () {
-		OrBlock block = (UIScenarioEditor_Event_Outcome_Condition_Window.instance != null ? UIScenarioEditor_Event_Outcome_Condition_Window.instance.SelectedBlock : UIScenarioEditor_EventCore_Window.instance.SelectedBlock) as OrBlock;
+		OrBlock block = Block.GetCurrentWindow().GetSelectedBlock() as OrBlock;
 		// If no selected block, or the selected block is not a block in this panel, choose the last block or null
 		if (block == null || block.Panel != this) {
 			if (container.Last != null) block = container.Last as OrBlock;
