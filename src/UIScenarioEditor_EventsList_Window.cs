@@ -162,6 +162,7 @@ public class UIScenarioEditor_EventsList_Window : ScenarioCreatorWindow
 			yesFunc = () =>
 			{
 				ScenarioCreator.instance.currentScenario.eventsLab.DeleteAllEvents();
+				ScenarioCreator.instance.currentScenario.SetDirty();
 				DrawEvents();
 				selectedEventItem = null;
 				RefreshButtons();

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// techIndex is a position in the disease lab's techs of techType and is changed in place while
-/// stepping. isGrid and techList decide where Back returns.
+/// stepping. isGrid decides where Back returns.
 /// </summary>
 public class UIScenarioEditor_TechCore_WindowParams : WindowParams
 {
@@ -219,9 +219,9 @@ public class UIScenarioEditor_TechCore_Window : ScenarioCreatorWindow
 
     public void ClickDelete()
     {
-        // Only the list passed in through the parameters is changed before the list window is
-        // reopened with it.
-        param.techList.Remove(currentTech);
+        // Only the scenario's list of this tech type is changed before the list window is
+        // reopened.
+        ScenarioCreator.instance.currentScenario.diseaseLab.GetTechs(param.techType).Remove(currentTech);
         WindowManager.instance.OpenWindow<UIScenarioEditor_TechList_Window>(new UIScenarioEditor_TechList_WindowParams() { techType = param.techType, techList = param.techList }, dir: 0);
     }
 

@@ -3,7 +3,8 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 
 /// <summary>
-/// techList is the list the window shows. AddExistingTech appends to this same list object.
+/// The window shows and changes the techType list of the scenario being edited, read anew each
+/// time, as Save As swaps that scenario. AddExistingTech appends to this same list object.
 /// </summary>
 public class UIScenarioEditor_TechList_WindowParams : WindowParams
 {
@@ -29,14 +30,14 @@ public class UIScenarioEditor_TechList_Window : ScenarioCreatorWindow
     {
         UIScenarioEditor_CacheManager.instance.ResetTechItems();
 
-        for (int i = 0, iLen = param.techList.Count; i < iLen; i++)
+        for (int i = 0, iLen = ScenarioCreator.instance.currentScenario.diseaseLab.GetTechs(param.techType).Count; i < iLen; i++)
         {
             UIScenarioEditor_TechItem item = UIScenarioEditor_CacheManager.instance.techItems[i];
 
             item.transform.SetParent(itemHolder);
             item.transform.localScale = Vector3.one;
 
-            item.Init(param.techList[i], false);
+            item.Init(ScenarioCreator.instance.currentScenario.diseaseLab.GetTechs(param.techType)[i], false);
             item.onClick += TechItem_onClick;
 
             techItems.Add(item);
@@ -94,7 +95,7 @@ public class UIScenarioEditor_TechList_Window : ScenarioCreatorWindow
         WindowManager.instance.OpenWindowOverlay<UIScenarioEditor_TechSelection_Window>(new UIScenarioEditor_TechSelection_WindowParams() {
             onSelect = (tech) => {
                 // The picked tech itself is appended, not a clone.
-                param.techList.Add(tech);
+                ScenarioCreator.instance.currentScenario.diseaseLab.GetTechs(param.techType).Add(tech);
             },
             closeFunc = () => {
                 DrawTechs();

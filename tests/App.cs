@@ -67,7 +67,7 @@ public sealed class App : IDisposable
 	public static string[] Steps(params IEnumerable<string>[] parts) => parts.SelectMany(p => p).ToArray();
 
 	/// <summary>From an editor window with a menu: saves the open scenario under that name.</summary>
-	public static string[] SaveAs(string window, string name) => new[] { "call " + window + ".ClickMenu", "call UIScenarioEditor_Options_Window.ClickSave",
+	public static string[] SaveAs(string window, string name) => new[] { "call " + window + ".ClickMenu", "call UIScenarioEditor_Options_Window.ClickSaveAs",
 		"type filenameIpt " + name, "call UIScenarioEditor_SaveAs_Window.ClickSave", "call ScenarioSavedConfirmationWindow.ClickOK" };
 
 	/// <summary>Creates a scenario with those labs on and saves it under that name with Save &amp; Exit, back to the main menu.</summary>

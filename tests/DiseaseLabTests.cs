@@ -129,6 +129,17 @@ public class DiseaseLabTests
 	}
 
 	[Fact]
+	public void TheTraitEditorAndTraitListWorkOnTheScenarioThatSaveAsMade()
+	{
+		using var app = new App();
+		string output = app.Run(Steps(NewWithLab, new[] { "call UIScenarioEditor_DiseaseLab_Window.ClickTransmissions", "click techHexPfb(Clone)#2",
+			"call UIScenarioEditor_TechGrid_Window.ClickEdit" }, SaveAs("UIScenarioEditor_TechCore_Window", "Delta"), new[] { "call UIScenarioEditor_TechCore_Window.ClickDelete" },
+			SaveAs("UIScenarioEditor_TechList_Window", "Beta"), new[] { "call UIScenarioEditor_TechList_Window.AddNewTech", "call UIScenarioEditor_TechCore_Window.ClickBack" }));
+		Assert.DoesNotContain("Air 2", Step(output, "call UIScenarioEditor_TechCore_Window.ClickDelete"));
+		Assert.Contains("techItemPfb(Clone)#2/mainLbl: \"Unnamed Trait\"", Step(output, "call UIScenarioEditor_TechCore_Window.ClickBack"));
+	}
+
+	[Fact]
 	public void NecroaSpecialStatsFromTheTraitListAreSavedDuplicatedAndReopened()
 	{
 		using var app = new App();

@@ -299,14 +299,16 @@ public class EventsTests
 	}
 
 	[Fact]
-	public void AnEditedEventAndADeletedEventAskBeforeClosingUnsaved()
+	public void AnEditedEventADeletedEventAndDeleteAllAskBeforeClosingUnsaved()
 	{
 		using var app = new App();
 		string[] Exit = { "call UIScenarioEditor_EventsList_Window.ClickMenu", "call UIScenarioEditor_Options_Window.ClickExit" };
-		string output = app.Run(Commands(NewScenarioEventsLab, Add, SaveAs("UIScenarioEditor_EventsList_Window", "Edits"), Edit, Outcomes, AddBlock, Back, Exit,
-			"call AlertWindow.ClickNo", "call UIScenarioEditor_Options_Window.ClickSave", "call ScenarioSavedConfirmationWindow.ClickOK",
-			"call UIScenarioEditor_EventItem#1.Click", "call UIScenarioEditor_EventsList_Window.ClickDeleteEvent", "call AlertWindow.ClickYes", Exit));
+		string[] SaveAgain = { "call AlertWindow.ClickNo", "call UIScenarioEditor_Options_Window.ClickSave", "call ScenarioSavedConfirmationWindow.ClickOK" };
+		string output = app.Run(Commands(NewScenarioEventsLab, Add, Add, SaveAs("UIScenarioEditor_EventsList_Window", "Edits"), Edit, Outcomes, AddBlock, Back, Exit, SaveAgain,
+			"call UIScenarioEditor_EventItem#1.Click", "call UIScenarioEditor_EventsList_Window.ClickDeleteEvent", "call AlertWindow.ClickYes", Exit, SaveAgain,
+			"call UIScenarioEditor_EventsList_Window.ClickDeleteAllEvents", "call AlertWindow.ClickYes", Exit));
 		Assert.Contains("messageLbl: \"Close without saving?\"", Step(output, Exit[1], 1));
+		Assert.Contains("messageLbl: \"Close without saving?\"", Step(output, Exit[1], 2));
 		Assert.Contains("messageLbl: \"Close without saving?\"", Step(output, Exit[1]));
 	}
 }
