@@ -9,7 +9,6 @@ using System.Collections.Generic;
 public class UIScenarioEditor_TechCore_WindowParams : WindowParams
 {
     public DiseaseLab.TechType techType;
-    public List<Tech> techList;
     public int startLabSubSectionIndex = 0;
     public bool isGrid = false;
     public int techIndex;
@@ -204,7 +203,7 @@ public class UIScenarioEditor_TechCore_Window : ScenarioCreatorWindow
         if(param.isGrid)
             WindowManager.instance.OpenWindow<UIScenarioEditor_TechGrid_Window>(new UIScenarioEditor_TechGrid_WindowParams() { techType = param.techType, preselectedTech = currentTech }, dir: -1);
         else
-            WindowManager.instance.OpenWindow<UIScenarioEditor_TechList_Window>(new UIScenarioEditor_TechList_WindowParams() { techType = param.techType, techList = param.techList }, dir: -1);
+            WindowManager.instance.OpenWindow<UIScenarioEditor_TechList_Window>(new UIScenarioEditor_TechList_WindowParams() { techType = param.techType }, dir: -1);
     }
 
     public void ClickMenu()
@@ -222,7 +221,7 @@ public class UIScenarioEditor_TechCore_Window : ScenarioCreatorWindow
         // Only the scenario's list of this tech type is changed before the list window is
         // reopened.
         ScenarioCreator.instance.currentScenario.diseaseLab.GetTechs(param.techType).Remove(currentTech);
-        WindowManager.instance.OpenWindow<UIScenarioEditor_TechList_Window>(new UIScenarioEditor_TechList_WindowParams() { techType = param.techType, techList = param.techList }, dir: 0);
+        WindowManager.instance.OpenWindow<UIScenarioEditor_TechList_Window>(new UIScenarioEditor_TechList_WindowParams() { techType = param.techType }, dir: 0);
     }
 
     public void ClickNextTech()

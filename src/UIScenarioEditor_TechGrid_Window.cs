@@ -338,7 +338,6 @@ public class UIScenarioEditor_TechGrid_Window : ScenarioCreatorWindow
         UIScenarioEditor_TechCore_WindowParams param = new UIScenarioEditor_TechCore_WindowParams
         {
             techIndex = ScenarioCreator.instance.currentScenario.diseaseLab.GetTechIndex(this.param.techType, tech),
-            techList = techList,
             techType = this.param.techType
         };
 
@@ -520,7 +519,6 @@ public class UIScenarioEditor_TechGrid_Window : ScenarioCreatorWindow
         WindowManager.instance.OpenWindow<UIScenarioEditor_TechCore_Window>(new UIScenarioEditor_TechCore_WindowParams
         {
             techIndex = ScenarioCreator.instance.currentScenario.diseaseLab.GetTechIndex(this.param.techType, currentTechHex.tech),
-            techList = techList,
             techType = this.param.techType,
             isGrid = true
         }, 1);

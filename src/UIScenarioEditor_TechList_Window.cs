@@ -3,13 +3,12 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 
 /// <summary>
-/// The window shows and changes the techType list of the scenario being edited, read anew each
-/// time, as Save As swaps that scenario. AddExistingTech appends to this same list object.
+/// The window shows and changes the techType list of the scenario being edited. AddExistingTech
+/// appends to this same list object.
 /// </summary>
 public class UIScenarioEditor_TechList_WindowParams : WindowParams
 {
     public DiseaseLab.TechType techType;
-    public List<Tech> techList;
 }
 
 public class UIScenarioEditor_TechList_Window : ScenarioCreatorWindow
@@ -18,6 +17,9 @@ public class UIScenarioEditor_TechList_Window : ScenarioCreatorWindow
     public Transform itemHolder;
 
     UIScenarioEditor_TechList_WindowParams param;
+
+    // Read anew each time, as Save As swaps the scenario being edited.
+    List<Tech> techList { get { return ScenarioCreator.instance.currentScenario.diseaseLab.GetTechs(param.techType); } }
 
     private List<UIScenarioEditor_TechItem> techItems = new List<UIScenarioEditor_TechItem>();
 
@@ -30,14 +32,14 @@ public class UIScenarioEditor_TechList_Window : ScenarioCreatorWindow
     {
         UIScenarioEditor_CacheManager.instance.ResetTechItems();
 
-        for (int i = 0, iLen = ScenarioCreator.instance.currentScenario.diseaseLab.GetTechs(param.techType).Count; i < iLen; i++)
+        for (int i = 0, iLen = techList.Count; i < iLen; i++)
         {
             UIScenarioEditor_TechItem item = UIScenarioEditor_CacheManager.instance.techItems[i];
 
             item.transform.SetParent(itemHolder);
             item.transform.localScale = Vector3.one;
 
-            item.Init(ScenarioCreator.instance.currentScenario.diseaseLab.GetTechs(param.techType)[i], false);
+            item.Init(techList[i], false);
             item.onClick += TechItem_onClick;
 
             techItems.Add(item);
@@ -50,7 +52,6 @@ public class UIScenarioEditor_TechList_Window : ScenarioCreatorWindow
         WindowManager.instance.OpenWindow<UIScenarioEditor_TechCore_Window>(new UIScenarioEditor_TechCore_WindowParams
         {
             techIndex = ScenarioCreator.instance.currentScenario.diseaseLab.GetTechIndex(param.techType, tech.tech),
-            techList = param.techList,
             techType = param.techType
         }, 0);
     }
@@ -95,7 +96,7 @@ public class UIScenarioEditor_TechList_Window : ScenarioCreatorWindow
         WindowManager.instance.OpenWindowOverlay<UIScenarioEditor_TechSelection_Window>(new UIScenarioEditor_TechSelection_WindowParams() {
             onSelect = (tech) => {
                 // The picked tech itself is appended, not a clone.
-                ScenarioCreator.instance.currentScenario.diseaseLab.GetTechs(param.techType).Add(tech);
+                techList.Add(tech);
             },
             closeFunc = () => {
                 DrawTechs();
