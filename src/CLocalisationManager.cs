@@ -202,7 +202,7 @@ public static class CLocalisationManager {
 		if(!mpLocalisedTexts.ContainsKey(languageName)){
 			InitialiseLanguage(languageName);
 		}
-		if(mpLocalisedTexts.ContainsKey(languageName)){
+		if(mpLocalisedTexts.ContainsKey(languageName) && mpLocalisedTexts[languageName] != null){
 			tagName = tagName.ToLower();
 			if(mpLocalisedTexts[languageName].ContainsKey(tagName)){
 				return mpLocalisedTexts[languageName][tagName];
@@ -245,7 +245,7 @@ public static class CLocalisationManager {
 			// "Data/Languages/de".
 			mpLocalisedTexts[languageName] = LoadLanguageFile("Data/Languages/" + mpLanguageCodes[languageName], "\r\n", "\n", "\r");
 			mpLowerTags[languageName] = new HashSet<string>();
-			foreach (var tag in mpLocalisedTexts[languageName]) {
+			foreach (var tag in mpLocalisedTexts[languageName] ?? new Dictionary<string, string>()) {
 				mpLowerTags[languageName].Add(tag.Key.ToLower());
 			}
 			return;
