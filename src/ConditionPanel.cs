@@ -69,7 +69,7 @@ public class ConditionPanel : BlockPanel {
 		OrBlock block = Block.GetCurrentWindow().GetSelectedBlock() as OrBlock;
 		// If no selected block, or the selected block is not a block in this panel, choose the last block or null
 		if (block == null || block.Panel != this) {
-			if (container.Last != null) block = container.Last as OrBlock;
+			block = container.Last as OrBlock;
 		}
 		if (block != null) block.Expressions.InstantiateBlock<ExpressionBlock> ();
 	}
