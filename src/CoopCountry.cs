@@ -909,11 +909,7 @@ public class CoopCountry : Country
             }
             // Dead taken out also lowers this disease's kill credit, but never below zero.
             deadPopulation -= transferAmount;
-            if (transferAmount > coopLDActing.killedPopulation)
-            {
-                transferAmount = coopLDActing.killedPopulation;
-            }
-            coopLDActing.killedPopulation -= transferAmount;
+            coopLDActing.killedPopulation -= Math.Min(transferAmount, coopLDActing.killedPopulation);
             allInfectedGainChange = transferAmount;
         }
         else if (PT_from != EPopulationType.NONE)
