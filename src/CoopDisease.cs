@@ -1193,8 +1193,8 @@ public class CoopDisease : Disease
 
         var cureP = ModelUtils.Clamp(cure * 100, 0.0d, 100.0d);
 
-        // Below turn 3, floor(ln(turnNumber)) is 0, which makes the divisor zero.
-        var turnCoefficient = ModelUtils.FloorToInt(ModelUtils.Log(mData.turnNumber));
+        // Below turn 3, floor(ln(turnNumber)) is 0, so it is raised to 1 to keep the divisor above zero.
+        var turnCoefficient = Mathf.Max(1, ModelUtils.FloorToInt(ModelUtils.Log(mData.turnNumber)));
 
         var finalScore = ModelUtils.FloorToInt(ModelUtils.Max(0.0d, ((infectScore * difficultyCoefficient) / (ModelUtils.Max(cureP, 1) / 2 * turnCoefficient))) + (mData.globalDeadPercent * 100));
 
@@ -1492,6 +1492,7 @@ public class CoopDisease : Disease
         }
 
         other.DominationFlag -= tech.changeToDominationFlag;
+        other.NexusSmashedFlag -= tech.changeToNexusSmashedFlag;
 
         (World.instance as CoopWorld).allHistory.Add(new TechHistory(tech.id, false, turnNumber, (World.instance as CoopWorld).allHistory.Count, this));
     }
