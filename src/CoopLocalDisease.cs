@@ -2266,11 +2266,14 @@ public class CoopLocalDisease : LocalDisease
 	public void InfectBoost()
 	{
 		// The infect boost is paired with InfectBoostEnd through the country's count. Calling
-		// InfectBoost again while it is active raises the count a second time, but the counter
-		// ends only once, so the count stays one too high.
-		infectBoostCounter = mpDisease.infectBoostCounterMax;
+		// InfectBoost again while it is active restarts the counter without raising the count
+		// again.
+		if (infectBoostCounter == 0)
+		{
+			mpCountry.infectBoostCount += 1;
+		}
 
-		mpCountry.infectBoostCount += 1;
+		infectBoostCounter = mpDisease.infectBoostCounterMax;
 	}
 
 	public void InfectBoostEnd()
@@ -2283,10 +2286,13 @@ public class CoopLocalDisease : LocalDisease
 	public void LethalBoost()
 	{
 		// The lethal boost pairs with LethalBoostEnd on lethalBoostCount in the same way as
-		// InfectBoost, and a repeat call while active leaves the same imbalance.
-		lethalBoostCounter = mpDisease.lethalBoostCounterMax;
+		// InfectBoost, and a repeat call while active only restarts the counter.
+		if (lethalBoostCounter == 0)
+		{
+			mpCountry.lethalBoostCount += 1;
+		}
 
-		mpCountry.lethalBoostCount += 1;
+		lethalBoostCounter = mpDisease.lethalBoostCounterMax;
 	}
 
 	public void LethalBoostEnd()
