@@ -277,9 +277,9 @@ public class CountryData
             return;
         }
 
-        // Returns null for an id missing from the master set, which makes the next line throw.
+        // Returns null for an id missing from the master set; the text is then cleared.
         var businessAsUsual = WorldLab.FindCountry(id.value);
-        extendedDescription.SetValue(businessAsUsual.extendedDescription.value);
+        extendedDescription.SetValue(businessAsUsual != null ? businessAsUsual.extendedDescription.value : string.Empty);
     }
 
     public void Init()
