@@ -228,7 +228,7 @@ public class DiseaseLab : Lab
         
         for(int i=techs.Count - 1; i >= 0; --i)
         {
-            if(techs[i].id == matchTech.id)
+            if(techs[i].id.value == matchTech.id.value)
             {
                 return i;
             }
