@@ -58,7 +58,7 @@ public class DiseaseListProperty : Property
 
     public override string GetValue()
     {
-        return values.ToString();
+        return string.Join(",", values.ConvertAll(d => d.ToString()).ToArray());
     }
 
     protected override string GenerateExportValue(bool isSave = true)
