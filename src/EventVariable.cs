@@ -169,7 +169,7 @@ public class EventVariable
             List<Disease.EDiseaseType> types = new List<Disease.EDiseaseType>();
 
             // Split types, then parse each type
-            foreach (string type in diseaseType.Split(new char[] { ',' }))
+            foreach (string type in diseaseType.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 Disease.EDiseaseType parsed = Disease.EDiseaseType.BACTERIA;
 
