@@ -121,11 +121,11 @@ public class ExpressionEditorOverlay : HandleEditorOverlay
                         cond.fieldName = data.Data;
                         cond.val = tree.Children[1].Data;
 
-                        // Bool variables stored as int save "true" as "1" and anything else as
+                        // Bool variables stored as int save "true" or "1" as "1" and anything else as
                         // "0".
                         if (eventVariable.appearance == "bool" && eventVariable.Type == typeof(int))
                         {
-                            cond.val = tree.Children[1].Data.ToLower() == "true" ? "1" : "0";
+                            cond.val = (tree.Children[1].Data.ToLower() == "true" || tree.Children[1].Data == "1") ? "1" : "0";
                         }
 
                         return cond;
@@ -248,9 +248,9 @@ public class ExpressionEditorOverlay : HandleEditorOverlay
                     {
                         SetNonNumericMode();
                         nonNumericExpression.SyntaxTree = value;
-                        // The comparator is reset to "=" after the sub-panel takes the tree, so
-                        // the tree's own operator is not shown here.
-                        Comparator = "=";
+                        // The comparator is set from the tree's own operator after the sub-panel
+                        // takes the tree.
+                        Comparator = value.Data;
                         return;
                     }
                 }
