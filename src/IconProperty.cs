@@ -292,7 +292,7 @@ public class IconProperty : Property
 
     public override void SetToDefault()
     {
-        if (IsCustom())
+        if (IsCustom() || value != defaultValue)
         {
             texture = null;
         }
