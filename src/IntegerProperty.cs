@@ -76,7 +76,9 @@ public class IntegerProperty : Property
         {
             value = this.value,
             minimum = this.minimum,
-            maximum = this.maximum
+            maximum = this.maximum,
+            defaultValue = this.defaultValue,
+            isSwitchNegative = this.isSwitchNegative
         };
         PopulateClone(clone);
         return clone;
