@@ -50,7 +50,7 @@ public class LanguageTagListProperty : Property
 
     public override string GetValue()
     {
-        return values.ToString();
+        return string.Join(",", values.ToArray());
     }
 
     protected override string GenerateExportValue(bool isSave = true)
