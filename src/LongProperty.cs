@@ -69,7 +69,9 @@ public class LongProperty : Property
         {
             value = this.value,
             minimum = this.minimum,
-            maximum = this.maximum
+            maximum = this.maximum,
+            defaultValue = this.defaultValue,
+            isSwitchNegative = this.isSwitchNegative
         };
         PopulateClone(clone);
         return clone;
