@@ -130,7 +130,7 @@ public class NonNumericExpressionEditorSubpanel : MonoBehaviour
             {
                 if (variable.NumberType)
                 {
-                    Overlay.SetExpressionMode(variableDropdown.SyntaxTree);
+                    Overlay.SetExpressionMode(value);
                 }
                 else
                 {
