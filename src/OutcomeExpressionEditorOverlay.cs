@@ -166,6 +166,9 @@ public class OutcomeExpressionEditorOverlay : HandleEditorOverlay
 				else
 				{
 					SetExpressionMode();
+					Comparator = value.Data;
+					variable.SyntaxTree = varIdNode;
+					expression.SyntaxTree = value.Children[1];
 				}
 			}
 		}
@@ -343,7 +346,7 @@ public class OutcomeExpressionEditorOverlay : HandleEditorOverlay
 			{
 				if (EditState != ExpressionEditorOverlay.State.Expression)
 				{
-					SetExpressionMode(expression.SyntaxTree);
+					SetExpressionMode();
 				}
 			}
 			else if (EditState != ExpressionEditorOverlay.State.NonNumeric)
