@@ -48,7 +48,7 @@ public class PublishScenarioWindow : ScenarioCreatorWindow
         int entryIndex = startIndex;
         while (scenarioIndex < scenarioEntries.Count) {
             PublishScenario_ScenarioEntry entry = scenarioEntries[scenarioIndex];
-            if (entryIndex >= serverLimit && startIndex > scenariosPerPage) { // second check is if startIndex is greater than scenariosPerPage
+            if (entryIndex >= serverLimit && startIndex >= scenariosPerPage) { // second check is if startIndex is greater than or equal to scenariosPerPage
                 entry.gameObject.SetActive(false);
             } else {
                 entry.gameObject.SetActive(true);
@@ -96,6 +96,13 @@ public class PublishScenarioWindow : ScenarioCreatorWindow
                 nextBtn.enabled = true;
                 nextBtn.gameObject.SetActive(true);
                 pageTxt.gameObject.SetActive(true);
+                UpdatePageText();
+                bool active = pageIndex != 0;
+                prevBtn.enabled = active;
+                prevBtn.gameObject.SetActive(active);
+            } else {
+                nextBtn.enabled = false;
+                nextBtn.gameObject.SetActive(false);
                 UpdatePageText();
                 bool active = pageIndex != 0;
                 prevBtn.enabled = active;
