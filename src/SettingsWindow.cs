@@ -184,6 +184,7 @@ public class SettingsWindow : ScenarioCreatorWindow
     public void ClickLogOut()
     {
         User.me.LogOut();
+        this.RefreshProfile();
     }
 
     //DEBUG
