@@ -66,7 +66,7 @@ public class TechListProperty : Property
 
     public override string GetValue()
     {
-        return values.ToString();
+        return string.Join(",", values.ToArray());
     }
 
     protected override string GenerateExportValue(bool isSave = true)
