@@ -91,7 +91,10 @@ public class Test : MonoBehaviour {
 					new AndroidJavaClass("android.content.Intent");
 				AndroidJavaObject intentObject = 
 					new AndroidJavaObject("android.content.Intent");
+				intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
 				intentObject.Call<AndroidJavaObject>("setType", "text/plain");
+				intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), subject);
+				intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), body);
 
 				AndroidJavaObject intent = intentClass
 					.CallStatic<AndroidJavaObject>("createChooser",intentObject, "Play using");
