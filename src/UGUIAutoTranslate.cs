@@ -32,6 +32,7 @@ public class UGUIAutoTranslate : MonoBehaviour {
 
 		ScenarioCreator.instance.CheckCJKTextField(GetMainLbl());
 		GetMainLbl().text = CLocalisationManager.GetText(id, false, string.Empty);
+		lastTranslation = GetMainLbl().text;
 	}
 
 	public string CurrentText {
@@ -50,7 +51,11 @@ public class UGUIAutoTranslate : MonoBehaviour {
 	}
 
 	public void UseOriginalLabel() {
+        var original = originalLabelText;
         AutoTranslate();
+        if (original != null) {
+            originalLabelText = original;
+        }
         var text = this.enabled ? CLocalisationManager.GetText(originalLabelText, false, string.Empty) : originalLabelText;
 		GetMainLbl().text = text;
 		lastTranslation = text;
