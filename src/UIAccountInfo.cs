@@ -30,6 +30,7 @@ public class UIAccountInfo : MonoBehaviour {
 
     void OnEnable() {
         User.onUserStatusChange += User_onUserStatusChange;
+        Refresh();
     }
 
     /// <summary>
