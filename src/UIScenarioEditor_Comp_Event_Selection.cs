@@ -72,11 +72,12 @@ public class UIScenarioEditor_Comp_Event_Selection : MonoBehaviour
 	#endregion
 
 	/// <summary>
-	/// Clears only names; values keeps its entries.
+	/// Clears both names and values.
 	/// </summary>
 	public void Clear()
 	{
 		names.Clear();
+		values.Clear();
 	}
 
 	public void CreateNameListFromEnum( System.Type enumType, string enumPrefix )
