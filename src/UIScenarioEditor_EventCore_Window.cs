@@ -550,6 +550,11 @@ public class UIScenarioEditor_EventCore_Window : ScenarioCreatorWindow, IBlockSe
 		UIScenarioEditor_CacheManager.instance.ResetItems();
 		UIScenarioEditor_CacheManager.instance.ResetEventButtons();
 
+		if (currentCustomEvent != null)
+		{
+			currentCustomEvent.title.onChanged -= Title_onChanged;
+		}
+
 		instance = null;
 		base.FinaliseDestroy();
 	}
@@ -568,6 +573,7 @@ public class UIScenarioEditor_EventCore_Window : ScenarioCreatorWindow, IBlockSe
 		outcomesPanel.Initialise();
 		ChangeEventIndex(0);
 		currentLabSubSection = currentCustomEvent.subSections[param.startLabSubSectionIndex];
+		RedrawComponents();
 		DrawButtons();
 
 		return base.ProcessOpen(parameters, dir);
