@@ -294,13 +294,14 @@ public class UIScenarioEditor_Event_Condition_Expression_Window : HandleEditorOv
             {
                 EventVariable eVar = CustomScenario.GetEventVariable(leftBranch.Data, leftBranch.Label);
 
-                // Comparator is set to "=" whatever value.Data holds. The non-numeric subpanel
+                // Comparator is set from value.Data. The non-numeric subpanel
                 // receives the whole tree.
                 if (eVar != null && !eVar.NumberType)
                 {
                     SetNonNumericMode();
                     nonNumericExpression.SyntaxTree = value;
-                    Comparator = "=";
+                    Comparator = value.Data;
+                    nonNumericExpression.comparator = value.Data;
                     return;
                 }
             }
