@@ -88,12 +88,15 @@ public class UIScenarioEditor_Event_Outcome_Expression_Window : HandleEditorOver
         outcome.fieldName = tree.Children[0].Data;
         outcome.target = (EReflectionTarget)global::System.Enum.Parse(typeof(EReflectionTarget), tree.Children[0].Label);
         EventVariable var = CustomScenario.GetEventVariable(outcome.fieldName, outcome.target.ToString());
-        outcome.target = var.ReflectionTarget;
+        if (var != null)
+        {
+            outcome.target = var.ReflectionTarget;
+        }
         outcome.op = operator_to_enum[tree.Data];
 
         // Non-numeric values are stored as the literal string in val with an empty parameters
         // array; numeric values go in as a single parameter.
-        if (!var.NumberType)
+        if (var != null && !var.NumberType)
         {
             outcome.val = tree.Children[1].Data;
         }
@@ -368,9 +371,8 @@ public class UIScenarioEditor_Event_Outcome_Expression_Window : HandleEditorOver
                 // then make sure we are in number mode
                 if (EditState != ExpressionEditorOverlay.State.Expression)
                 {
-                    // The pre-filled expression is passed in, but SetExpressionMode(EventNode)
-                    // sets it as the variable's tree and resets the expression to null.
-                    SetExpressionMode(expression.SyntaxTree);
+                    // Switching mode keeps the chosen variable and the pre-filled expression.
+                    SetExpressionMode();
                 }
             }
             else
