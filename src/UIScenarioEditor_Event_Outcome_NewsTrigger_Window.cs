@@ -187,6 +187,7 @@ public class UIScenarioEditor_Event_Outcome_NewsTrigger_Window : HandleEditorOve
 			component.onChange -= Comp_onChange;
 		}
 
+		components.Clear();
 		UIScenarioEditor_CacheManager.instance.ResetItems();
 		limit = currentLabSubSection.properties.Count;
 		Property property;
