@@ -33,6 +33,11 @@ public class UIScenarioEditor_GovActionCore_Window : ScenarioCreatorWindow
 
 	void DrawButtons()
 	{
+		for (int n = 0; n < menuButtons.Count; n++)
+		{
+			menuButtons[n].onClick -= Go_onClick;
+			menuButtons[n].gameObject.SetActive(false);
+		}
 		menuButtons.Clear();
 		menuDict.Clear();
 		int limit = currentGovAction.subSections.Count;
@@ -46,6 +51,7 @@ public class UIScenarioEditor_GovActionCore_Window : ScenarioCreatorWindow
 			labSubSectionButton = UIScenarioEditor_CacheManager.instance.govActionButtons[n];
 			labSubSectionButton.transform.SetParent(buttonHolder);
 			labSubSectionButton.transform.localScale = Vector3.one;
+			labSubSectionButton.gameObject.SetActive(true);
 			labSubSectionButton.Init(labSubSection, currentLabSubSection == labSubSection);
 			labSubSectionButton.onClick += Go_onClick;
 			menuButtons.Add(labSubSectionButton);
@@ -184,6 +190,11 @@ public class UIScenarioEditor_GovActionCore_Window : ScenarioCreatorWindow
 		for (int n = 0; n < limit; n++)
 		{
 			menuButtons[n].onClick -= Go_onClick;
+		}
+
+		if (currentGovAction != null)
+		{
+			currentGovAction.title.onChanged -= Title_onChanged;
 		}
 
 		UIScenarioEditor_CacheManager.instance.ResetItems();
