@@ -62,8 +62,9 @@ public class UIScenarioEditor_LabCore_Window : ScenarioCreatorWindow {
 
 	private void Go_onClick (UIScenarioEditor_LabMenuButton subSectionButton)
 	{
-		// Both lookups require the section to have a visible button in labMenuDict.
-		labMenuDict[currentLabSubSection].ToggleSelected (false);
+		// The current section may have been hidden since it was selected, so its button is optional.
+		UIScenarioEditor_LabMenuButton currentButton;
+		if (labMenuDict.TryGetValue (currentLabSubSection, out currentButton)) currentButton.ToggleSelected (false);
 		currentLabSubSection = subSectionButton.subSection;
 		labMenuDict[currentLabSubSection].ToggleSelected (true);
 		 
