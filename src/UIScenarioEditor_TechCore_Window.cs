@@ -77,7 +77,9 @@ public class UIScenarioEditor_TechCore_Window : ScenarioCreatorWindow
 
     private void Go_onClick(UIScenarioEditor_TechMenuButton subSectionButton)
     {
-        menuDict[currentLabSubSection].ToggleSelected(false);
+        UIScenarioEditor_TechMenuButton previousButton;
+        if (menuDict.TryGetValue(currentLabSubSection, out previousButton))
+            previousButton.ToggleSelected(false);
 
         currentLabSubSection = subSectionButton.subSection;
         menuDict[currentLabSubSection].ToggleSelected(true);
@@ -180,6 +182,9 @@ public class UIScenarioEditor_TechCore_Window : ScenarioCreatorWindow
         // windows.
         for (int i = 0; i < menuButtons.Count; i ++)
             menuButtons[i].onClick -= Go_onClick;
+
+        if (currentTech != null)
+            currentTech.title.onChanged -= Title_onChanged;
 
         UIScenarioEditor_CacheManager.instance.ResetItems();
         UIScenarioEditor_CacheManager.instance.ResetTechButtons();
