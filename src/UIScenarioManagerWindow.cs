@@ -88,7 +88,7 @@ public class UIScenarioManagerWindow : ScenarioCreatorWindow
 	{
 		for (int a = 0; a < CACHE_AMOUNT; a++)
 		{
-			// Created inactive and only once, on the first draw.
+			// Created inactive, on the first draw and whenever the list outgrows the pool.
 			UIScenarioManager_ScenarioEntry scenarioEntry = this.CustomInstantiate(scenarioEntryPrefab, false);
 			scenarioEntry.transform.SetParent(scenarioEntryHolder);
 			scenarioEntry.transform.localScale = Vector3.one;
@@ -112,6 +112,11 @@ public class UIScenarioManagerWindow : ScenarioCreatorWindow
 	{
 		// The pool is built lazily on the first draw.
 		if (scenarioEntries.Count == 0)
+		{
+			CreateCache();
+		}
+
+		while (scenarioEntries.Count < scenarios.Count)
 		{
 			CreateCache();
 		}
