@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Registration panel; its server callbacks show the button and label directly instead of through
+/// Registration panel; its register callback shows the button and label directly instead of through
 /// UpdateState.
 /// </summary>
 public class UIScenarioManager_Register : MonoBehaviour
@@ -42,11 +42,11 @@ public class UIScenarioManager_Register : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the error but leaves the state unchanged, so inputs stay locked from the Closed state
-    /// until an edit.
+    /// Shows the error and moves to the Error state, so the inputs can be edited again.
     /// </summary>
     private void User_onError(string errorMessage)
     {
+        UpdateState(State.Error);
         registerBtn.gameObject.SetActive(false);
         errorLbl.gameObject.SetActive(true);
         errorLbl.text = errorMessage;
