@@ -2307,7 +2307,8 @@ public class MPDisease : Disease
         double value = num3 * 100.0;
         double num4 = ModelUtils.Clamp(value, 0.0, 100.0);
         // The divisor grows with the floored log of the turn number, so long games score lower.
-        int num5 = ModelUtils.FloorToInt(ModelUtils.Log((double)mData.turnNumber));
+        // Below turn 3 the floored log is 0, so it is raised to 1 to keep the divisor above zero.
+        int num5 = Mathf.Max(1, ModelUtils.FloorToInt(ModelUtils.Log((double)mData.turnNumber)));
         // Example: a base of 100 at difficulty 1 with 10% cure and a log term of 3 gives 400/(5*3)
         // = 26.67. Adding 20 for 20% dead floors to 46.
         int num6 = ModelUtils.FloorToInt(ModelUtils.Max(0.0, num * num2 / (ModelUtils.Max(num4, 1.0) / 2.0 * num5)) + mData.globalDeadPercent * 100.0);
@@ -2574,6 +2575,7 @@ public class MPDisease : Disease
             spontaneousInfectionFlag = 1;
         }
         enemy.DominationFlag -= tech.changeToDominationFlag;
+        enemy.NexusSmashedFlag -= tech.changeToNexusSmashedFlag;
         (World.instance as MPWorld).allHistory.Add(new TechHistory(tech.id, false, turnNumber, (World.instance as MPWorld).allHistory.Count, this));
     }
 
