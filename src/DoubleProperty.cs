@@ -61,7 +61,9 @@ public class DoubleProperty : Property
         {
             value = this.value,
             minimum = this.minimum,
-            maximum = this.maximum
+            maximum = this.maximum,
+            defaultValue = this.defaultValue,
+            isSwitchNegative = this.isSwitchNegative
         };
         PopulateClone(clone);
         return clone;
