@@ -49,7 +49,7 @@ public class DifficultyListProperty : Property
 
     public override string GetValue()
     {
-        return values.ToString();
+        return string.Join(",", values.ConvertAll(d => d.ToString()).ToArray());
     }
 
     protected override string GenerateExportValue(bool isSave = true)
