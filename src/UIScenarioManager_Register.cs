@@ -93,7 +93,7 @@ public class UIScenarioManager_Register : MonoBehaviour
 
         // Same email pattern as the login panel; keep both in step so a registered address can
         // also log in.
-        bool rightEmail = Regex.IsMatch(email, "^([A-Z|a-z|0-9](\\.|_){0,1})+[A-Z|a-z|0-9]\\@([A-Z|a-z|0-9])+((\\.){0,1}[A-Z|a-z|0-9]){2}\\.[a-z]{2,20}$");
+        bool rightEmail = Regex.IsMatch(email, "^[A-Za-z0-9]+([._+-][A-Za-z0-9]+)*@[A-Za-z0-9]+(-+[A-Za-z0-9]+)*(\\.[A-Za-z0-9]+(-+[A-Za-z0-9]+)*)*\\.[A-Za-z]{2,20}$");
         if (!rightEmail)
         {
             SetError("Invalid email address");
