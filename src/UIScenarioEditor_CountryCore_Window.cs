@@ -57,9 +57,9 @@ public class UIScenarioEditor_CountryCore_Window : ScenarioCreatorWindow
 
 	void Go_onClick(UIScenarioEditor_CountryMenuButton subSection)
 	{
-		// The current subsection must have a button here, which means its show requirements must
-		// match.
-		menuDict[currentLabSubSection].ToggleSelected(false);
+		// The current subsection may be hidden by its show requirements, so its button is optional.
+		UIScenarioEditor_CountryMenuButton currentButton;
+		if (menuDict.TryGetValue(currentLabSubSection, out currentButton)) currentButton.ToggleSelected(false);
 
 		currentLabSubSection = subSection.subSection;
 

@@ -182,8 +182,7 @@ public class UIScenarioEditor_EventCore_Window : ScenarioCreatorWindow, IBlockSe
 
 		for (int i = 0; i < subSectionCount; i++)
 		{
-			// Subsections whose show requirements fail get no button and no dictionary entry, so
-			// Go_onClick would throw if the current subsection is hidden.
+			// Subsections whose show requirements fail get no button and no dictionary entry.
 			if (Requirement.DoesMatch(currentCustomEvent.scenario, currentCustomEvent.subSections[i].properties, currentCustomEvent.subSections[i].showRequirements) == false)
 			{
 				continue;
@@ -207,7 +206,8 @@ public class UIScenarioEditor_EventCore_Window : ScenarioCreatorWindow, IBlockSe
 	/// </summary>
 	void Go_onClick(UIScenarioEditor_EventMenuButton subSectionButton)
 	{
-		labMenuDict[currentLabSubSection].ToggleSelected(false);
+		UIScenarioEditor_EventMenuButton currentButton;
+		if (labMenuDict.TryGetValue(currentLabSubSection, out currentButton)) currentButton.ToggleSelected(false);
 		currentLabSubSection = subSectionButton.subSection;
 
 		labMenuDict[currentLabSubSection].ToggleSelected(true);

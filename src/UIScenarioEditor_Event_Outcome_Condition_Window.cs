@@ -141,9 +141,9 @@ public class UIScenarioEditor_Event_Outcome_Condition_Window : HandleEditorOverl
 
     void Go_onClick(UIScenarioEditor_EventSubMenuButton subSectionButton)
     {
-        // Both lookups expect the old and new subsections to have buttons; a subsection hidden by
-        // its requirements would throw KeyNotFoundException here.
-        labMenuDict[currentLabSubSection].ToggleSelected(false);
+        // The old subsection may be hidden by its requirements, so its button is optional.
+        UIScenarioEditor_EventSubMenuButton currentButton;
+        if (labMenuDict.TryGetValue(currentLabSubSection, out currentButton)) currentButton.ToggleSelected(false);
         currentLabSubSection = subSectionButton.subSection;
         labMenuDict[currentLabSubSection].ToggleSelected(true);
         RedrawComponents();

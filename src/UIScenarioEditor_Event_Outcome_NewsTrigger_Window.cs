@@ -149,8 +149,9 @@ public class UIScenarioEditor_Event_Outcome_NewsTrigger_Window : HandleEditorOve
 
 	void Go_onClick(UIScenarioEditor_LabMenuButton subSectionButton)
 	{
-		// currentLabSubSection must have a button in labMenuDict, or this lookup throws.
-		labMenuDict[currentLabSubSection].ToggleSelected(false);
+		// currentLabSubSection may be hidden, so its button is optional.
+		UIScenarioEditor_LabMenuButton currentButton;
+		if (labMenuDict.TryGetValue(currentLabSubSection, out currentButton)) currentButton.ToggleSelected(false);
 		currentLabSubSection = subSectionButton.subSection;
 		labMenuDict[currentLabSubSection].ToggleSelected(true);
 
