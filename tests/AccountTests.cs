@@ -123,6 +123,12 @@ public class AccountTests
 		Assert.Contains("not logged in", Get(Url(server) + "/plague/scenarios/creator/info?sid=" + sid));
 
 		Assert.DoesNotContain("Logged in as", app.Run("call MainMenuWindow.ClickSettings"));
+
+		// With a scenario open the settings window stays open, and shows the user logged out.
+		output = app.Run(LogIn(email).Concat(new[] { "call MainMenuWindow.ClickCreate", "call CreateMenuWindow.ClickCreateNew",
+			"call UIScenarioEditor_Home_Window.ClickMenu", "call UIScenarioEditor_Options_Window.ClickSettings", "call SettingsWindow.ClickLogOut" }).ToArray());
+		Assert.Contains("logInBtn: button", Step(output, "call SettingsWindow.ClickLogOut"));
+		Assert.DoesNotContain("Logged in as", Step(output, "call SettingsWindow.ClickLogOut"));
 	}
 
 	[Fact]
