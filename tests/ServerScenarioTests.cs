@@ -108,6 +108,13 @@ public class ServerScenarioTests
 		Assert.Contains("-- opened UIScenarioEditor_Home_Window", Step(output, "call UIScenarioManager_ScenarioEntry.ClickEdit"));
 		Assert.Contains("\"totalResults\":0", Stored(Url(server), email));
 		Assert.Equal("", app.ErrorLines());
+
+		// More scenarios than the list's first pool of twenty entries are all listed.
+		for (int i = 2; i <= 21; i++)
+			foreach (string file in Directory.GetFiles(Path.Combine(app.Files, "scenarios", "Plague1")))
+				File.Copy(file, Path.Combine(Directory.CreateDirectory(Path.Combine(app.Files, "scenarios", "Plague" + i)).FullName, Path.GetFileName(file)));
+		Assert.Contains("#21/filenameLbl: \"[0] Plague", app.Run("call MainMenuWindow.ClickDebugScenarios"));
+		Assert.Equal("", app.ErrorLines());
 	}
 
 	[Fact]
