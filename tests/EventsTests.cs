@@ -296,6 +296,12 @@ public class EventsTests
 		Assert.Contains("inlineCondition/summary: \"Wealthy Country = True\"", Step(output, "call UIScenarioEditor_EventMenuButton#3.Click"));
 		Assert.Contains(saved, EventsFile(app, "Wealth"));
 		Assert.Equal("", app.ErrorLines());
+
+		// A stored not-equal condition opens in the editor with its own comparator.
+		File.WriteAllText(Path.Combine(app.Files, "scenarios", "Wealth", "events.txt"), EventsFile(app, "Wealth").Replace("Comp=\"EQUALS\"", "Comp=\"NOT_EQUAL\""));
+		output = app.Run(Commands(ReopenEventsList, "call UIScenarioEditor_EventItem#1.Click", Edit, "call UIScenarioEditor_EventMenuButton#3.Click",
+			"toggle container/table/000. Statement 1/selectionHandle/handle on", EditBlock));
+		Assert.Contains("comparatorLabelNonNumeric: \"≠\"", Step(output, EditBlock));
 	}
 
 	[Fact]
