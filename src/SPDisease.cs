@@ -3047,25 +3047,25 @@ public class SPDisease : Disease, ITutorial
 		// cureMod is kept at 1 or above, so half of it is at least 0.5. Severity 5 with 10 unspent
 		// and 20 spent evo points gives 200. At difficulty 1 that becomes 800, and a Virus (×0.9)
 		// gives 720. Dividing by 0.5 × 4 at turn 100 gives 360, and 30% dead adds 30, for 390.
-		var time2 = ((int) (Mathf.Max(0, svrty * diffMod * diseaseTypeDiff / ((Mathf.Max(cureMod, 1f)/2) * turnMod)) + (diseaseData.globalDeadPercent * 100)));
+		var score = ((int) (Mathf.Max(0, svrty * diffMod * diseaseTypeDiff / ((Mathf.Max(cureMod, 1f)/2) * turnMod)) + (diseaseData.globalDeadPercent * 100)));
 
 		if (diseaseType == EDiseaseType.SIMIAN_FLU)
 		{
-			var infectedMod = 1.0f * ((float) diseaseData.apeTotalInfected / (float) diseaseData.apeTotalPopulation);
-			var deadMod = 1.0f * ((float) diseaseData.apeTotalDead / (float) diseaseData.apeTotalPopulation / 2.0f);
+			var infectedMod = 1.0f * (diseaseData.apeTotalInfected / (float) diseaseData.apeTotalPopulation);
+			var deadMod = 1.0f * (diseaseData.apeTotalDead / (float) diseaseData.apeTotalPopulation / 2.0f);
 			
-			time2 = (int) (time2 * (1.1f + infectedMod - deadMod));
+			score = (int) (score * (1.1f + infectedMod - deadMod));
 		}
 
 		if (!won)
 		{
 			// A loss scores only 10 × ln of the raw score, so 390 becomes 59. A win multiplies it
 			// by 10, so 390 becomes 3900.
-			time2 = Mathf.FloorToInt(Mathf.Max(0, Mathf.Log(time2) * 10));
+			score = Mathf.FloorToInt(Mathf.Max(0, Mathf.Log(score) * 10));
 		}
 		else
 		{
-			time2 *= 10;
+			score *= 10;
 		}
 		if (scenario)
 		{
@@ -3074,12 +3074,12 @@ public class SPDisease : Disease, ITutorial
 				// A won scenario ignores the score above and is based on speed and the share of
 				// cure left. At turn 100 with 0% cure and a multiplier of 1, the score is
 				// 10,000,000 / 50 × 4/3 ≈ 266,666.
-				time2 = Mathf.FloorToInt(Mathf.Max(0, (10000000/((diseaseData.turnNumber/2f))) * (((1f - curePercent)/3f)+1f) * World.instance.scenarioScoreMultiplier)); 
+				score = Mathf.FloorToInt(Mathf.Max(0, (10000000/((diseaseData.turnNumber/2f))) * (((1f - curePercent)/3f)+1f) * World.instance.scenarioScoreMultiplier)); 
 			} else {
-				time2 = 0;
+				score = 0;
 			}
 		}
-		return time2;
+		return score;
 	}
 
 
