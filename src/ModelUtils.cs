@@ -154,7 +154,7 @@ public class ModelUtils
 		else if (progress < 0)
 			return start;
 		else
-			return (double) (start + (progress * (end - start)));
+			return start + (progress * (end - start));
 	}
 
 	public static double DoubleRand(double min, double max)
