@@ -3041,8 +3041,9 @@ public class SPDisease : Disease, ITutorial
 				break;
 		}
 
-		// The turn factor is floor(ln(turnNumber)). At turn 100 it is 4, and at turn 2 it is 0.
-		var turnMod = Mathf.FloorToInt(Mathf.Log(diseaseData.turnNumber));
+		// The turn factor is floor(ln(turnNumber)). At turn 100 it is 4; below turn 3 it is 0, raised
+		// to 1 to keep the divisor above zero.
+		var turnMod = Mathf.Max(1, Mathf.FloorToInt(Mathf.Log(diseaseData.turnNumber)));
 
 		// cureMod is kept at 1 or above, so half of it is at least 0.5. Severity 5 with 10 unspent
 		// and 20 spent evo points gives 200. At difficulty 1 that becomes 800, and a Virus (×0.9)
