@@ -20,10 +20,8 @@ public class GovAction
     {
         this.scenario = scenario;
 
-        // list aliases subSections, while list2 collects the sections. Nothing reaches subSections
-        // until the AddRange below, so the sections keep their order: General, Conditions, Change,
-        // News.
-        List<LabSubSection> list = this.subSections;
+        // list2 collects the sections. Nothing reaches subSections until the AddRange below, so the
+        // sections keep their order: General, Conditions, Change, News.
         List<LabSubSection> list2 = new List<LabSubSection>();
 
         LabSubSection item = new LabSubSection();
@@ -54,9 +52,7 @@ public class GovAction
         };
         list2.Add(item);
 
-        // list3, list4 and list5 all refer to list2. Each Add below appends to the same list, in
-        // source order.
-        List<LabSubSection> list3 = list2;
+        // Each Add below appends to list2, in source order.
         item = new LabSubSection();
         item.id = "UI_GA_Conditions_Header";
         item.properties = new List<Property>
@@ -498,9 +494,8 @@ public class GovAction
                 helpId = "Help_GA_Ignore_Priority_Counter"
             }
         };
-        list3.Add(item);
+        list2.Add(item);
 
-        List<LabSubSection> list4 = list2;
         item = new LabSubSection();
         item.id = "UI_GA_Change_Header";
         item.properties = new List<Property>
@@ -658,9 +653,8 @@ public class GovAction
                 helpId = "Help_GA_Change_Gov_Local_Ape_Lethality"
             }
         };
-        list4.Add(item);
+        list2.Add(item);
 
-        List<LabSubSection> list5 = list2;
         item = new LabSubSection();
         // The section key is spelled "Catagory" as it stands. It must match the key used wherever
         // this section is looked up or localised.
@@ -694,11 +688,11 @@ public class GovAction
             }
         };
         // news_category is hidden, but unlike "id" it does not set isExport to false.
-        list5.Add(item);
+        list2.Add(item);
 
         // subSections is empty up to this point, so after this line it holds exactly these four
         // sections.
-        list.AddRange(list2);
+        this.subSections.AddRange(list2);
 
         // Every property is initialised and cached here. Property ids must be unique across all
         // sections, because propertyCache.Add throws on a duplicate key.
