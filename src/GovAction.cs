@@ -20,13 +20,13 @@ public class GovAction
     {
         this.scenario = scenario;
 
-        // list2 collects the sections. Nothing reaches subSections until the AddRange below, so the
-        // sections keep their order: General, Conditions, Change, News.
-        List<LabSubSection> list2 = new List<LabSubSection>();
+        // The sections are collected in a list of their own. Nothing reaches subSections until the
+        // AddRange below, so the sections keep their order: General, Conditions, Change, News.
+        List<LabSubSection> sections = new List<LabSubSection>();
 
-        LabSubSection item = new LabSubSection();
-        item.id = "UI_GA_General";
-        item.properties = new List<Property>
+        LabSubSection section = new LabSubSection();
+        section.id = "UI_GA_General";
+        section.properties = new List<Property>
         {
             new TextProperty
             {
@@ -50,12 +50,12 @@ public class GovAction
                 helpId = "Help_GA_Action_Name"
             }
         };
-        list2.Add(item);
+        sections.Add(section);
 
-        // Each Add below appends to list2, in source order.
-        item = new LabSubSection();
-        item.id = "UI_GA_Conditions_Header";
-        item.properties = new List<Property>
+        // Each Add below appends to sections, in source order.
+        section = new LabSubSection();
+        section.id = "UI_GA_Conditions_Header";
+        section.properties = new List<Property>
         {
             new IntegerProperty
             {
@@ -494,11 +494,11 @@ public class GovAction
                 helpId = "Help_GA_Ignore_Priority_Counter"
             }
         };
-        list2.Add(item);
+        sections.Add(section);
 
-        item = new LabSubSection();
-        item.id = "UI_GA_Change_Header";
-        item.properties = new List<Property>
+        section = new LabSubSection();
+        section.id = "UI_GA_Change_Header";
+        section.properties = new List<Property>
         {
             new FloatProperty
             {
@@ -653,13 +653,13 @@ public class GovAction
                 helpId = "Help_GA_Change_Gov_Local_Ape_Lethality"
             }
         };
-        list2.Add(item);
+        sections.Add(section);
 
-        item = new LabSubSection();
+        section = new LabSubSection();
         // The section key is spelled "Catagory" as it stands. It must match the key used wherever
         // this section is looked up or localised.
-        item.id = "UI_Catagory_News_Title";
-        item.properties = new List<Property>
+        section.id = "UI_Catagory_News_Title";
+        section.properties = new List<Property>
         {
             new ToggleProperty
             {
@@ -688,11 +688,11 @@ public class GovAction
             }
         };
         // news_category is hidden, but unlike "id" it does not set isExport to false.
-        list2.Add(item);
+        sections.Add(section);
 
         // subSections is empty up to this point, so after this line it holds exactly these four
         // sections.
-        this.subSections.AddRange(list2);
+        this.subSections.AddRange(sections);
 
         // Every property is initialised and cached here. Property ids must be unique across all
         // sections, because propertyCache.Add throws on a duplicate key.
@@ -807,22 +807,22 @@ public class GovAction
     /// </summary>
     public GovAction Clone()
     {
-        GovAction act2 = new GovAction(this.scenario);
+        GovAction copy = new GovAction(this.scenario);
 
-        for (int i = 0; i < act2.subSections.Count; i++)
+        for (int i = 0; i < copy.subSections.Count; i++)
         {
-            LabSubSection labSubSection = act2.subSections[i];
+            LabSubSection labSubSection = copy.subSections[i];
 
             for (int j = 0; j < labSubSection.properties.Count; j++)
             {
                 Property property = labSubSection.properties[j];
                 // Every id the constructor creates is looked up on this action. If the lookup
                 // returned null, the next line would throw NullReferenceException.
-                Property property2 = this.FindPropertyById(property.id);
-                property.ImportValue(property2.GetExportValue(true));
+                Property sourceProperty = this.FindPropertyById(property.id);
+                property.ImportValue(sourceProperty.GetExportValue(true));
             }
         }
-        return act2;
+        return copy;
     }
 
     /// <summary>
