@@ -49,7 +49,6 @@ public class ScenarioData : Lab
     {
         base.Init(scenario);
         type = Lab.Type.ScenarioData;
-        List<LabSubSection> list = subSections;
         List<LabSubSection> list2 = new List<LabSubSection>();
         LabSubSection labSubSection = new LabSubSection();
         labSubSection.id = "UI_Scenario_Overview_Title";
@@ -134,31 +133,26 @@ public class ScenarioData : Lab
         });
         labSubSection.properties = list3;
         list2.Add(labSubSection);
-        List<LabSubSection> obj = list2;
         labSubSection = new LabSubSection();
         labSubSection.id = "UI_Meta_Scenario_Settings_Title";
         List<Property> list4 = new List<Property>();
-        List<Property> list5 = list4;
         ToggleProperty obj2 = new ToggleProperty();
         obj2.id = "scen_lock_disease_toggle";
         // Toggles marked isExport = false are editor-only switches. Import rebuilds their state
         // from the values they guard.
         obj2.isExport = false;
-        ToggleProperty obj3 = obj2;
         List<Requirement> list6 = new List<Requirement>();
         list6.Add(new Requirement
         {
             type = Requirement.Type.DiseaseLab,
             isOn = false
         });
-        obj3.showRequirements = list6;
+        obj2.showRequirements = list6;
         obj2.textId = "UI_Disease_Tech_Select_Diseases";
         obj2.helpId = "Help_Meta_Lock_Disease";
-        list5.Add(obj2);
-        List<Property> list7 = list4;
-        DiseaseListProperty obj4 = new DiseaseListProperty();
-        obj4.id = "scen_plague_type";
-        DiseaseListProperty diseaseListProperty = obj4;
+        list4.Add(obj2);
+        DiseaseListProperty diseaseListProperty = new DiseaseListProperty();
+        diseaseListProperty.id = "scen_plague_type";
         List<Disease.EDiseaseType> list8 = new List<Disease.EDiseaseType>();
         list8.Add(Disease.EDiseaseType.BACTERIA);
         list8.Add(Disease.EDiseaseType.VIRUS);
@@ -172,7 +166,6 @@ public class ScenarioData : Lab
         list8.Add(Disease.EDiseaseType.SIMIAN_FLU);
         list8.Add(Disease.EDiseaseType.VAMPIRE);
         diseaseListProperty.defaultValues = list8;
-        DiseaseListProperty obj5 = obj4;
         List<Requirement> list9 = new List<Requirement>();
         list9.Add(new Requirement
         {
@@ -184,9 +177,9 @@ public class ScenarioData : Lab
             type = Requirement.Type.Toggle,
             id = "scen_lock_disease_toggle"
         });
-        obj5.showRequirements = list9;
-        obj4.helpId = "Help_Meta_Lock_Disease";
-        list7.Add(obj4);
+        diseaseListProperty.showRequirements = list9;
+        diseaseListProperty.helpId = "Help_Meta_Lock_Disease";
+        list4.Add(diseaseListProperty);
         list4.Add((Property)new TextProperty
         {
             id = "scen_name",
@@ -196,8 +189,7 @@ public class ScenarioData : Lab
             helpId = "Help_Scenario_Default_Plague_Name"
         });
         labSubSection.properties = list4;
-        obj.Add(labSubSection);
-        List<LabSubSection> obj6 = list2;
+        list2.Add(labSubSection);
         labSubSection = new LabSubSection();
         labSubSection.id = "UI_Scenario_Detail_Title";
         List<Property> list10 = new List<Property>();
@@ -234,8 +226,7 @@ public class ScenarioData : Lab
             helpId = "Help_Scenario_Popup_02_Description"
         });
         labSubSection.properties = list10;
-        obj6.Add(labSubSection);
-        List<LabSubSection> obj7 = list2;
+        list2.Add(labSubSection);
         labSubSection = new LabSubSection();
         labSubSection.id = "UI_Meta_Customise_Start_Country_Title";
         List<Property> list11 = new List<Property>();
@@ -246,24 +237,20 @@ public class ScenarioData : Lab
             textId = "UI_Meta_Custom_Starting_Country_Toggle",
             helpId = "Help_Meta_Lock_Nexus"
         });
-        List<Property> list12 = list11;
-        SelectionProperty obj8 = new SelectionProperty();
-        obj8.id = "scen_nexus";
-        obj8.selectionType = SelectionProperty.SelectionType.Country;
-        SelectionProperty selectionProperty = obj8;
+        SelectionProperty selectionProperty = new SelectionProperty();
+        selectionProperty.id = "scen_nexus";
+        selectionProperty.selectionType = SelectionProperty.SelectionType.Country;
         List<Requirement> list13 = new List<Requirement>();
         list13.Add(new Requirement
         {
             id = "scen_nexus_toggle"
         });
         selectionProperty.showRequirements = list13;
-        obj8.textId = "UI_World_Is_Starting_Country";
-        obj8.helpId = "Help_Game_Start_Location";
-        list12.Add(obj8);
-        List<Property> list14 = list11;
-        IntegerProperty obj9 = new IntegerProperty();
-        obj9.id = "scen_nexus_pop_infected";
-        IntegerProperty integerProperty = obj9;
+        selectionProperty.textId = "UI_World_Is_Starting_Country";
+        selectionProperty.helpId = "Help_Game_Start_Location";
+        list11.Add(selectionProperty);
+        IntegerProperty integerProperty = new IntegerProperty();
+        integerProperty.id = "scen_nexus_pop_infected";
         List<Requirement> list15 = new List<Requirement>();
         list15.Add(new Requirement
         {
@@ -273,10 +260,10 @@ public class ScenarioData : Lab
         // Clamps so infected, dead and zombie percentages together never exceed 100; e.g. with
         // dead 30 and zombie 20, infected is capped at 50. The sibling lambdas apply the same rule
         // to the other two values.
-        obj9.customValidateBounds = ((IntegerProperty prop, int val) => Mathf.Min(val, 100 - nexusPopDead.value - nexusPopZombie.value));
+        integerProperty.customValidateBounds = ((IntegerProperty prop, int val) => Mathf.Min(val, 100 - nexusPopDead.value - nexusPopZombie.value));
         // The saved file holds an absolute head count, but the editor shows a percentage of the
         // start country's original population, so import converts count to percent.
-        obj9.customImport = ((string val) => {
+        integerProperty.customImport = ((string val) => {
             // With no start country chosen there is no population to divide by, so the value falls
             // back to 0 percent.
             if (nexus.value == null || nexus.value.Length == 0)
@@ -296,7 +283,7 @@ public class ScenarioData : Lab
         });
         // Export reverses the import, turning the percentage back into a head count for the chosen
         // country; e.g. 25 percent of 10,000,000 writes 2500000.
-        obj9.customExport = (() => {
+        integerProperty.customExport = (() => {
             CountryData country = WorldLab.FindCountry(nexus.value);
             if (country != null)
             {
@@ -308,15 +295,13 @@ public class ScenarioData : Lab
             // is off and the selection has been reset.
             return "0";
         });
-        obj9.minimum = 0;
-        obj9.maximum = 100;
-        obj9.textId = "UI_World_Infected";
-        obj9.helpId = "Help_Country_Infected";
-        list14.Add(obj9);
-        List<Property> list16 = list11;
-        obj9 = new IntegerProperty();
-        obj9.id = "scen_nexus_pop_dead";
-        IntegerProperty integerProperty2 = obj9;
+        integerProperty.minimum = 0;
+        integerProperty.maximum = 100;
+        integerProperty.textId = "UI_World_Infected";
+        integerProperty.helpId = "Help_Country_Infected";
+        list11.Add(integerProperty);
+        IntegerProperty integerProperty2 = new IntegerProperty();
+        integerProperty2.id = "scen_nexus_pop_dead";
         List<Requirement> list17 = new List<Requirement>();
         list17.Add(new Requirement
         {
@@ -324,8 +309,8 @@ public class ScenarioData : Lab
         });
         integerProperty2.showRequirements = list17;
         // Same 100 percent budget as infected, measured against the other two shares.
-        obj9.customValidateBounds = ((IntegerProperty prop, int val) => Mathf.Min(val, 100 - nexusPopInfected.value - nexusPopZombie.value));
-        obj9.customImport = ((string val) => {
+        integerProperty2.customValidateBounds = ((IntegerProperty prop, int val) => Mathf.Min(val, 100 - nexusPopInfected.value - nexusPopZombie.value));
+        integerProperty2.customImport = ((string val) => {
             if (nexus.value == null || nexus.value.Length == 0)
             {
                 return "0";
@@ -337,7 +322,7 @@ public class ScenarioData : Lab
             }
             return "0";
         });
-        obj9.customExport = (() => {
+        integerProperty2.customExport = (() => {
             CountryData country = WorldLab.FindCountry(nexus.value);
             if (country != null)
             {
@@ -345,15 +330,13 @@ public class ScenarioData : Lab
             }
             return "0";
         });
-        obj9.minimum = 0;
-        obj9.maximum = 100;
-        obj9.textId = "UI_World_Dead";
-        obj9.helpId = "Help_Country_Dead";
-        list16.Add(obj9);
-        List<Property> list18 = list11;
-        obj9 = new IntegerProperty();
-        obj9.id = "scen_nexus_pop_zombie";
-        IntegerProperty integerProperty3 = obj9;
+        integerProperty2.minimum = 0;
+        integerProperty2.maximum = 100;
+        integerProperty2.textId = "UI_World_Dead";
+        integerProperty2.helpId = "Help_Country_Dead";
+        list11.Add(integerProperty2);
+        IntegerProperty integerProperty3 = new IntegerProperty();
+        integerProperty3.id = "scen_nexus_pop_zombie";
         List<Requirement> list19 = new List<Requirement>();
         list19.Add(new Requirement
         {
@@ -361,8 +344,8 @@ public class ScenarioData : Lab
         });
         integerProperty3.showRequirements = list19;
         // Same 100 percent budget as infected, measured against the other two shares.
-        obj9.customValidateBounds = ((IntegerProperty prop, int val) => Mathf.Min(val, 100 - nexusPopInfected.value - nexusPopDead.value));
-        obj9.customImport = ((string val) => {
+        integerProperty3.customValidateBounds = ((IntegerProperty prop, int val) => Mathf.Min(val, 100 - nexusPopInfected.value - nexusPopDead.value));
+        integerProperty3.customImport = ((string val) => {
             if (nexus.value == null || nexus.value.Length == 0)
             {
                 return "0";
@@ -374,7 +357,7 @@ public class ScenarioData : Lab
             }
             return "0";
         });
-        obj9.customExport = (() => {
+        integerProperty3.customExport = (() => {
             CountryData country = WorldLab.FindCountry(nexus.value);
             if (country != null)
             {
@@ -382,22 +365,19 @@ public class ScenarioData : Lab
             }
             return "0";
         });
-        obj9.minimum = 0;
-        obj9.maximum = 100;
-        obj9.textId = "UI_World_Zombie";
-        obj9.helpId = "Help_Country_Zombies";
-        list18.Add(obj9);
+        integerProperty3.minimum = 0;
+        integerProperty3.maximum = 100;
+        integerProperty3.textId = "UI_World_Zombie";
+        integerProperty3.helpId = "Help_Country_Zombies";
+        list11.Add(integerProperty3);
         labSubSection.properties = list11;
-        obj7.Add(labSubSection);
-        List<LabSubSection> obj10 = list2;
+        list2.Add(labSubSection);
         labSubSection = new LabSubSection();
         labSubSection.id = "UI_Meta_Customise_Victory_Condition_Title";
         List<Property> list20 = new List<Property>();
-        List<Property> list21 = list20;
-        LabelProperty obj11 = new LabelProperty();
-        obj11.id = "scen_custom_win_disabled";
-        obj11.isExport = false;
-        LabelProperty labelProperty = obj11;
+        LabelProperty labelProperty = new LabelProperty();
+        labelProperty.id = "scen_custom_win_disabled";
+        labelProperty.isExport = false;
         List<Requirement> list22 = new List<Requirement>();
         // Val 8 is compared against the scenario's disease; this label and the toggle below use
         // the opposite condition, so only one of them is ever shown.
@@ -407,13 +387,11 @@ public class ScenarioData : Lab
             val = 8
         });
         labelProperty.showRequirements = list22;
-        obj11.textId = "UI_Custom_Victory_Conditions_Enable";
-        list21.Add(obj11);
-        List<Property> list23 = list20;
+        labelProperty.textId = "UI_Custom_Victory_Conditions_Enable";
+        list20.Add(labelProperty);
         obj2 = new ToggleProperty();
         obj2.id = "scen_game_win_toggle";
         obj2.isExport = false;
-        ToggleProperty obj12 = obj2;
         List<Requirement> list24 = new List<Requirement>();
         list24.Add(new Requirement
         {
@@ -425,15 +403,13 @@ public class ScenarioData : Lab
             type = Requirement.Type.IsNotDisease,
             val = 8
         });
-        obj12.showRequirements = list24;
+        obj2.showRequirements = list24;
         obj2.textId = "UI_Meta_Custom_Victory_Toggle";
         obj2.helpId = "Help_Meta_Custom_Victory_Toggle";
-        list23.Add(obj2);
-        List<Property> list25 = list20;
-        obj8 = new SelectionProperty();
-        obj8.id = "scen_game_win_tech";
-        obj8.selectionType = SelectionProperty.SelectionType.Tech;
-        SelectionProperty selectionProperty2 = obj8;
+        list20.Add(obj2);
+        SelectionProperty selectionProperty2 = new SelectionProperty();
+        selectionProperty2.id = "scen_game_win_tech";
+        selectionProperty2.selectionType = SelectionProperty.SelectionType.Tech;
         List<Requirement> list26 = new List<Requirement>();
         list26.Add(new Requirement
         {
@@ -445,17 +421,15 @@ public class ScenarioData : Lab
             id = "scen_game_win_toggle"
         });
         selectionProperty2.showRequirements = list26;
-        obj8.textId = "UI_Meta_Game_Win_Tech";
-        obj8.helpId = "Help_Meta_Game_Win_Tech";
-        list25.Add(obj8);
-        List<Property> list27 = list20;
-        IconProperty obj13 = new IconProperty();
-        obj13.id = "scen_end_message_image";
-        obj13.iconType = IconType.CustomWin;
-        obj13.width = 184;
-        obj13.height = 184;
-        obj13.defaultValue = "popup_disease";
-        IconProperty iconProperty = obj13;
+        selectionProperty2.textId = "UI_Meta_Game_Win_Tech";
+        selectionProperty2.helpId = "Help_Meta_Game_Win_Tech";
+        list20.Add(selectionProperty2);
+        IconProperty iconProperty = new IconProperty();
+        iconProperty.id = "scen_end_message_image";
+        iconProperty.iconType = IconType.CustomWin;
+        iconProperty.width = 184;
+        iconProperty.height = 184;
+        iconProperty.defaultValue = "popup_disease";
         List<Requirement> list28 = new List<Requirement>();
         list28.Add(new Requirement
         {
@@ -467,14 +441,12 @@ public class ScenarioData : Lab
             id = "scen_game_win_toggle"
         });
         iconProperty.showRequirements = list28;
-        obj13.textId = "UI_Meta_End_Message_Image";
-        obj13.helpId = "Help_Meta_End_Message_Icon";
-        list27.Add(obj13);
-        List<Property> list29 = list20;
-        TextProperty obj17 = new TextProperty();
-        obj17.id = "scen_end_message_title";
-        obj17.limit = 30;
-        TextProperty textProperty = obj17;
+        iconProperty.textId = "UI_Meta_End_Message_Image";
+        iconProperty.helpId = "Help_Meta_End_Message_Icon";
+        list20.Add(iconProperty);
+        TextProperty textProperty = new TextProperty();
+        textProperty.id = "scen_end_message_title";
+        textProperty.limit = 30;
         List<Requirement> list30 = new List<Requirement>();
         list30.Add(new Requirement
         {
@@ -486,15 +458,13 @@ public class ScenarioData : Lab
             id = "scen_game_win_toggle"
         });
         textProperty.showRequirements = list30;
-        obj17.textId = "UI_Meta_End_Message_Title";
-        obj17.placeholderTextId = "UI_Meta_End_Message_Title_Input";
-        obj17.helpId = "Help_Meta_End_Message_Title";
-        list29.Add(obj17);
-        List<Property> list31 = list20;
-        LongTextProperty obj18 = new LongTextProperty();
-        obj18.id = "scen_end_message_text";
-        obj18.limit = 300;
-        LongTextProperty longTextProperty = obj18;
+        textProperty.textId = "UI_Meta_End_Message_Title";
+        textProperty.placeholderTextId = "UI_Meta_End_Message_Title_Input";
+        textProperty.helpId = "Help_Meta_End_Message_Title";
+        list20.Add(textProperty);
+        LongTextProperty longTextProperty = new LongTextProperty();
+        longTextProperty.id = "scen_end_message_text";
+        longTextProperty.limit = 300;
         List<Requirement> list32 = new List<Requirement>();
         list32.Add(new Requirement
         {
@@ -506,15 +476,13 @@ public class ScenarioData : Lab
             id = "scen_game_win_toggle"
         });
         longTextProperty.showRequirements = list32;
-        obj18.textId = "UI_Meta_End_Message_Text";
-        obj18.placeholderTextId = "UI_Meta_End_Message_Text_Input";
-        obj18.helpId = "Help_Scenario_End_Message_Text";
-        list31.Add(obj18);
-        List<Property> list33 = list20;
-        obj17 = new TextProperty();
-        obj17.id = "scen_end_game_tagline";
-        obj17.limit = 65;
-        TextProperty textProperty2 = obj17;
+        longTextProperty.textId = "UI_Meta_End_Message_Text";
+        longTextProperty.placeholderTextId = "UI_Meta_End_Message_Text_Input";
+        longTextProperty.helpId = "Help_Scenario_End_Message_Text";
+        list20.Add(longTextProperty);
+        TextProperty textProperty2 = new TextProperty();
+        textProperty2.id = "scen_end_game_tagline";
+        textProperty2.limit = 65;
         List<Requirement> list34 = new List<Requirement>();
         list34.Add(new Requirement
         {
@@ -526,13 +494,12 @@ public class ScenarioData : Lab
             id = "scen_game_win_toggle"
         });
         textProperty2.showRequirements = list34;
-        obj17.textId = "UI_Meta_End_Message_Tag";
-        obj17.placeholderTextId = "UI_Meta_End_Message_Tag_Input";
-        obj17.helpId = "Help_Scenario_End_Message_Tag";
-        list33.Add(obj17);
+        textProperty2.textId = "UI_Meta_End_Message_Tag";
+        textProperty2.placeholderTextId = "UI_Meta_End_Message_Tag_Input";
+        textProperty2.helpId = "Help_Scenario_End_Message_Tag";
+        list20.Add(textProperty2);
         labSubSection.properties = list20;
-        obj10.Add(labSubSection);
-        List<LabSubSection> obj14 = list2;
+        list2.Add(labSubSection);
         labSubSection = new LabSubSection();
         labSubSection.id = "UI_Meta_Advanced_Scenario_Settings_Title";
         List<Property> list35 = new List<Property>();
@@ -560,18 +527,16 @@ public class ScenarioData : Lab
             textId = "UI_Lock_Difficulty",
             helpId = "Help_Meta_Lock_Difficulty"
         });
-        List<Property> list36 = list35;
-        DifficultyListProperty obj15 = new DifficultyListProperty();
-        obj15.id = "scen_difficulty";
-        DifficultyListProperty difficultyListProperty = obj15;
+        DifficultyListProperty difficultyListProperty = new DifficultyListProperty();
+        difficultyListProperty.id = "scen_difficulty";
         List<Requirement> list37 = new List<Requirement>();
         list37.Add(new Requirement
         {
             id = "scen_difficulty_toggle"
         });
         difficultyListProperty.showRequirements = list37;
-        obj15.textId = "UI_Lock_Difficulty";
-        list36.Add(obj15);
+        difficultyListProperty.textId = "UI_Lock_Difficulty";
+        list35.Add(difficultyListProperty);
         list35.Add((Property)new ToggleProperty
         {
             id = "scen_genes",
@@ -595,22 +560,20 @@ public class ScenarioData : Lab
             textId = "UI_Disease_Info_Start_Date",
             helpId = "Help_Game_Start_Date"
         });
-        List<Property> list38 = list35;
-        DateProperty obj16 = new DateProperty();
-        obj16.id = "scen_start_date";
+        DateProperty dateProperty = new DateProperty();
+        dateProperty.id = "scen_start_date";
         // DateTime.MinValue means no start date is set; the start date toggle handler checks for
         // this value.
-        obj16.defaultValue = DateTime.MinValue;
-        DateProperty dateProperty = obj16;
+        dateProperty.defaultValue = DateTime.MinValue;
         List<Requirement> list39 = new List<Requirement>();
         list39.Add(new Requirement
         {
             id = "scen_start_date_toggle"
         });
         dateProperty.showRequirements = list39;
-        obj16.textId = "UI_Disease_Info_Start_Date";
-        obj16.helpId = "Help_Game_Start_Date";
-        list38.Add(obj16);
+        dateProperty.textId = "UI_Disease_Info_Start_Date";
+        dateProperty.helpId = "Help_Game_Start_Date";
+        list35.Add(dateProperty);
         list35.Add((Property)new TextProperty
         {
             id = "scen_main_language",
@@ -633,8 +596,8 @@ public class ScenarioData : Lab
             customExport = (() => (scenario.eventsLab != null) ? scenario.eventsLab.defaultEventsData.GetCurrentDefaultEvents() : "general_narrative,news,tutorial,cure,nature,human,disease,transmission,symptom_combos")
         });
         labSubSection.properties = list35;
-        obj14.Add(labSubSection);
-        list.AddRange(list2);
+        list2.Add(labSubSection);
+        subSections.AddRange(list2);
         // Every property is initialised only after all subsections are built, so FindProperty
         // below can reach any of them by id.
         for (int count = subSections.Count, num = 0; num < count; num++)
