@@ -49,11 +49,11 @@ public class ScenarioData : Lab
     {
         base.Init(scenario);
         type = Lab.Type.ScenarioData;
-        List<LabSubSection> list2 = new List<LabSubSection>();
+        List<LabSubSection> sections = new List<LabSubSection>();
         LabSubSection labSubSection = new LabSubSection();
         labSubSection.id = "UI_Scenario_Overview_Title";
-        List<Property> list3 = new List<Property>();
-        list3.Add((Property)new TextProperty
+        List<Property> overviewProperties = new List<Property>();
+        overviewProperties.Add((Property)new TextProperty
         {
             id = "scen_title",
             limit = 30,
@@ -61,7 +61,7 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_Scenario_Name_Default_Text",
             helpId = "Help_Scenario_Name"
         });
-        list3.Add((Property)new LongTextProperty
+        overviewProperties.Add((Property)new LongTextProperty
         {
             id = "scen_description",
             limit = 8000,
@@ -69,7 +69,7 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_Scenario_Description_Default_Text",
             helpId = "Help_Scenario_Description"
         });
-        list3.Add((Property)new IconProperty
+        overviewProperties.Add((Property)new IconProperty
         {
             id = "scen_icon",
             iconType = IconType.Scenario,
@@ -80,7 +80,7 @@ public class ScenarioData : Lab
             textId = "UI_Meta_Scenario_Icon",
             helpId = "Help_Meta_Scenario_Icon"
         });
-        list3.Add((Property)new TextProperty
+        overviewProperties.Add((Property)new TextProperty
         {
             id = "scen_private_email",
             limit = 70,
@@ -89,7 +89,7 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_Private_Feedback_Email",
             helpId = "Help_Email_Private_Feedback"
         });
-        list3.Add((Property)new TextProperty
+        overviewProperties.Add((Property)new TextProperty
         {
             id = "scen_public_email",
             limit = 70,
@@ -98,89 +98,89 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_Public_Feedback_Email",
             helpId = "Help_Email_Public_Feedback"
         });
-        list3.Add((Property)new TextProperty
+        overviewProperties.Add((Property)new TextProperty
         {
             id = "scen_author_name",
             isShow = false
         });
-        list3.Add((Property)new DateProperty
+        overviewProperties.Add((Property)new DateProperty
         {
             id = "scen_created_date",
             isShow = false
         });
-        list3.Add((Property)new DateProperty
+        overviewProperties.Add((Property)new DateProperty
         {
             id = "scen_edited_date",
             isShow = false
         });
-        list3.Add((Property)new IntegerProperty
+        overviewProperties.Add((Property)new IntegerProperty
         {
             id = "scen_auto_load",
             isShow = false,
             defaultValue = 0
         });
-        list3.Add((Property)new IntegerProperty
+        overviewProperties.Add((Property)new IntegerProperty
         {
             id = "scen_free",
             isShow = false,
             defaultValue = 0
         });
-        list3.Add((Property)new TextProperty
+        overviewProperties.Add((Property)new TextProperty
         {
             id = "scen_version",
             isShow = false,
             customExport = (() => Application.version)
         });
-        labSubSection.properties = list3;
-        list2.Add(labSubSection);
+        labSubSection.properties = overviewProperties;
+        sections.Add(labSubSection);
         labSubSection = new LabSubSection();
         labSubSection.id = "UI_Meta_Scenario_Settings_Title";
-        List<Property> list4 = new List<Property>();
-        ToggleProperty obj2 = new ToggleProperty();
-        obj2.id = "scen_lock_disease_toggle";
+        List<Property> settingsProperties = new List<Property>();
+        ToggleProperty lockDiseaseToggle = new ToggleProperty();
+        lockDiseaseToggle.id = "scen_lock_disease_toggle";
         // Toggles marked isExport = false are editor-only switches. Import rebuilds their state
         // from the values they guard.
-        obj2.isExport = false;
-        List<Requirement> list6 = new List<Requirement>();
-        list6.Add(new Requirement
+        lockDiseaseToggle.isExport = false;
+        List<Requirement> lockDiseaseRequirements = new List<Requirement>();
+        lockDiseaseRequirements.Add(new Requirement
         {
             type = Requirement.Type.DiseaseLab,
             isOn = false
         });
-        obj2.showRequirements = list6;
-        obj2.textId = "UI_Disease_Tech_Select_Diseases";
-        obj2.helpId = "Help_Meta_Lock_Disease";
-        list4.Add(obj2);
+        lockDiseaseToggle.showRequirements = lockDiseaseRequirements;
+        lockDiseaseToggle.textId = "UI_Disease_Tech_Select_Diseases";
+        lockDiseaseToggle.helpId = "Help_Meta_Lock_Disease";
+        settingsProperties.Add(lockDiseaseToggle);
         DiseaseListProperty diseaseListProperty = new DiseaseListProperty();
         diseaseListProperty.id = "scen_plague_type";
-        List<Disease.EDiseaseType> list8 = new List<Disease.EDiseaseType>();
-        list8.Add(Disease.EDiseaseType.BACTERIA);
-        list8.Add(Disease.EDiseaseType.VIRUS);
-        list8.Add(Disease.EDiseaseType.FUNGUS);
-        list8.Add(Disease.EDiseaseType.PARASITE);
-        list8.Add(Disease.EDiseaseType.PRION);
-        list8.Add(Disease.EDiseaseType.NANO_VIRUS);
-        list8.Add(Disease.EDiseaseType.BIO_WEAPON);
-        list8.Add(Disease.EDiseaseType.NEURAX);
-        list8.Add(Disease.EDiseaseType.NECROA);
-        list8.Add(Disease.EDiseaseType.SIMIAN_FLU);
-        list8.Add(Disease.EDiseaseType.VAMPIRE);
-        diseaseListProperty.defaultValues = list8;
-        List<Requirement> list9 = new List<Requirement>();
-        list9.Add(new Requirement
+        List<Disease.EDiseaseType> defaultDiseaseTypes = new List<Disease.EDiseaseType>();
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.BACTERIA);
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.VIRUS);
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.FUNGUS);
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.PARASITE);
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.PRION);
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.NANO_VIRUS);
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.BIO_WEAPON);
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.NEURAX);
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.NECROA);
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.SIMIAN_FLU);
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.VAMPIRE);
+        diseaseListProperty.defaultValues = defaultDiseaseTypes;
+        List<Requirement> diseaseListRequirements = new List<Requirement>();
+        diseaseListRequirements.Add(new Requirement
         {
             type = Requirement.Type.DiseaseLab,
             isOn = false
         });
-        list9.Add(new Requirement
+        diseaseListRequirements.Add(new Requirement
         {
             type = Requirement.Type.Toggle,
             id = "scen_lock_disease_toggle"
         });
-        diseaseListProperty.showRequirements = list9;
+        diseaseListProperty.showRequirements = diseaseListRequirements;
         diseaseListProperty.helpId = "Help_Meta_Lock_Disease";
-        list4.Add(diseaseListProperty);
-        list4.Add((Property)new TextProperty
+        settingsProperties.Add(diseaseListProperty);
+        settingsProperties.Add((Property)new TextProperty
         {
             id = "scen_name",
             limit = 12,
@@ -188,12 +188,12 @@ public class ScenarioData : Lab
             placeholderTextId = "FE_Plagues_Default_Name_Text",
             helpId = "Help_Scenario_Default_Plague_Name"
         });
-        labSubSection.properties = list4;
-        list2.Add(labSubSection);
+        labSubSection.properties = settingsProperties;
+        sections.Add(labSubSection);
         labSubSection = new LabSubSection();
         labSubSection.id = "UI_Scenario_Detail_Title";
-        List<Property> list10 = new List<Property>();
-        list10.Add((Property)new TextProperty
+        List<Property> detailProperties = new List<Property>();
+        detailProperties.Add((Property)new TextProperty
         {
             id = "scen_init_popup1_title",
             limit = 30,
@@ -201,7 +201,7 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_First_Popup_Title_Default_Text",
             helpId = "Help_Scenario_Popup_01_Name"
         });
-        list10.Add((Property)new LongTextProperty
+        detailProperties.Add((Property)new LongTextProperty
         {
             id = "scen_init_popup1_text",
             limit = 300,
@@ -209,7 +209,7 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_First_Popup_Description_Default_Text",
             helpId = "Help_Scenario_Popup_01_Description"
         });
-        list10.Add((Property)new TextProperty
+        detailProperties.Add((Property)new TextProperty
         {
             id = "scen_init_popup2_title",
             limit = 30,
@@ -217,7 +217,7 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_Second_Popup_Title_Default_Text",
             helpId = "Help_Scenario_Popup_02_Name"
         });
-        list10.Add((Property)new LongTextProperty
+        detailProperties.Add((Property)new LongTextProperty
         {
             id = "scen_init_popup2_text",
             limit = 300,
@@ -225,45 +225,45 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_Second_Popup_Description_Default_Text",
             helpId = "Help_Scenario_Popup_02_Description"
         });
-        labSubSection.properties = list10;
-        list2.Add(labSubSection);
+        labSubSection.properties = detailProperties;
+        sections.Add(labSubSection);
         labSubSection = new LabSubSection();
         labSubSection.id = "UI_Meta_Customise_Start_Country_Title";
-        List<Property> list11 = new List<Property>();
-        list11.Add((Property)new ToggleProperty
+        List<Property> startCountryProperties = new List<Property>();
+        startCountryProperties.Add((Property)new ToggleProperty
         {
             id = "scen_nexus_toggle",
             isExport = false,
             textId = "UI_Meta_Custom_Starting_Country_Toggle",
             helpId = "Help_Meta_Lock_Nexus"
         });
-        SelectionProperty selectionProperty = new SelectionProperty();
-        selectionProperty.id = "scen_nexus";
-        selectionProperty.selectionType = SelectionProperty.SelectionType.Country;
-        List<Requirement> list13 = new List<Requirement>();
-        list13.Add(new Requirement
+        SelectionProperty nexusSelection = new SelectionProperty();
+        nexusSelection.id = "scen_nexus";
+        nexusSelection.selectionType = SelectionProperty.SelectionType.Country;
+        List<Requirement> nexusRequirements = new List<Requirement>();
+        nexusRequirements.Add(new Requirement
         {
             id = "scen_nexus_toggle"
         });
-        selectionProperty.showRequirements = list13;
-        selectionProperty.textId = "UI_World_Is_Starting_Country";
-        selectionProperty.helpId = "Help_Game_Start_Location";
-        list11.Add(selectionProperty);
-        IntegerProperty integerProperty = new IntegerProperty();
-        integerProperty.id = "scen_nexus_pop_infected";
-        List<Requirement> list15 = new List<Requirement>();
-        list15.Add(new Requirement
+        nexusSelection.showRequirements = nexusRequirements;
+        nexusSelection.textId = "UI_World_Is_Starting_Country";
+        nexusSelection.helpId = "Help_Game_Start_Location";
+        startCountryProperties.Add(nexusSelection);
+        IntegerProperty popInfectedProperty = new IntegerProperty();
+        popInfectedProperty.id = "scen_nexus_pop_infected";
+        List<Requirement> popInfectedRequirements = new List<Requirement>();
+        popInfectedRequirements.Add(new Requirement
         {
             id = "scen_nexus_toggle"
         });
-        integerProperty.showRequirements = list15;
+        popInfectedProperty.showRequirements = popInfectedRequirements;
         // Clamps so infected, dead and zombie percentages together never exceed 100; e.g. with
         // dead 30 and zombie 20, infected is capped at 50. The sibling lambdas apply the same rule
         // to the other two values.
-        integerProperty.customValidateBounds = ((IntegerProperty prop, int val) => Mathf.Min(val, 100 - nexusPopDead.value - nexusPopZombie.value));
+        popInfectedProperty.customValidateBounds = ((IntegerProperty prop, int val) => Mathf.Min(val, 100 - nexusPopDead.value - nexusPopZombie.value));
         // The saved file holds an absolute head count, but the editor shows a percentage of the
         // start country's original population, so import converts count to percent.
-        integerProperty.customImport = ((string val) => {
+        popInfectedProperty.customImport = ((string val) => {
             // With no start country chosen there is no population to divide by, so the value falls
             // back to 0 percent.
             if (nexus.value == null || nexus.value.Length == 0)
@@ -283,7 +283,7 @@ public class ScenarioData : Lab
         });
         // Export reverses the import, turning the percentage back into a head count for the chosen
         // country; e.g. 25 percent of 10,000,000 writes 2500000.
-        integerProperty.customExport = (() => {
+        popInfectedProperty.customExport = (() => {
             CountryData country = WorldLab.FindCountry(nexus.value);
             if (country != null)
             {
@@ -295,22 +295,22 @@ public class ScenarioData : Lab
             // is off and the selection has been reset.
             return "0";
         });
-        integerProperty.minimum = 0;
-        integerProperty.maximum = 100;
-        integerProperty.textId = "UI_World_Infected";
-        integerProperty.helpId = "Help_Country_Infected";
-        list11.Add(integerProperty);
-        IntegerProperty integerProperty2 = new IntegerProperty();
-        integerProperty2.id = "scen_nexus_pop_dead";
-        List<Requirement> list17 = new List<Requirement>();
-        list17.Add(new Requirement
+        popInfectedProperty.minimum = 0;
+        popInfectedProperty.maximum = 100;
+        popInfectedProperty.textId = "UI_World_Infected";
+        popInfectedProperty.helpId = "Help_Country_Infected";
+        startCountryProperties.Add(popInfectedProperty);
+        IntegerProperty popDeadProperty = new IntegerProperty();
+        popDeadProperty.id = "scen_nexus_pop_dead";
+        List<Requirement> popDeadRequirements = new List<Requirement>();
+        popDeadRequirements.Add(new Requirement
         {
             id = "scen_nexus_toggle"
         });
-        integerProperty2.showRequirements = list17;
+        popDeadProperty.showRequirements = popDeadRequirements;
         // Same 100 percent budget as infected, measured against the other two shares.
-        integerProperty2.customValidateBounds = ((IntegerProperty prop, int val) => Mathf.Min(val, 100 - nexusPopInfected.value - nexusPopZombie.value));
-        integerProperty2.customImport = ((string val) => {
+        popDeadProperty.customValidateBounds = ((IntegerProperty prop, int val) => Mathf.Min(val, 100 - nexusPopInfected.value - nexusPopZombie.value));
+        popDeadProperty.customImport = ((string val) => {
             if (nexus.value == null || nexus.value.Length == 0)
             {
                 return "0";
@@ -322,7 +322,7 @@ public class ScenarioData : Lab
             }
             return "0";
         });
-        integerProperty2.customExport = (() => {
+        popDeadProperty.customExport = (() => {
             CountryData country = WorldLab.FindCountry(nexus.value);
             if (country != null)
             {
@@ -330,22 +330,22 @@ public class ScenarioData : Lab
             }
             return "0";
         });
-        integerProperty2.minimum = 0;
-        integerProperty2.maximum = 100;
-        integerProperty2.textId = "UI_World_Dead";
-        integerProperty2.helpId = "Help_Country_Dead";
-        list11.Add(integerProperty2);
-        IntegerProperty integerProperty3 = new IntegerProperty();
-        integerProperty3.id = "scen_nexus_pop_zombie";
-        List<Requirement> list19 = new List<Requirement>();
-        list19.Add(new Requirement
+        popDeadProperty.minimum = 0;
+        popDeadProperty.maximum = 100;
+        popDeadProperty.textId = "UI_World_Dead";
+        popDeadProperty.helpId = "Help_Country_Dead";
+        startCountryProperties.Add(popDeadProperty);
+        IntegerProperty popZombieProperty = new IntegerProperty();
+        popZombieProperty.id = "scen_nexus_pop_zombie";
+        List<Requirement> popZombieRequirements = new List<Requirement>();
+        popZombieRequirements.Add(new Requirement
         {
             id = "scen_nexus_toggle"
         });
-        integerProperty3.showRequirements = list19;
+        popZombieProperty.showRequirements = popZombieRequirements;
         // Same 100 percent budget as infected, measured against the other two shares.
-        integerProperty3.customValidateBounds = ((IntegerProperty prop, int val) => Mathf.Min(val, 100 - nexusPopInfected.value - nexusPopDead.value));
-        integerProperty3.customImport = ((string val) => {
+        popZombieProperty.customValidateBounds = ((IntegerProperty prop, int val) => Mathf.Min(val, 100 - nexusPopInfected.value - nexusPopDead.value));
+        popZombieProperty.customImport = ((string val) => {
             if (nexus.value == null || nexus.value.Length == 0)
             {
                 return "0";
@@ -357,7 +357,7 @@ public class ScenarioData : Lab
             }
             return "0";
         });
-        integerProperty3.customExport = (() => {
+        popZombieProperty.customExport = (() => {
             CountryData country = WorldLab.FindCountry(nexus.value);
             if (country != null)
             {
@@ -365,145 +365,145 @@ public class ScenarioData : Lab
             }
             return "0";
         });
-        integerProperty3.minimum = 0;
-        integerProperty3.maximum = 100;
-        integerProperty3.textId = "UI_World_Zombie";
-        integerProperty3.helpId = "Help_Country_Zombies";
-        list11.Add(integerProperty3);
-        labSubSection.properties = list11;
-        list2.Add(labSubSection);
+        popZombieProperty.minimum = 0;
+        popZombieProperty.maximum = 100;
+        popZombieProperty.textId = "UI_World_Zombie";
+        popZombieProperty.helpId = "Help_Country_Zombies";
+        startCountryProperties.Add(popZombieProperty);
+        labSubSection.properties = startCountryProperties;
+        sections.Add(labSubSection);
         labSubSection = new LabSubSection();
         labSubSection.id = "UI_Meta_Customise_Victory_Condition_Title";
-        List<Property> list20 = new List<Property>();
+        List<Property> victoryProperties = new List<Property>();
         LabelProperty labelProperty = new LabelProperty();
         labelProperty.id = "scen_custom_win_disabled";
         labelProperty.isExport = false;
-        List<Requirement> list22 = new List<Requirement>();
+        List<Requirement> labelRequirements = new List<Requirement>();
         // Val 8 is compared against the scenario's disease; this label and the toggle below use
         // the opposite condition, so only one of them is ever shown.
-        list22.Add(new Requirement
+        labelRequirements.Add(new Requirement
         {
             type = Requirement.Type.Disease,
             val = 8
         });
-        labelProperty.showRequirements = list22;
+        labelProperty.showRequirements = labelRequirements;
         labelProperty.textId = "UI_Custom_Victory_Conditions_Enable";
-        list20.Add(labelProperty);
-        obj2 = new ToggleProperty();
-        obj2.id = "scen_game_win_toggle";
-        obj2.isExport = false;
-        List<Requirement> list24 = new List<Requirement>();
-        list24.Add(new Requirement
+        victoryProperties.Add(labelProperty);
+        ToggleProperty gameWinToggle = new ToggleProperty();
+        gameWinToggle.id = "scen_game_win_toggle";
+        gameWinToggle.isExport = false;
+        List<Requirement> gameWinRequirements = new List<Requirement>();
+        gameWinRequirements.Add(new Requirement
         {
             type = Requirement.Type.DiseaseLab,
             isOn = true
         });
-        list24.Add(new Requirement
+        gameWinRequirements.Add(new Requirement
         {
             type = Requirement.Type.IsNotDisease,
             val = 8
         });
-        obj2.showRequirements = list24;
-        obj2.textId = "UI_Meta_Custom_Victory_Toggle";
-        obj2.helpId = "Help_Meta_Custom_Victory_Toggle";
-        list20.Add(obj2);
-        SelectionProperty selectionProperty2 = new SelectionProperty();
-        selectionProperty2.id = "scen_game_win_tech";
-        selectionProperty2.selectionType = SelectionProperty.SelectionType.Tech;
-        List<Requirement> list26 = new List<Requirement>();
-        list26.Add(new Requirement
+        gameWinToggle.showRequirements = gameWinRequirements;
+        gameWinToggle.textId = "UI_Meta_Custom_Victory_Toggle";
+        gameWinToggle.helpId = "Help_Meta_Custom_Victory_Toggle";
+        victoryProperties.Add(gameWinToggle);
+        SelectionProperty winTechSelection = new SelectionProperty();
+        winTechSelection.id = "scen_game_win_tech";
+        winTechSelection.selectionType = SelectionProperty.SelectionType.Tech;
+        List<Requirement> winTechRequirements = new List<Requirement>();
+        winTechRequirements.Add(new Requirement
         {
             type = Requirement.Type.DiseaseLab,
             isOn = true
         });
-        list26.Add(new Requirement
+        winTechRequirements.Add(new Requirement
         {
             id = "scen_game_win_toggle"
         });
-        selectionProperty2.showRequirements = list26;
-        selectionProperty2.textId = "UI_Meta_Game_Win_Tech";
-        selectionProperty2.helpId = "Help_Meta_Game_Win_Tech";
-        list20.Add(selectionProperty2);
+        winTechSelection.showRequirements = winTechRequirements;
+        winTechSelection.textId = "UI_Meta_Game_Win_Tech";
+        winTechSelection.helpId = "Help_Meta_Game_Win_Tech";
+        victoryProperties.Add(winTechSelection);
         IconProperty iconProperty = new IconProperty();
         iconProperty.id = "scen_end_message_image";
         iconProperty.iconType = IconType.CustomWin;
         iconProperty.width = 184;
         iconProperty.height = 184;
         iconProperty.defaultValue = "popup_disease";
-        List<Requirement> list28 = new List<Requirement>();
-        list28.Add(new Requirement
+        List<Requirement> iconRequirements = new List<Requirement>();
+        iconRequirements.Add(new Requirement
         {
             type = Requirement.Type.DiseaseLab,
             isOn = true
         });
-        list28.Add(new Requirement
+        iconRequirements.Add(new Requirement
         {
             id = "scen_game_win_toggle"
         });
-        iconProperty.showRequirements = list28;
+        iconProperty.showRequirements = iconRequirements;
         iconProperty.textId = "UI_Meta_End_Message_Image";
         iconProperty.helpId = "Help_Meta_End_Message_Icon";
-        list20.Add(iconProperty);
-        TextProperty textProperty = new TextProperty();
-        textProperty.id = "scen_end_message_title";
-        textProperty.limit = 30;
-        List<Requirement> list30 = new List<Requirement>();
-        list30.Add(new Requirement
+        victoryProperties.Add(iconProperty);
+        TextProperty endTitleProperty = new TextProperty();
+        endTitleProperty.id = "scen_end_message_title";
+        endTitleProperty.limit = 30;
+        List<Requirement> endTitleRequirements = new List<Requirement>();
+        endTitleRequirements.Add(new Requirement
         {
             type = Requirement.Type.DiseaseLab,
             isOn = true
         });
-        list30.Add(new Requirement
+        endTitleRequirements.Add(new Requirement
         {
             id = "scen_game_win_toggle"
         });
-        textProperty.showRequirements = list30;
-        textProperty.textId = "UI_Meta_End_Message_Title";
-        textProperty.placeholderTextId = "UI_Meta_End_Message_Title_Input";
-        textProperty.helpId = "Help_Meta_End_Message_Title";
-        list20.Add(textProperty);
+        endTitleProperty.showRequirements = endTitleRequirements;
+        endTitleProperty.textId = "UI_Meta_End_Message_Title";
+        endTitleProperty.placeholderTextId = "UI_Meta_End_Message_Title_Input";
+        endTitleProperty.helpId = "Help_Meta_End_Message_Title";
+        victoryProperties.Add(endTitleProperty);
         LongTextProperty longTextProperty = new LongTextProperty();
         longTextProperty.id = "scen_end_message_text";
         longTextProperty.limit = 300;
-        List<Requirement> list32 = new List<Requirement>();
-        list32.Add(new Requirement
+        List<Requirement> longTextRequirements = new List<Requirement>();
+        longTextRequirements.Add(new Requirement
         {
             type = Requirement.Type.DiseaseLab,
             isOn = true
         });
-        list32.Add(new Requirement
+        longTextRequirements.Add(new Requirement
         {
             id = "scen_game_win_toggle"
         });
-        longTextProperty.showRequirements = list32;
+        longTextProperty.showRequirements = longTextRequirements;
         longTextProperty.textId = "UI_Meta_End_Message_Text";
         longTextProperty.placeholderTextId = "UI_Meta_End_Message_Text_Input";
         longTextProperty.helpId = "Help_Scenario_End_Message_Text";
-        list20.Add(longTextProperty);
-        TextProperty textProperty2 = new TextProperty();
-        textProperty2.id = "scen_end_game_tagline";
-        textProperty2.limit = 65;
-        List<Requirement> list34 = new List<Requirement>();
-        list34.Add(new Requirement
+        victoryProperties.Add(longTextProperty);
+        TextProperty taglineProperty = new TextProperty();
+        taglineProperty.id = "scen_end_game_tagline";
+        taglineProperty.limit = 65;
+        List<Requirement> taglineRequirements = new List<Requirement>();
+        taglineRequirements.Add(new Requirement
         {
             type = Requirement.Type.DiseaseLab,
             isOn = true
         });
-        list34.Add(new Requirement
+        taglineRequirements.Add(new Requirement
         {
             id = "scen_game_win_toggle"
         });
-        textProperty2.showRequirements = list34;
-        textProperty2.textId = "UI_Meta_End_Message_Tag";
-        textProperty2.placeholderTextId = "UI_Meta_End_Message_Tag_Input";
-        textProperty2.helpId = "Help_Scenario_End_Message_Tag";
-        list20.Add(textProperty2);
-        labSubSection.properties = list20;
-        list2.Add(labSubSection);
+        taglineProperty.showRequirements = taglineRequirements;
+        taglineProperty.textId = "UI_Meta_End_Message_Tag";
+        taglineProperty.placeholderTextId = "UI_Meta_End_Message_Tag_Input";
+        taglineProperty.helpId = "Help_Scenario_End_Message_Tag";
+        victoryProperties.Add(taglineProperty);
+        labSubSection.properties = victoryProperties;
+        sections.Add(labSubSection);
         labSubSection = new LabSubSection();
         labSubSection.id = "UI_Meta_Advanced_Scenario_Settings_Title";
-        List<Property> list35 = new List<Property>();
-        list35.Add((Property)new FloatProperty
+        List<Property> advancedProperties = new List<Property>();
+        advancedProperties.Add((Property)new FloatProperty
         {
             id = "scen_score_multiplier",
             maximum = 0.2f,
@@ -512,14 +512,14 @@ public class ScenarioData : Lab
             textId = "UI_Meta_Score_Multiplier",
             helpId = "Help_Meta_Score_Multiplier"
         });
-        list35.Add((Property)new ToggleProperty
+        advancedProperties.Add((Property)new ToggleProperty
         {
             id = "scen_event_restriction",
             toggleType = ToggleProperty.ToggleType.Word,
             textId = "UI_Meta_Event_Restriction",
             helpId = "Help_Meta_Event_Restriction"
         });
-        list35.Add((Property)new ToggleProperty
+        advancedProperties.Add((Property)new ToggleProperty
         {
             id = "scen_difficulty_toggle",
             isExport = false,
@@ -529,15 +529,15 @@ public class ScenarioData : Lab
         });
         DifficultyListProperty difficultyListProperty = new DifficultyListProperty();
         difficultyListProperty.id = "scen_difficulty";
-        List<Requirement> list37 = new List<Requirement>();
-        list37.Add(new Requirement
+        List<Requirement> difficultyListRequirements = new List<Requirement>();
+        difficultyListRequirements.Add(new Requirement
         {
             id = "scen_difficulty_toggle"
         });
-        difficultyListProperty.showRequirements = list37;
+        difficultyListProperty.showRequirements = difficultyListRequirements;
         difficultyListProperty.textId = "UI_Lock_Difficulty";
-        list35.Add(difficultyListProperty);
-        list35.Add((Property)new ToggleProperty
+        advancedProperties.Add(difficultyListProperty);
+        advancedProperties.Add((Property)new ToggleProperty
         {
             id = "scen_genes",
             toggleType = ToggleProperty.ToggleType.Negative,
@@ -545,7 +545,7 @@ public class ScenarioData : Lab
             textId = "UI_Gene_Selection",
             helpId = "Help_Scenario_Gene_Selection"
         });
-        list35.Add((Property)new ToggleProperty
+        advancedProperties.Add((Property)new ToggleProperty
         {
             id = "scen_cheats",
             toggleType = ToggleProperty.ToggleType.Default,
@@ -553,7 +553,7 @@ public class ScenarioData : Lab
             textId = "UI_Allow_Cheats",
             helpId = "Help_Allow_Cheats"
         });
-        list35.Add((Property)new ToggleProperty
+        advancedProperties.Add((Property)new ToggleProperty
         {
             id = "scen_start_date_toggle",
             isExport = false,
@@ -565,16 +565,16 @@ public class ScenarioData : Lab
         // DateTime.MinValue means no start date is set; the start date toggle handler checks for
         // this value.
         dateProperty.defaultValue = DateTime.MinValue;
-        List<Requirement> list39 = new List<Requirement>();
-        list39.Add(new Requirement
+        List<Requirement> dateRequirements = new List<Requirement>();
+        dateRequirements.Add(new Requirement
         {
             id = "scen_start_date_toggle"
         });
-        dateProperty.showRequirements = list39;
+        dateProperty.showRequirements = dateRequirements;
         dateProperty.textId = "UI_Disease_Info_Start_Date";
         dateProperty.helpId = "Help_Game_Start_Date";
-        list35.Add(dateProperty);
-        list35.Add((Property)new TextProperty
+        advancedProperties.Add(dateProperty);
+        advancedProperties.Add((Property)new TextProperty
         {
             id = "scen_main_language",
             isShow = false,
@@ -582,22 +582,22 @@ public class ScenarioData : Lab
             textId = "UI_Select_Main_Language",
             helpId = "Help_Select_Main_Language"
         });
-        list35.Add((Property)new TextProperty
+        advancedProperties.Add((Property)new TextProperty
         {
             id = "scen_default_language",
             isShow = false,
             defaultValue = string.Empty
         });
-        list35.Add((Property)new TextProperty
+        advancedProperties.Add((Property)new TextProperty
         {
             id = "scen_default_events",
             isShow = false,
             defaultValue = "general_narrative,news,tutorial,cure,nature,human,disease,transmission,symptom_combos",
             customExport = (() => (scenario.eventsLab != null) ? scenario.eventsLab.defaultEventsData.GetCurrentDefaultEvents() : "general_narrative,news,tutorial,cure,nature,human,disease,transmission,symptom_combos")
         });
-        labSubSection.properties = list35;
-        list2.Add(labSubSection);
-        subSections.AddRange(list2);
+        labSubSection.properties = advancedProperties;
+        sections.Add(labSubSection);
+        subSections.AddRange(sections);
         // Every property is initialised only after all subsections are built, so FindProperty
         // below can reach any of them by id.
         for (int count = subSections.Count, num = 0; num < count; num++)
