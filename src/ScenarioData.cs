@@ -53,7 +53,7 @@ public class ScenarioData : Lab
         LabSubSection labSubSection = new LabSubSection();
         labSubSection.id = "UI_Scenario_Overview_Title";
         List<Property> overviewProperties = new List<Property>();
-        overviewProperties.Add((Property)new TextProperty
+        overviewProperties.Add(new TextProperty
         {
             id = "scen_title",
             limit = 30,
@@ -61,7 +61,7 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_Scenario_Name_Default_Text",
             helpId = "Help_Scenario_Name"
         });
-        overviewProperties.Add((Property)new LongTextProperty
+        overviewProperties.Add(new LongTextProperty
         {
             id = "scen_description",
             limit = 8000,
@@ -69,7 +69,7 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_Scenario_Description_Default_Text",
             helpId = "Help_Scenario_Description"
         });
-        overviewProperties.Add((Property)new IconProperty
+        overviewProperties.Add(new IconProperty
         {
             id = "scen_icon",
             iconType = IconType.Scenario,
@@ -80,7 +80,7 @@ public class ScenarioData : Lab
             textId = "UI_Meta_Scenario_Icon",
             helpId = "Help_Meta_Scenario_Icon"
         });
-        overviewProperties.Add((Property)new TextProperty
+        overviewProperties.Add(new TextProperty
         {
             id = "scen_private_email",
             limit = 70,
@@ -89,7 +89,7 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_Private_Feedback_Email",
             helpId = "Help_Email_Private_Feedback"
         });
-        overviewProperties.Add((Property)new TextProperty
+        overviewProperties.Add(new TextProperty
         {
             id = "scen_public_email",
             limit = 70,
@@ -98,34 +98,34 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_Public_Feedback_Email",
             helpId = "Help_Email_Public_Feedback"
         });
-        overviewProperties.Add((Property)new TextProperty
+        overviewProperties.Add(new TextProperty
         {
             id = "scen_author_name",
             isShow = false
         });
-        overviewProperties.Add((Property)new DateProperty
+        overviewProperties.Add(new DateProperty
         {
             id = "scen_created_date",
             isShow = false
         });
-        overviewProperties.Add((Property)new DateProperty
+        overviewProperties.Add(new DateProperty
         {
             id = "scen_edited_date",
             isShow = false
         });
-        overviewProperties.Add((Property)new IntegerProperty
+        overviewProperties.Add(new IntegerProperty
         {
             id = "scen_auto_load",
             isShow = false,
             defaultValue = 0
         });
-        overviewProperties.Add((Property)new IntegerProperty
+        overviewProperties.Add(new IntegerProperty
         {
             id = "scen_free",
             isShow = false,
             defaultValue = 0
         });
-        overviewProperties.Add((Property)new TextProperty
+        overviewProperties.Add(new TextProperty
         {
             id = "scen_version",
             isShow = false,
@@ -180,7 +180,7 @@ public class ScenarioData : Lab
         diseaseListProperty.showRequirements = diseaseListRequirements;
         diseaseListProperty.helpId = "Help_Meta_Lock_Disease";
         settingsProperties.Add(diseaseListProperty);
-        settingsProperties.Add((Property)new TextProperty
+        settingsProperties.Add(new TextProperty
         {
             id = "scen_name",
             limit = 12,
@@ -193,7 +193,7 @@ public class ScenarioData : Lab
         labSubSection = new LabSubSection();
         labSubSection.id = "UI_Scenario_Detail_Title";
         List<Property> detailProperties = new List<Property>();
-        detailProperties.Add((Property)new TextProperty
+        detailProperties.Add(new TextProperty
         {
             id = "scen_init_popup1_title",
             limit = 30,
@@ -201,7 +201,7 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_First_Popup_Title_Default_Text",
             helpId = "Help_Scenario_Popup_01_Name"
         });
-        detailProperties.Add((Property)new LongTextProperty
+        detailProperties.Add(new LongTextProperty
         {
             id = "scen_init_popup1_text",
             limit = 300,
@@ -209,7 +209,7 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_First_Popup_Description_Default_Text",
             helpId = "Help_Scenario_Popup_01_Description"
         });
-        detailProperties.Add((Property)new TextProperty
+        detailProperties.Add(new TextProperty
         {
             id = "scen_init_popup2_title",
             limit = 30,
@@ -217,7 +217,7 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_Second_Popup_Title_Default_Text",
             helpId = "Help_Scenario_Popup_02_Name"
         });
-        detailProperties.Add((Property)new LongTextProperty
+        detailProperties.Add(new LongTextProperty
         {
             id = "scen_init_popup2_text",
             limit = 300,
@@ -230,7 +230,7 @@ public class ScenarioData : Lab
         labSubSection = new LabSubSection();
         labSubSection.id = "UI_Meta_Customise_Start_Country_Title";
         List<Property> startCountryProperties = new List<Property>();
-        startCountryProperties.Add((Property)new ToggleProperty
+        startCountryProperties.Add(new ToggleProperty
         {
             id = "scen_nexus_toggle",
             isExport = false,
@@ -503,7 +503,7 @@ public class ScenarioData : Lab
         labSubSection = new LabSubSection();
         labSubSection.id = "UI_Meta_Advanced_Scenario_Settings_Title";
         List<Property> advancedProperties = new List<Property>();
-        advancedProperties.Add((Property)new FloatProperty
+        advancedProperties.Add(new FloatProperty
         {
             id = "scen_score_multiplier",
             maximum = 0.2f,
@@ -512,14 +512,14 @@ public class ScenarioData : Lab
             textId = "UI_Meta_Score_Multiplier",
             helpId = "Help_Meta_Score_Multiplier"
         });
-        advancedProperties.Add((Property)new ToggleProperty
+        advancedProperties.Add(new ToggleProperty
         {
             id = "scen_event_restriction",
             toggleType = ToggleProperty.ToggleType.Word,
             textId = "UI_Meta_Event_Restriction",
             helpId = "Help_Meta_Event_Restriction"
         });
-        advancedProperties.Add((Property)new ToggleProperty
+        advancedProperties.Add(new ToggleProperty
         {
             id = "scen_difficulty_toggle",
             isExport = false,
@@ -537,7 +537,7 @@ public class ScenarioData : Lab
         difficultyListProperty.showRequirements = difficultyListRequirements;
         difficultyListProperty.textId = "UI_Lock_Difficulty";
         advancedProperties.Add(difficultyListProperty);
-        advancedProperties.Add((Property)new ToggleProperty
+        advancedProperties.Add(new ToggleProperty
         {
             id = "scen_genes",
             toggleType = ToggleProperty.ToggleType.Negative,
@@ -545,7 +545,7 @@ public class ScenarioData : Lab
             textId = "UI_Gene_Selection",
             helpId = "Help_Scenario_Gene_Selection"
         });
-        advancedProperties.Add((Property)new ToggleProperty
+        advancedProperties.Add(new ToggleProperty
         {
             id = "scen_cheats",
             toggleType = ToggleProperty.ToggleType.Default,
@@ -553,7 +553,7 @@ public class ScenarioData : Lab
             textId = "UI_Allow_Cheats",
             helpId = "Help_Allow_Cheats"
         });
-        advancedProperties.Add((Property)new ToggleProperty
+        advancedProperties.Add(new ToggleProperty
         {
             id = "scen_start_date_toggle",
             isExport = false,
@@ -574,7 +574,7 @@ public class ScenarioData : Lab
         dateProperty.textId = "UI_Disease_Info_Start_Date";
         dateProperty.helpId = "Help_Game_Start_Date";
         advancedProperties.Add(dateProperty);
-        advancedProperties.Add((Property)new TextProperty
+        advancedProperties.Add(new TextProperty
         {
             id = "scen_main_language",
             isShow = false,
@@ -582,13 +582,13 @@ public class ScenarioData : Lab
             textId = "UI_Select_Main_Language",
             helpId = "Help_Select_Main_Language"
         });
-        advancedProperties.Add((Property)new TextProperty
+        advancedProperties.Add(new TextProperty
         {
             id = "scen_default_language",
             isShow = false,
             defaultValue = string.Empty
         });
-        advancedProperties.Add((Property)new TextProperty
+        advancedProperties.Add(new TextProperty
         {
             id = "scen_default_events",
             isShow = false,
