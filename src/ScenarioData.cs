@@ -600,12 +600,12 @@ public class ScenarioData : Lab
         subSections.AddRange(sections);
         // Every property is initialised only after all subsections are built, so FindProperty
         // below can reach any of them by id.
-        for (int count = subSections.Count, num = 0; num < count; num++)
+        for (int sectionCount = subSections.Count, i = 0; i < sectionCount; i++)
         {
-            LabSubSection labSubSection2 = subSections[num];
-            for (int count2 = labSubSection2.properties.Count, num2 = 0; num2 < count2; num2++)
+            LabSubSection subSection = subSections[i];
+            for (int propertyCount = subSection.properties.Count, j = 0; j < propertyCount; j++)
             {
-                InitProperty(labSubSection2.properties[num2]);
+                InitProperty(subSection.properties[j]);
             }
         }
         // These look-ups depend on the ids above; renaming an id without updating its look-up
@@ -758,12 +758,12 @@ public class ScenarioData : Lab
     public override void Export(StreamWriter sw)
     {
         sw.WriteLine("Scenario Information:");
-        for (int count = subSections.Count, num = 0; num < count; num++)
+        for (int sectionCount = subSections.Count, i = 0; i < sectionCount; i++)
         {
-            LabSubSection labSubSection = subSections[num];
-            for (int count2 = labSubSection.properties.Count, num2 = 0; num2 < count2; num2++)
+            LabSubSection labSubSection = subSections[i];
+            for (int propertyCount = labSubSection.properties.Count, j = 0; j < propertyCount; j++)
             {
-                Property property = labSubSection.properties[num2];
+                Property property = labSubSection.properties[j];
                 if (property.isExport)
                 {
                     sw.WriteLine(" " + property.id + ":{0}", property.GetExportValue(true));
@@ -780,25 +780,25 @@ public class ScenarioData : Lab
     {
         ScenarioData scenarioData = new ScenarioData();
         scenarioData.Init(newScenario);
-        for (int count = scenarioData.subSections.Count, num = 0; num < count; num++)
+        for (int sectionCount = scenarioData.subSections.Count, i = 0; i < sectionCount; i++)
         {
-            LabSubSection labSubSection = scenarioData.subSections[num];
-            for (int count2 = labSubSection.properties.Count, num2 = 0; num2 < count2; num2++)
+            LabSubSection labSubSection = scenarioData.subSections[i];
+            for (int propertyCount = labSubSection.properties.Count, j = 0; j < propertyCount; j++)
             {
-                Property property = labSubSection.properties[num2];
-                Property property2 = FindPropertyById(property.id);
-                if (property2 != null)
+                Property property = labSubSection.properties[j];
+                Property sourceProperty = FindPropertyById(property.id);
+                if (sourceProperty != null)
                 {
                     try
                     {
                         // GetExportValue(false) is used so that any custom export conversion is
                         // skipped, which should keep values such as the population percentages in
                         // their editor form during the copy.
-                        property.ImportValue(property2.GetExportValue(false));
+                        property.ImportValue(sourceProperty.GetExportValue(false));
                     }
                     catch (Exception)
                     {
-                        Debug.LogException(new Exception($"Error getting Export Value for property {property2.id}, setting to default"));
+                        Debug.LogException(new Exception($"Error getting Export Value for property {sourceProperty.id}, setting to default"));
                         property.ImportValue(string.Empty);
                     }
                 }
