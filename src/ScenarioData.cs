@@ -49,12 +49,11 @@ public class ScenarioData : Lab
     {
         base.Init(scenario);
         type = Lab.Type.ScenarioData;
-        List<LabSubSection> list = subSections;
-        List<LabSubSection> list2 = new List<LabSubSection>();
+        List<LabSubSection> sections = new List<LabSubSection>();
         LabSubSection labSubSection = new LabSubSection();
         labSubSection.id = "UI_Scenario_Overview_Title";
-        List<Property> list3 = new List<Property>();
-        list3.Add((Property)new TextProperty
+        List<Property> overviewProperties = new List<Property>();
+        overviewProperties.Add(new TextProperty
         {
             id = "scen_title",
             limit = 30,
@@ -62,7 +61,7 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_Scenario_Name_Default_Text",
             helpId = "Help_Scenario_Name"
         });
-        list3.Add((Property)new LongTextProperty
+        overviewProperties.Add(new LongTextProperty
         {
             id = "scen_description",
             limit = 8000,
@@ -70,7 +69,7 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_Scenario_Description_Default_Text",
             helpId = "Help_Scenario_Description"
         });
-        list3.Add((Property)new IconProperty
+        overviewProperties.Add(new IconProperty
         {
             id = "scen_icon",
             iconType = IconType.Scenario,
@@ -81,7 +80,7 @@ public class ScenarioData : Lab
             textId = "UI_Meta_Scenario_Icon",
             helpId = "Help_Meta_Scenario_Icon"
         });
-        list3.Add((Property)new TextProperty
+        overviewProperties.Add(new TextProperty
         {
             id = "scen_private_email",
             limit = 70,
@@ -90,7 +89,7 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_Private_Feedback_Email",
             helpId = "Help_Email_Private_Feedback"
         });
-        list3.Add((Property)new TextProperty
+        overviewProperties.Add(new TextProperty
         {
             id = "scen_public_email",
             limit = 70,
@@ -99,95 +98,89 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_Public_Feedback_Email",
             helpId = "Help_Email_Public_Feedback"
         });
-        list3.Add((Property)new TextProperty
+        overviewProperties.Add(new TextProperty
         {
             id = "scen_author_name",
             isShow = false
         });
-        list3.Add((Property)new DateProperty
+        overviewProperties.Add(new DateProperty
         {
             id = "scen_created_date",
             isShow = false
         });
-        list3.Add((Property)new DateProperty
+        overviewProperties.Add(new DateProperty
         {
             id = "scen_edited_date",
             isShow = false
         });
-        list3.Add((Property)new IntegerProperty
+        overviewProperties.Add(new IntegerProperty
         {
             id = "scen_auto_load",
             isShow = false,
             defaultValue = 0
         });
-        list3.Add((Property)new IntegerProperty
+        overviewProperties.Add(new IntegerProperty
         {
             id = "scen_free",
             isShow = false,
             defaultValue = 0
         });
-        list3.Add((Property)new TextProperty
+        overviewProperties.Add(new TextProperty
         {
             id = "scen_version",
             isShow = false,
             customExport = (() => Application.version)
         });
-        labSubSection.properties = list3;
-        list2.Add(labSubSection);
-        List<LabSubSection> obj = list2;
+        labSubSection.properties = overviewProperties;
+        sections.Add(labSubSection);
         labSubSection = new LabSubSection();
         labSubSection.id = "UI_Meta_Scenario_Settings_Title";
-        List<Property> list4 = new List<Property>();
-        List<Property> list5 = list4;
-        ToggleProperty obj2 = new ToggleProperty();
-        obj2.id = "scen_lock_disease_toggle";
+        List<Property> settingsProperties = new List<Property>();
+        ToggleProperty lockDiseaseToggle = new ToggleProperty();
+        lockDiseaseToggle.id = "scen_lock_disease_toggle";
         // Toggles marked isExport = false are editor-only switches. Import rebuilds their state
         // from the values they guard.
-        obj2.isExport = false;
-        ToggleProperty obj3 = obj2;
-        List<Requirement> list6 = new List<Requirement>();
-        list6.Add(new Requirement
+        lockDiseaseToggle.isExport = false;
+        List<Requirement> lockDiseaseRequirements = new List<Requirement>();
+        lockDiseaseRequirements.Add(new Requirement
         {
             type = Requirement.Type.DiseaseLab,
             isOn = false
         });
-        obj3.showRequirements = list6;
-        obj2.textId = "UI_Disease_Tech_Select_Diseases";
-        obj2.helpId = "Help_Meta_Lock_Disease";
-        list5.Add(obj2);
-        List<Property> list7 = list4;
-        DiseaseListProperty obj4 = new DiseaseListProperty();
-        obj4.id = "scen_plague_type";
-        DiseaseListProperty diseaseListProperty = obj4;
-        List<Disease.EDiseaseType> list8 = new List<Disease.EDiseaseType>();
-        list8.Add(Disease.EDiseaseType.BACTERIA);
-        list8.Add(Disease.EDiseaseType.VIRUS);
-        list8.Add(Disease.EDiseaseType.FUNGUS);
-        list8.Add(Disease.EDiseaseType.PARASITE);
-        list8.Add(Disease.EDiseaseType.PRION);
-        list8.Add(Disease.EDiseaseType.NANO_VIRUS);
-        list8.Add(Disease.EDiseaseType.BIO_WEAPON);
-        list8.Add(Disease.EDiseaseType.NEURAX);
-        list8.Add(Disease.EDiseaseType.NECROA);
-        list8.Add(Disease.EDiseaseType.SIMIAN_FLU);
-        list8.Add(Disease.EDiseaseType.VAMPIRE);
-        diseaseListProperty.defaultValues = list8;
-        DiseaseListProperty obj5 = obj4;
-        List<Requirement> list9 = new List<Requirement>();
-        list9.Add(new Requirement
+        lockDiseaseToggle.showRequirements = lockDiseaseRequirements;
+        lockDiseaseToggle.textId = "UI_Disease_Tech_Select_Diseases";
+        lockDiseaseToggle.helpId = "Help_Meta_Lock_Disease";
+        settingsProperties.Add(lockDiseaseToggle);
+        DiseaseListProperty diseaseListProperty = new DiseaseListProperty();
+        diseaseListProperty.id = "scen_plague_type";
+        List<Disease.EDiseaseType> defaultDiseaseTypes = new List<Disease.EDiseaseType>();
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.BACTERIA);
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.VIRUS);
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.FUNGUS);
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.PARASITE);
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.PRION);
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.NANO_VIRUS);
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.BIO_WEAPON);
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.NEURAX);
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.NECROA);
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.SIMIAN_FLU);
+        defaultDiseaseTypes.Add(Disease.EDiseaseType.VAMPIRE);
+        diseaseListProperty.defaultValues = defaultDiseaseTypes;
+        List<Requirement> diseaseListRequirements = new List<Requirement>();
+        diseaseListRequirements.Add(new Requirement
         {
             type = Requirement.Type.DiseaseLab,
             isOn = false
         });
-        list9.Add(new Requirement
+        diseaseListRequirements.Add(new Requirement
         {
             type = Requirement.Type.Toggle,
             id = "scen_lock_disease_toggle"
         });
-        obj5.showRequirements = list9;
-        obj4.helpId = "Help_Meta_Lock_Disease";
-        list7.Add(obj4);
-        list4.Add((Property)new TextProperty
+        diseaseListProperty.showRequirements = diseaseListRequirements;
+        diseaseListProperty.helpId = "Help_Meta_Lock_Disease";
+        settingsProperties.Add(diseaseListProperty);
+        settingsProperties.Add(new TextProperty
         {
             id = "scen_name",
             limit = 12,
@@ -195,13 +188,12 @@ public class ScenarioData : Lab
             placeholderTextId = "FE_Plagues_Default_Name_Text",
             helpId = "Help_Scenario_Default_Plague_Name"
         });
-        labSubSection.properties = list4;
-        obj.Add(labSubSection);
-        List<LabSubSection> obj6 = list2;
+        labSubSection.properties = settingsProperties;
+        sections.Add(labSubSection);
         labSubSection = new LabSubSection();
         labSubSection.id = "UI_Scenario_Detail_Title";
-        List<Property> list10 = new List<Property>();
-        list10.Add((Property)new TextProperty
+        List<Property> detailProperties = new List<Property>();
+        detailProperties.Add(new TextProperty
         {
             id = "scen_init_popup1_title",
             limit = 30,
@@ -209,7 +201,7 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_First_Popup_Title_Default_Text",
             helpId = "Help_Scenario_Popup_01_Name"
         });
-        list10.Add((Property)new LongTextProperty
+        detailProperties.Add(new LongTextProperty
         {
             id = "scen_init_popup1_text",
             limit = 300,
@@ -217,7 +209,7 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_First_Popup_Description_Default_Text",
             helpId = "Help_Scenario_Popup_01_Description"
         });
-        list10.Add((Property)new TextProperty
+        detailProperties.Add(new TextProperty
         {
             id = "scen_init_popup2_title",
             limit = 30,
@@ -225,7 +217,7 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_Second_Popup_Title_Default_Text",
             helpId = "Help_Scenario_Popup_02_Name"
         });
-        list10.Add((Property)new LongTextProperty
+        detailProperties.Add(new LongTextProperty
         {
             id = "scen_init_popup2_text",
             limit = 300,
@@ -233,50 +225,45 @@ public class ScenarioData : Lab
             placeholderTextId = "UI_Enter_Second_Popup_Description_Default_Text",
             helpId = "Help_Scenario_Popup_02_Description"
         });
-        labSubSection.properties = list10;
-        obj6.Add(labSubSection);
-        List<LabSubSection> obj7 = list2;
+        labSubSection.properties = detailProperties;
+        sections.Add(labSubSection);
         labSubSection = new LabSubSection();
         labSubSection.id = "UI_Meta_Customise_Start_Country_Title";
-        List<Property> list11 = new List<Property>();
-        list11.Add((Property)new ToggleProperty
+        List<Property> startCountryProperties = new List<Property>();
+        startCountryProperties.Add(new ToggleProperty
         {
             id = "scen_nexus_toggle",
             isExport = false,
             textId = "UI_Meta_Custom_Starting_Country_Toggle",
             helpId = "Help_Meta_Lock_Nexus"
         });
-        List<Property> list12 = list11;
-        SelectionProperty obj8 = new SelectionProperty();
-        obj8.id = "scen_nexus";
-        obj8.selectionType = SelectionProperty.SelectionType.Country;
-        SelectionProperty selectionProperty = obj8;
-        List<Requirement> list13 = new List<Requirement>();
-        list13.Add(new Requirement
+        SelectionProperty nexusSelection = new SelectionProperty();
+        nexusSelection.id = "scen_nexus";
+        nexusSelection.selectionType = SelectionProperty.SelectionType.Country;
+        List<Requirement> nexusRequirements = new List<Requirement>();
+        nexusRequirements.Add(new Requirement
         {
             id = "scen_nexus_toggle"
         });
-        selectionProperty.showRequirements = list13;
-        obj8.textId = "UI_World_Is_Starting_Country";
-        obj8.helpId = "Help_Game_Start_Location";
-        list12.Add(obj8);
-        List<Property> list14 = list11;
-        IntegerProperty obj9 = new IntegerProperty();
-        obj9.id = "scen_nexus_pop_infected";
-        IntegerProperty integerProperty = obj9;
-        List<Requirement> list15 = new List<Requirement>();
-        list15.Add(new Requirement
+        nexusSelection.showRequirements = nexusRequirements;
+        nexusSelection.textId = "UI_World_Is_Starting_Country";
+        nexusSelection.helpId = "Help_Game_Start_Location";
+        startCountryProperties.Add(nexusSelection);
+        IntegerProperty popInfectedProperty = new IntegerProperty();
+        popInfectedProperty.id = "scen_nexus_pop_infected";
+        List<Requirement> popInfectedRequirements = new List<Requirement>();
+        popInfectedRequirements.Add(new Requirement
         {
             id = "scen_nexus_toggle"
         });
-        integerProperty.showRequirements = list15;
+        popInfectedProperty.showRequirements = popInfectedRequirements;
         // Clamps so infected, dead and zombie percentages together never exceed 100; e.g. with
         // dead 30 and zombie 20, infected is capped at 50. The sibling lambdas apply the same rule
         // to the other two values.
-        obj9.customValidateBounds = ((IntegerProperty prop, int val) => Mathf.Min(val, 100 - nexusPopDead.value - nexusPopZombie.value));
+        popInfectedProperty.customValidateBounds = ((IntegerProperty prop, int val) => Mathf.Min(val, 100 - nexusPopDead.value - nexusPopZombie.value));
         // The saved file holds an absolute head count, but the editor shows a percentage of the
         // start country's original population, so import converts count to percent.
-        obj9.customImport = ((string val) => {
+        popInfectedProperty.customImport = ((string val) => {
             // With no start country chosen there is no population to divide by, so the value falls
             // back to 0 percent.
             if (nexus.value == null || nexus.value.Length == 0)
@@ -296,7 +283,7 @@ public class ScenarioData : Lab
         });
         // Export reverses the import, turning the percentage back into a head count for the chosen
         // country; e.g. 25 percent of 10,000,000 writes 2500000.
-        obj9.customExport = (() => {
+        popInfectedProperty.customExport = (() => {
             CountryData country = WorldLab.FindCountry(nexus.value);
             if (country != null)
             {
@@ -308,24 +295,22 @@ public class ScenarioData : Lab
             // is off and the selection has been reset.
             return "0";
         });
-        obj9.minimum = 0;
-        obj9.maximum = 100;
-        obj9.textId = "UI_World_Infected";
-        obj9.helpId = "Help_Country_Infected";
-        list14.Add(obj9);
-        List<Property> list16 = list11;
-        obj9 = new IntegerProperty();
-        obj9.id = "scen_nexus_pop_dead";
-        IntegerProperty integerProperty2 = obj9;
-        List<Requirement> list17 = new List<Requirement>();
-        list17.Add(new Requirement
+        popInfectedProperty.minimum = 0;
+        popInfectedProperty.maximum = 100;
+        popInfectedProperty.textId = "UI_World_Infected";
+        popInfectedProperty.helpId = "Help_Country_Infected";
+        startCountryProperties.Add(popInfectedProperty);
+        IntegerProperty popDeadProperty = new IntegerProperty();
+        popDeadProperty.id = "scen_nexus_pop_dead";
+        List<Requirement> popDeadRequirements = new List<Requirement>();
+        popDeadRequirements.Add(new Requirement
         {
             id = "scen_nexus_toggle"
         });
-        integerProperty2.showRequirements = list17;
+        popDeadProperty.showRequirements = popDeadRequirements;
         // Same 100 percent budget as infected, measured against the other two shares.
-        obj9.customValidateBounds = ((IntegerProperty prop, int val) => Mathf.Min(val, 100 - nexusPopInfected.value - nexusPopZombie.value));
-        obj9.customImport = ((string val) => {
+        popDeadProperty.customValidateBounds = ((IntegerProperty prop, int val) => Mathf.Min(val, 100 - nexusPopInfected.value - nexusPopZombie.value));
+        popDeadProperty.customImport = ((string val) => {
             if (nexus.value == null || nexus.value.Length == 0)
             {
                 return "0";
@@ -337,7 +322,7 @@ public class ScenarioData : Lab
             }
             return "0";
         });
-        obj9.customExport = (() => {
+        popDeadProperty.customExport = (() => {
             CountryData country = WorldLab.FindCountry(nexus.value);
             if (country != null)
             {
@@ -345,24 +330,22 @@ public class ScenarioData : Lab
             }
             return "0";
         });
-        obj9.minimum = 0;
-        obj9.maximum = 100;
-        obj9.textId = "UI_World_Dead";
-        obj9.helpId = "Help_Country_Dead";
-        list16.Add(obj9);
-        List<Property> list18 = list11;
-        obj9 = new IntegerProperty();
-        obj9.id = "scen_nexus_pop_zombie";
-        IntegerProperty integerProperty3 = obj9;
-        List<Requirement> list19 = new List<Requirement>();
-        list19.Add(new Requirement
+        popDeadProperty.minimum = 0;
+        popDeadProperty.maximum = 100;
+        popDeadProperty.textId = "UI_World_Dead";
+        popDeadProperty.helpId = "Help_Country_Dead";
+        startCountryProperties.Add(popDeadProperty);
+        IntegerProperty popZombieProperty = new IntegerProperty();
+        popZombieProperty.id = "scen_nexus_pop_zombie";
+        List<Requirement> popZombieRequirements = new List<Requirement>();
+        popZombieRequirements.Add(new Requirement
         {
             id = "scen_nexus_toggle"
         });
-        integerProperty3.showRequirements = list19;
+        popZombieProperty.showRequirements = popZombieRequirements;
         // Same 100 percent budget as infected, measured against the other two shares.
-        obj9.customValidateBounds = ((IntegerProperty prop, int val) => Mathf.Min(val, 100 - nexusPopInfected.value - nexusPopDead.value));
-        obj9.customImport = ((string val) => {
+        popZombieProperty.customValidateBounds = ((IntegerProperty prop, int val) => Mathf.Min(val, 100 - nexusPopInfected.value - nexusPopDead.value));
+        popZombieProperty.customImport = ((string val) => {
             if (nexus.value == null || nexus.value.Length == 0)
             {
                 return "0";
@@ -374,7 +357,7 @@ public class ScenarioData : Lab
             }
             return "0";
         });
-        obj9.customExport = (() => {
+        popZombieProperty.customExport = (() => {
             CountryData country = WorldLab.FindCountry(nexus.value);
             if (country != null)
             {
@@ -382,161 +365,145 @@ public class ScenarioData : Lab
             }
             return "0";
         });
-        obj9.minimum = 0;
-        obj9.maximum = 100;
-        obj9.textId = "UI_World_Zombie";
-        obj9.helpId = "Help_Country_Zombies";
-        list18.Add(obj9);
-        labSubSection.properties = list11;
-        obj7.Add(labSubSection);
-        List<LabSubSection> obj10 = list2;
+        popZombieProperty.minimum = 0;
+        popZombieProperty.maximum = 100;
+        popZombieProperty.textId = "UI_World_Zombie";
+        popZombieProperty.helpId = "Help_Country_Zombies";
+        startCountryProperties.Add(popZombieProperty);
+        labSubSection.properties = startCountryProperties;
+        sections.Add(labSubSection);
         labSubSection = new LabSubSection();
         labSubSection.id = "UI_Meta_Customise_Victory_Condition_Title";
-        List<Property> list20 = new List<Property>();
-        List<Property> list21 = list20;
-        LabelProperty obj11 = new LabelProperty();
-        obj11.id = "scen_custom_win_disabled";
-        obj11.isExport = false;
-        LabelProperty labelProperty = obj11;
-        List<Requirement> list22 = new List<Requirement>();
+        List<Property> victoryProperties = new List<Property>();
+        LabelProperty labelProperty = new LabelProperty();
+        labelProperty.id = "scen_custom_win_disabled";
+        labelProperty.isExport = false;
+        List<Requirement> labelRequirements = new List<Requirement>();
         // Val 8 is compared against the scenario's disease; this label and the toggle below use
         // the opposite condition, so only one of them is ever shown.
-        list22.Add(new Requirement
+        labelRequirements.Add(new Requirement
         {
             type = Requirement.Type.Disease,
             val = 8
         });
-        labelProperty.showRequirements = list22;
-        obj11.textId = "UI_Custom_Victory_Conditions_Enable";
-        list21.Add(obj11);
-        List<Property> list23 = list20;
-        obj2 = new ToggleProperty();
-        obj2.id = "scen_game_win_toggle";
-        obj2.isExport = false;
-        ToggleProperty obj12 = obj2;
-        List<Requirement> list24 = new List<Requirement>();
-        list24.Add(new Requirement
+        labelProperty.showRequirements = labelRequirements;
+        labelProperty.textId = "UI_Custom_Victory_Conditions_Enable";
+        victoryProperties.Add(labelProperty);
+        ToggleProperty gameWinToggle = new ToggleProperty();
+        gameWinToggle.id = "scen_game_win_toggle";
+        gameWinToggle.isExport = false;
+        List<Requirement> gameWinRequirements = new List<Requirement>();
+        gameWinRequirements.Add(new Requirement
         {
             type = Requirement.Type.DiseaseLab,
             isOn = true
         });
-        list24.Add(new Requirement
+        gameWinRequirements.Add(new Requirement
         {
             type = Requirement.Type.IsNotDisease,
             val = 8
         });
-        obj12.showRequirements = list24;
-        obj2.textId = "UI_Meta_Custom_Victory_Toggle";
-        obj2.helpId = "Help_Meta_Custom_Victory_Toggle";
-        list23.Add(obj2);
-        List<Property> list25 = list20;
-        obj8 = new SelectionProperty();
-        obj8.id = "scen_game_win_tech";
-        obj8.selectionType = SelectionProperty.SelectionType.Tech;
-        SelectionProperty selectionProperty2 = obj8;
-        List<Requirement> list26 = new List<Requirement>();
-        list26.Add(new Requirement
+        gameWinToggle.showRequirements = gameWinRequirements;
+        gameWinToggle.textId = "UI_Meta_Custom_Victory_Toggle";
+        gameWinToggle.helpId = "Help_Meta_Custom_Victory_Toggle";
+        victoryProperties.Add(gameWinToggle);
+        SelectionProperty winTechSelection = new SelectionProperty();
+        winTechSelection.id = "scen_game_win_tech";
+        winTechSelection.selectionType = SelectionProperty.SelectionType.Tech;
+        List<Requirement> winTechRequirements = new List<Requirement>();
+        winTechRequirements.Add(new Requirement
         {
             type = Requirement.Type.DiseaseLab,
             isOn = true
         });
-        list26.Add(new Requirement
+        winTechRequirements.Add(new Requirement
         {
             id = "scen_game_win_toggle"
         });
-        selectionProperty2.showRequirements = list26;
-        obj8.textId = "UI_Meta_Game_Win_Tech";
-        obj8.helpId = "Help_Meta_Game_Win_Tech";
-        list25.Add(obj8);
-        List<Property> list27 = list20;
-        IconProperty obj13 = new IconProperty();
-        obj13.id = "scen_end_message_image";
-        obj13.iconType = IconType.CustomWin;
-        obj13.width = 184;
-        obj13.height = 184;
-        obj13.defaultValue = "popup_disease";
-        IconProperty iconProperty = obj13;
-        List<Requirement> list28 = new List<Requirement>();
-        list28.Add(new Requirement
+        winTechSelection.showRequirements = winTechRequirements;
+        winTechSelection.textId = "UI_Meta_Game_Win_Tech";
+        winTechSelection.helpId = "Help_Meta_Game_Win_Tech";
+        victoryProperties.Add(winTechSelection);
+        IconProperty iconProperty = new IconProperty();
+        iconProperty.id = "scen_end_message_image";
+        iconProperty.iconType = IconType.CustomWin;
+        iconProperty.width = 184;
+        iconProperty.height = 184;
+        iconProperty.defaultValue = "popup_disease";
+        List<Requirement> iconRequirements = new List<Requirement>();
+        iconRequirements.Add(new Requirement
         {
             type = Requirement.Type.DiseaseLab,
             isOn = true
         });
-        list28.Add(new Requirement
+        iconRequirements.Add(new Requirement
         {
             id = "scen_game_win_toggle"
         });
-        iconProperty.showRequirements = list28;
-        obj13.textId = "UI_Meta_End_Message_Image";
-        obj13.helpId = "Help_Meta_End_Message_Icon";
-        list27.Add(obj13);
-        List<Property> list29 = list20;
-        TextProperty obj17 = new TextProperty();
-        obj17.id = "scen_end_message_title";
-        obj17.limit = 30;
-        TextProperty textProperty = obj17;
-        List<Requirement> list30 = new List<Requirement>();
-        list30.Add(new Requirement
+        iconProperty.showRequirements = iconRequirements;
+        iconProperty.textId = "UI_Meta_End_Message_Image";
+        iconProperty.helpId = "Help_Meta_End_Message_Icon";
+        victoryProperties.Add(iconProperty);
+        TextProperty endTitleProperty = new TextProperty();
+        endTitleProperty.id = "scen_end_message_title";
+        endTitleProperty.limit = 30;
+        List<Requirement> endTitleRequirements = new List<Requirement>();
+        endTitleRequirements.Add(new Requirement
         {
             type = Requirement.Type.DiseaseLab,
             isOn = true
         });
-        list30.Add(new Requirement
+        endTitleRequirements.Add(new Requirement
         {
             id = "scen_game_win_toggle"
         });
-        textProperty.showRequirements = list30;
-        obj17.textId = "UI_Meta_End_Message_Title";
-        obj17.placeholderTextId = "UI_Meta_End_Message_Title_Input";
-        obj17.helpId = "Help_Meta_End_Message_Title";
-        list29.Add(obj17);
-        List<Property> list31 = list20;
-        LongTextProperty obj18 = new LongTextProperty();
-        obj18.id = "scen_end_message_text";
-        obj18.limit = 300;
-        LongTextProperty longTextProperty = obj18;
-        List<Requirement> list32 = new List<Requirement>();
-        list32.Add(new Requirement
+        endTitleProperty.showRequirements = endTitleRequirements;
+        endTitleProperty.textId = "UI_Meta_End_Message_Title";
+        endTitleProperty.placeholderTextId = "UI_Meta_End_Message_Title_Input";
+        endTitleProperty.helpId = "Help_Meta_End_Message_Title";
+        victoryProperties.Add(endTitleProperty);
+        LongTextProperty longTextProperty = new LongTextProperty();
+        longTextProperty.id = "scen_end_message_text";
+        longTextProperty.limit = 300;
+        List<Requirement> longTextRequirements = new List<Requirement>();
+        longTextRequirements.Add(new Requirement
         {
             type = Requirement.Type.DiseaseLab,
             isOn = true
         });
-        list32.Add(new Requirement
+        longTextRequirements.Add(new Requirement
         {
             id = "scen_game_win_toggle"
         });
-        longTextProperty.showRequirements = list32;
-        obj18.textId = "UI_Meta_End_Message_Text";
-        obj18.placeholderTextId = "UI_Meta_End_Message_Text_Input";
-        obj18.helpId = "Help_Scenario_End_Message_Text";
-        list31.Add(obj18);
-        List<Property> list33 = list20;
-        obj17 = new TextProperty();
-        obj17.id = "scen_end_game_tagline";
-        obj17.limit = 65;
-        TextProperty textProperty2 = obj17;
-        List<Requirement> list34 = new List<Requirement>();
-        list34.Add(new Requirement
+        longTextProperty.showRequirements = longTextRequirements;
+        longTextProperty.textId = "UI_Meta_End_Message_Text";
+        longTextProperty.placeholderTextId = "UI_Meta_End_Message_Text_Input";
+        longTextProperty.helpId = "Help_Scenario_End_Message_Text";
+        victoryProperties.Add(longTextProperty);
+        TextProperty taglineProperty = new TextProperty();
+        taglineProperty.id = "scen_end_game_tagline";
+        taglineProperty.limit = 65;
+        List<Requirement> taglineRequirements = new List<Requirement>();
+        taglineRequirements.Add(new Requirement
         {
             type = Requirement.Type.DiseaseLab,
             isOn = true
         });
-        list34.Add(new Requirement
+        taglineRequirements.Add(new Requirement
         {
             id = "scen_game_win_toggle"
         });
-        textProperty2.showRequirements = list34;
-        obj17.textId = "UI_Meta_End_Message_Tag";
-        obj17.placeholderTextId = "UI_Meta_End_Message_Tag_Input";
-        obj17.helpId = "Help_Scenario_End_Message_Tag";
-        list33.Add(obj17);
-        labSubSection.properties = list20;
-        obj10.Add(labSubSection);
-        List<LabSubSection> obj14 = list2;
+        taglineProperty.showRequirements = taglineRequirements;
+        taglineProperty.textId = "UI_Meta_End_Message_Tag";
+        taglineProperty.placeholderTextId = "UI_Meta_End_Message_Tag_Input";
+        taglineProperty.helpId = "Help_Scenario_End_Message_Tag";
+        victoryProperties.Add(taglineProperty);
+        labSubSection.properties = victoryProperties;
+        sections.Add(labSubSection);
         labSubSection = new LabSubSection();
         labSubSection.id = "UI_Meta_Advanced_Scenario_Settings_Title";
-        List<Property> list35 = new List<Property>();
-        list35.Add((Property)new FloatProperty
+        List<Property> advancedProperties = new List<Property>();
+        advancedProperties.Add(new FloatProperty
         {
             id = "scen_score_multiplier",
             maximum = 0.2f,
@@ -545,14 +512,14 @@ public class ScenarioData : Lab
             textId = "UI_Meta_Score_Multiplier",
             helpId = "Help_Meta_Score_Multiplier"
         });
-        list35.Add((Property)new ToggleProperty
+        advancedProperties.Add(new ToggleProperty
         {
             id = "scen_event_restriction",
             toggleType = ToggleProperty.ToggleType.Word,
             textId = "UI_Meta_Event_Restriction",
             helpId = "Help_Meta_Event_Restriction"
         });
-        list35.Add((Property)new ToggleProperty
+        advancedProperties.Add(new ToggleProperty
         {
             id = "scen_difficulty_toggle",
             isExport = false,
@@ -560,19 +527,17 @@ public class ScenarioData : Lab
             textId = "UI_Lock_Difficulty",
             helpId = "Help_Meta_Lock_Difficulty"
         });
-        List<Property> list36 = list35;
-        DifficultyListProperty obj15 = new DifficultyListProperty();
-        obj15.id = "scen_difficulty";
-        DifficultyListProperty difficultyListProperty = obj15;
-        List<Requirement> list37 = new List<Requirement>();
-        list37.Add(new Requirement
+        DifficultyListProperty difficultyListProperty = new DifficultyListProperty();
+        difficultyListProperty.id = "scen_difficulty";
+        List<Requirement> difficultyListRequirements = new List<Requirement>();
+        difficultyListRequirements.Add(new Requirement
         {
             id = "scen_difficulty_toggle"
         });
-        difficultyListProperty.showRequirements = list37;
-        obj15.textId = "UI_Lock_Difficulty";
-        list36.Add(obj15);
-        list35.Add((Property)new ToggleProperty
+        difficultyListProperty.showRequirements = difficultyListRequirements;
+        difficultyListProperty.textId = "UI_Lock_Difficulty";
+        advancedProperties.Add(difficultyListProperty);
+        advancedProperties.Add(new ToggleProperty
         {
             id = "scen_genes",
             toggleType = ToggleProperty.ToggleType.Negative,
@@ -580,7 +545,7 @@ public class ScenarioData : Lab
             textId = "UI_Gene_Selection",
             helpId = "Help_Scenario_Gene_Selection"
         });
-        list35.Add((Property)new ToggleProperty
+        advancedProperties.Add(new ToggleProperty
         {
             id = "scen_cheats",
             toggleType = ToggleProperty.ToggleType.Default,
@@ -588,30 +553,28 @@ public class ScenarioData : Lab
             textId = "UI_Allow_Cheats",
             helpId = "Help_Allow_Cheats"
         });
-        list35.Add((Property)new ToggleProperty
+        advancedProperties.Add(new ToggleProperty
         {
             id = "scen_start_date_toggle",
             isExport = false,
             textId = "UI_Disease_Info_Start_Date",
             helpId = "Help_Game_Start_Date"
         });
-        List<Property> list38 = list35;
-        DateProperty obj16 = new DateProperty();
-        obj16.id = "scen_start_date";
+        DateProperty dateProperty = new DateProperty();
+        dateProperty.id = "scen_start_date";
         // DateTime.MinValue means no start date is set; the start date toggle handler checks for
         // this value.
-        obj16.defaultValue = DateTime.MinValue;
-        DateProperty dateProperty = obj16;
-        List<Requirement> list39 = new List<Requirement>();
-        list39.Add(new Requirement
+        dateProperty.defaultValue = DateTime.MinValue;
+        List<Requirement> dateRequirements = new List<Requirement>();
+        dateRequirements.Add(new Requirement
         {
             id = "scen_start_date_toggle"
         });
-        dateProperty.showRequirements = list39;
-        obj16.textId = "UI_Disease_Info_Start_Date";
-        obj16.helpId = "Help_Game_Start_Date";
-        list38.Add(obj16);
-        list35.Add((Property)new TextProperty
+        dateProperty.showRequirements = dateRequirements;
+        dateProperty.textId = "UI_Disease_Info_Start_Date";
+        dateProperty.helpId = "Help_Game_Start_Date";
+        advancedProperties.Add(dateProperty);
+        advancedProperties.Add(new TextProperty
         {
             id = "scen_main_language",
             isShow = false,
@@ -619,30 +582,30 @@ public class ScenarioData : Lab
             textId = "UI_Select_Main_Language",
             helpId = "Help_Select_Main_Language"
         });
-        list35.Add((Property)new TextProperty
+        advancedProperties.Add(new TextProperty
         {
             id = "scen_default_language",
             isShow = false,
             defaultValue = string.Empty
         });
-        list35.Add((Property)new TextProperty
+        advancedProperties.Add(new TextProperty
         {
             id = "scen_default_events",
             isShow = false,
             defaultValue = "general_narrative,news,tutorial,cure,nature,human,disease,transmission,symptom_combos",
             customExport = (() => (scenario.eventsLab != null) ? scenario.eventsLab.defaultEventsData.GetCurrentDefaultEvents() : "general_narrative,news,tutorial,cure,nature,human,disease,transmission,symptom_combos")
         });
-        labSubSection.properties = list35;
-        obj14.Add(labSubSection);
-        list.AddRange(list2);
+        labSubSection.properties = advancedProperties;
+        sections.Add(labSubSection);
+        subSections.AddRange(sections);
         // Every property is initialised only after all subsections are built, so FindProperty
         // below can reach any of them by id.
-        for (int count = subSections.Count, num = 0; num < count; num++)
+        for (int sectionCount = subSections.Count, i = 0; i < sectionCount; i++)
         {
-            LabSubSection labSubSection2 = subSections[num];
-            for (int count2 = labSubSection2.properties.Count, num2 = 0; num2 < count2; num2++)
+            LabSubSection subSection = subSections[i];
+            for (int propertyCount = subSection.properties.Count, j = 0; j < propertyCount; j++)
             {
-                InitProperty(labSubSection2.properties[num2]);
+                InitProperty(subSection.properties[j]);
             }
         }
         // These look-ups depend on the ids above; renaming an id without updating its look-up
@@ -795,12 +758,12 @@ public class ScenarioData : Lab
     public override void Export(StreamWriter sw)
     {
         sw.WriteLine("Scenario Information:");
-        for (int count = subSections.Count, num = 0; num < count; num++)
+        for (int sectionCount = subSections.Count, i = 0; i < sectionCount; i++)
         {
-            LabSubSection labSubSection = subSections[num];
-            for (int count2 = labSubSection.properties.Count, num2 = 0; num2 < count2; num2++)
+            LabSubSection labSubSection = subSections[i];
+            for (int propertyCount = labSubSection.properties.Count, j = 0; j < propertyCount; j++)
             {
-                Property property = labSubSection.properties[num2];
+                Property property = labSubSection.properties[j];
                 if (property.isExport)
                 {
                     sw.WriteLine(" " + property.id + ":{0}", property.GetExportValue(true));
@@ -817,25 +780,25 @@ public class ScenarioData : Lab
     {
         ScenarioData scenarioData = new ScenarioData();
         scenarioData.Init(newScenario);
-        for (int count = scenarioData.subSections.Count, num = 0; num < count; num++)
+        for (int sectionCount = scenarioData.subSections.Count, i = 0; i < sectionCount; i++)
         {
-            LabSubSection labSubSection = scenarioData.subSections[num];
-            for (int count2 = labSubSection.properties.Count, num2 = 0; num2 < count2; num2++)
+            LabSubSection labSubSection = scenarioData.subSections[i];
+            for (int propertyCount = labSubSection.properties.Count, j = 0; j < propertyCount; j++)
             {
-                Property property = labSubSection.properties[num2];
-                Property property2 = FindPropertyById(property.id);
-                if (property2 != null)
+                Property property = labSubSection.properties[j];
+                Property sourceProperty = FindPropertyById(property.id);
+                if (sourceProperty != null)
                 {
                     try
                     {
                         // GetExportValue(false) is used so that any custom export conversion is
                         // skipped, which should keep values such as the population percentages in
                         // their editor form during the copy.
-                        property.ImportValue(property2.GetExportValue(false));
+                        property.ImportValue(sourceProperty.GetExportValue(false));
                     }
                     catch (Exception)
                     {
-                        Debug.LogException(new Exception($"Error getting Export Value for property {property2.id}, setting to default"));
+                        Debug.LogException(new Exception($"Error getting Export Value for property {sourceProperty.id}, setting to default"));
                         property.ImportValue(string.Empty);
                     }
                 }
