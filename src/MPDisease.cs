@@ -2282,44 +2282,43 @@ public class MPDisease : Disease
     public override int GetScore(bool won, bool scenario)
     {
         // Base score is severity times (unspent evo counted double plus spent evo).
-        double num = mData.globalSeverity * (double)(evoPoints * 2 + mData.evoPointsSpent);
-        double num2 = 1.0;
+        double infectScore = mData.globalSeverity * (double)(evoPoints * 2 + mData.evoPointsSpent);
+        double difficultyCoefficient = 1.0;
         // Difficulty multiplier: 0 gives 1, 1 gives 4, 2 gives 8, 3 gives 12; other values keep 1.
         if (mData.difficulty == 2)
         {
-            num2 = 8.0;
+            difficultyCoefficient = 8.0;
         }
         else if (mData.difficulty == 1)
         {
-            num2 = 4.0;
+            difficultyCoefficient = 4.0;
         }
         else if (mData.difficulty == 3)
         {
-            num2 = 12.0;
+            difficultyCoefficient = 12.0;
         }
-        double num3 = 0.0;
+        double cure = 0.0;
         // Cure progress ratio, left at 0 when there is no requirement. It is clamped to 0..100 as
         // a percent and to at least 1 in the divisor.
         if (mData.cureRequirements > 0.0)
         {
-            num3 = mData.globalCureResearch / mData.cureRequirements;
+            cure = mData.globalCureResearch / mData.cureRequirements;
         }
-        double value = num3 * 100.0;
-        double num4 = ModelUtils.Clamp(value, 0.0, 100.0);
+        double cureP = ModelUtils.Clamp(cure * 100.0, 0.0, 100.0);
         // The divisor grows with the floored log of the turn number, so long games score lower.
         // Below turn 3 the floored log is 0, so it is raised to 1 to keep the divisor above zero.
-        int num5 = Mathf.Max(1, ModelUtils.FloorToInt(ModelUtils.Log((double)mData.turnNumber)));
+        int turnCoefficient = Mathf.Max(1, ModelUtils.FloorToInt(ModelUtils.Log((double)mData.turnNumber)));
         // Example: a base of 100 at difficulty 1 with 10% cure and a log term of 3 gives 400/(5*3)
         // = 26.67. Adding 20 for 20% dead floors to 46.
-        int num6 = ModelUtils.FloorToInt(ModelUtils.Max(0.0, num * num2 / (ModelUtils.Max(num4, 1.0) / 2.0 * num5)) + mData.globalDeadPercent * 100.0);
+        int finalScore = ModelUtils.FloorToInt(ModelUtils.Max(0.0, infectScore * difficultyCoefficient / (ModelUtils.Max(cureP, 1.0) / 2.0 * turnCoefficient)) + mData.globalDeadPercent * 100.0);
         if (!won)
         {
             // A loss compresses the score to ten times its log; a win multiplies it by 10.
-            num6 = ModelUtils.FloorToInt(ModelUtils.Max(0.0, ModelUtils.Log((double)num6) * 10.0));
+            finalScore = ModelUtils.FloorToInt(ModelUtils.Max(0.0, ModelUtils.Log((double)finalScore) * 10.0));
         }
         else
         {
-            num6 *= 10;
+            finalScore *= 10;
         }
         // Scenario scoring replaces all of the above: a loss scores 0, and a win scales inversely
         // with turns, boosted as cure progress stays lower.
@@ -2327,14 +2326,14 @@ public class MPDisease : Disease
         {
             if (won)
             {
-                num6 = ModelUtils.FloorToInt(ModelUtils.Max(0.0, 10000000f / (mData.turnNumber / 2f) * ((1.0 - num3) / 3.0 + 1.0) * World.instance.scenarioScoreMultiplier));
+                finalScore = ModelUtils.FloorToInt(ModelUtils.Max(0.0, 10000000f / (mData.turnNumber / 2f) * ((1.0 - cure) / 3.0 + 1.0) * World.instance.scenarioScoreMultiplier));
             }
             else
             {
-                num6 = 0;
+                finalScore = 0;
             }
         }
-        return num6;
+        return finalScore;
     }
 
     public override int GetEvolveCost(Technology tech)
