@@ -2188,20 +2188,20 @@ public class MPDisease : Disease
                 {
                     if (game.IsAIGame || CNetworkManager.network.IsServer)
                     {
-                        int num = ModelUtils.IntRand(1, 3);
+                        int points = ModelUtils.IntRand(1, 3);
                         // DNA bubble: a random 1..3, nudged by one either way by orangeBubbleMult,
                         // and never below 1.
                         if (orangeBubbleMult > 0 && ModelUtils.IntRand(0, 7) < orangeBubbleMult)
-                            num += 1;
+                            points += 1;
                         else if (orangeBubbleMult < 0 && ModelUtils.IntRand(0, 7) < orangeBubbleMult * -1)
-                            num -= 1;
-                        num = Mathf.Max(num, 1);
-                        game.SendEvoPoints(this, evoPoints, num, true);
+                            points -= 1;
+                        points = Mathf.Max(points, 1);
+                        game.SendEvoPoints(this, evoPoints, points, true);
                         game.ReplayData.AddEvent(ReplayData.ReplayEventType.LOG_MESSAGE, World.instance.DiseaseTurn,
-                            World.instance.eventTurn, null, "----evoPoints:" + evoPoints +", points:" + num);
-                        evoPoints += num;
+                            World.instance.eventTurn, null, "----evoPoints:" + evoPoints +", points:" + points);
+                        evoPoints += points;
                         // Only DNA bubbles count toward dnaPointsGained.
-                        dnaPointsGained += num;
+                        dnaPointsGained += points;
                     }
                 }
                 evoBoost = 0;
@@ -2216,11 +2216,11 @@ public class MPDisease : Disease
                         // Nexus smash reward: 15 plus this side's smash gene bonus, plus the
                         // rival's opponent-smash bonus, plus the time bonus scaled by turn.
                         // Example: modifiers 0 and 0.1 at turn 40 give 15 + 4 = 19.
-                        int num = 15 + nexusYouSmashDnaModifier + otherDisease.nexusOpponentSmashDnaModifier + (int)(nexusBonusTimeModifier * World.instance.DiseaseTurn);
+                        int points = 15 + nexusYouSmashDnaModifier + otherDisease.nexusOpponentSmashDnaModifier + (int)(nexusBonusTimeModifier * World.instance.DiseaseTurn);
                         game.ReplayData.AddEvent(ReplayData.ReplayEventType.LOG_MESSAGE, World.instance.DiseaseTurn,
-                            World.instance.eventTurn, null, "----evoPoints:" + evoPoints + ", points:" + num);
-                        game.SendEvoPoints(this, evoPoints, num, false);
-                        evoPoints += num;
+                            World.instance.eventTurn, null, "----evoPoints:" + evoPoints + ", points:" + points);
+                        game.SendEvoPoints(this, evoPoints, points, false);
+                        evoPoints += points;
                     }
                 }
                 evoBoost = 0;
@@ -2239,11 +2239,11 @@ public class MPDisease : Disease
                     if (game.IsAIGame || CNetworkManager.network.IsServer)
                     {
                         // Nexus DNA bubble pays a flat 2 plus the gene modifier.
-                        int num = 2 + nexusBubbleDnaModifier;
+                        int nexusDnaPoints = 2 + nexusBubbleDnaModifier;
                         game.ReplayData.AddEvent(ReplayData.ReplayEventType.LOG_MESSAGE, World.instance.DiseaseTurn,
-                            World.instance.eventTurn, null, "----evoPoints:" + evoPoints + ", points:" + num);
-                        game.SendEvoPoints(this, evoPoints, num, false);
-                        evoPoints += num;
+                            World.instance.eventTurn, null, "----evoPoints:" + evoPoints + ", points:" + nexusDnaPoints);
+                        game.SendEvoPoints(this, evoPoints, nexusDnaPoints, false);
+                        evoPoints += nexusDnaPoints;
                     }
                 }
                 evoBoost = 0;
@@ -2338,25 +2338,25 @@ public class MPDisease : Disease
 
     public override int GetEvolveCost(Technology tech)
     {
-        int num = 0;
+        int extraCost = 0;
         if (tech.gridType == Technology.ETechType.transmission)
         {
-            num = transmissionExtraCost;
+            extraCost = transmissionExtraCost;
         }
         else if (tech.gridType == Technology.ETechType.symptom)
         {
-            num = symptomExtraCost;
+            extraCost = symptomExtraCost;
         }
         else if (tech.gridType == Technology.ETechType.ability)
         {
-            num = abilityExtraCost;
+            extraCost = abilityExtraCost;
         }
         // Tech cost is stored negated. The type's extra cost is added, and the native side applies
         // genetic drift to the sum.
-        int num2 = -tech.cost + num;
+        int cost = -tech.cost + extraCost;
         if (mData != null)
         {
-            return MPDiseaseExternal.GetGeneticDriftCost(mData, num2);
+            return MPDiseaseExternal.GetGeneticDriftCost(mData, cost);
         }
         // Without the shared block the cost reads as 0.
         return 0;
@@ -2364,51 +2364,51 @@ public class MPDisease : Disease
 
     public override int GetDeEvolveCost(Technology tech)
     {
-        int num = 0;
+        int extraCost = 0;
         if (tech.gridType == Technology.ETechType.transmission)
         {
-            num = transmissionDevolveCost;
+            extraCost = transmissionDevolveCost;
         }
         else if (tech.gridType == Technology.ETechType.symptom)
         {
-            num = symptomDevolveCost;
+            extraCost = symptomDevolveCost;
         }
         else if (tech.gridType == Technology.ETechType.ability)
         {
-            num = abilityDevolveCost;
+            extraCost = abilityDevolveCost;
         }
         // With a multiplier, the devolve cost is made positive before scaling and then floored.
         // Example: -5 with 1.5 gives 7.
         if (tech.devolveCostMultipler > 0f)
         {
-            if (num < 0)
+            if (extraCost < 0)
             {
-                num = -num;
+                extraCost = -extraCost;
             }
-            num = Mathf.FloorToInt((float)num * tech.devolveCostMultipler);
+            extraCost = Mathf.FloorToInt((float)extraCost * tech.devolveCostMultipler);
         }
-        int b = GetEvolveCost(tech);
+        int cost = GetEvolveCost(tech);
         // Clamped so the result is never below the negative of the evolve cost. Example: an evolve
         // cost of 10 with a devolve cost of -15 gives -10.
-        if (num < -b)
+        if (extraCost < -cost)
         {
-            num = -b;
+            extraCost = -cost;
         }
-        return num;
+        return extraCost;
     }
 
     public override bool CheckEvo()
     {
-        bool flag = MPDiseaseExternal.CheckEvo(mData);
-        UnityEngine.Debug.Log("INFO: Check Evo: " + flag);
-        return flag;
+        bool result = MPDiseaseExternal.CheckEvo(mData);
+        UnityEngine.Debug.Log("INFO: Check Evo: " + result);
+        return result;
     }
 
     public override bool CheckTurn()
     {
-        bool flag = MPDiseaseExternal.CheckTurn(mData);
-        UnityEngine.Debug.Log("INFO: Check Turn: " + flag);
-        return flag;
+        bool result = MPDiseaseExternal.CheckTurn(mData);
+        UnityEngine.Debug.Log("INFO: Check Turn: " + result);
+        return result;
     }
 
     public override void SetNexus(Country c)
@@ -2586,13 +2586,13 @@ public class MPDisease : Disease
 
     public override float GetActiveAbilityCost(ActiveAbility ability, EAbilityType abilityType)
     {
-        float num = base.GetActiveAbilityCost(ability, abilityType);
+        float cost = base.GetActiveAbilityCost(ability, abilityType);
         // Benign mimic costs more while this side draws more research focus than the rival. The
         // surcharge is ceil(mod*4), for example 0.45 gives 2 and 0.99 gives 4.
         if (abilityType == EAbilityType.benign_mimic && researchFocusMod > 0f)
         {
-            num += (float)Mathf.CeilToInt(researchFocusMod * 4f);
+            cost += (float)Mathf.CeilToInt(researchFocusMod * 4f);
         }
-        return num;
+        return cost;
     }
 }
