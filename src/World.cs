@@ -20,9 +20,9 @@ public abstract class World
             // The setter applies the same delta to diseaseTurn and _dt2, so it keeps their
             // difference rather than resetting it. From 5/5, setting 8 gives 8/8; from 9/5,
             // setting 10 gives 10/6.
-            int num = value - diseaseTurn;
-            diseaseTurn += num;
-            _dt2 += num;
+            int delta = value - diseaseTurn;
+            diseaseTurn += delta;
+            _dt2 += delta;
         }
     }
     public static World Initialise(World world, Scenario scenario, string countryText, string routeText, string countryOrderText)
@@ -189,12 +189,10 @@ public abstract class World
     }
     public void GameUpdate()
     {
-        World world = this;
         // Goes through the property so _dt2 advances with diseaseTurn before the subclass update
         // runs.
         int dt = DiseaseTurn + 1;
-        int num = dt;
-        world.DiseaseTurn = num;
+        DiseaseTurn = dt;
         DoGameUpdate(dt);
     }
     public abstract void StartSimulation();
@@ -214,8 +212,7 @@ public abstract class World
     }
     internal bool CheckDiseaseTurn()
     {
-        bool flag = diseaseTurn == _dt2;
-        return flag;
+        return diseaseTurn == _dt2;
     }
     public void AddDisease(Disease disease)
     {
@@ -479,18 +476,18 @@ public abstract class World
     {
         // Collects the destroyed forts first and removes them afterwards, because removing inside
         // the index loop would skip the next entry.
-        List<Country> list = new List<Country>();
+        List<Country> destroyed = new List<Country>();
         for (int i = 0; i < fortCountries.Count; i++)
         {
             if (fortCountries[i].fortState == EFortState.FORT_DESTROYED)
             {
-                list.Add(fortCountries[i]);
+                destroyed.Add(fortCountries[i]);
             }
         }
-        for (int j = 0; j < list.Count; j++)
+        for (int j = 0; j < destroyed.Count; j++)
         {
-            fortCountries.Remove(list[j]);
-            destroyedForts.Add(list[j]);
+            fortCountries.Remove(destroyed[j]);
+            destroyedForts.Add(destroyed[j]);
         }
     }
     public Country[] GetCreatedForts()
@@ -509,31 +506,31 @@ public abstract class World
     }
     public long GetTotalDead()
     {
-        long num = 0L;
+        long totalKilled = 0L;
         for (int i = 0; i < diseases.Count; i++)
         {
-            num += diseases[i].GetCurrentTotalKilled();
+            totalKilled += diseases[i].GetCurrentTotalKilled();
         }
-        return num;
+        return totalKilled;
     }
     public long GetTotalInfected()
     {
-        long num = 0L;
+        long totalControlledInfected = 0L;
         for (int i = 0; i < diseases.Count; i++)
         {
-            num += diseases[i].GetCurrentTotalControlledInfected();
+            totalControlledInfected += diseases[i].GetCurrentTotalControlledInfected();
         }
-        return num;
+        return totalControlledInfected;
     }
     public long GetTotalHealthy()
     {
         // Healthy is summed per country, while dead and infected are summed per disease.
-        long num = 0L;
+        long totalHealthy = 0L;
         for (int i = 0; i < countries.Count; i++)
         {
-            num += countries[i].totalHealthy;
+            totalHealthy += countries[i].totalHealthy;
         }
-        return num;
+        return totalHealthy;
     }
     public void HordeKilled(Vehicle horde)
     {
@@ -544,16 +541,16 @@ public abstract class World
         {
             for (int i = 0; i < horde.apes.Length; i++)
             {
-                long num = horde.apes[i];
-                if (num > 0L)
+                long apeCount = horde.apes[i];
+                if (apeCount > 0L)
                 {
                     Disease disease = GetDisease(i);
-                    if (num > disease.apeHordeStash)
+                    if (apeCount > disease.apeHordeStash)
                     {
-                        num = disease.apeHordeStash;
+                        apeCount = disease.apeHordeStash;
                     }
-                    horde.lastHordeCountry.TransferPopulation((double)num, Country.EPopulationType.NONE, disease, Country.EPopulationType.APE_DEAD, 0.0);
-                    disease.apeHordeStash -= num;
+                    horde.lastHordeCountry.TransferPopulation((double)apeCount, Country.EPopulationType.NONE, disease, Country.EPopulationType.APE_DEAD, 0.0);
+                    disease.apeHordeStash -= apeCount;
                 }
             }
         }
@@ -582,12 +579,12 @@ public abstract class World
         }
         for (int i = 0; i < apeHorde.apes.Length; i++)
         {
-            long num = apeHorde.apes[i];
-            if (num > 0L)
+            long apeCount = apeHorde.apes[i];
+            if (apeCount > 0L)
             {
-                float num2 = apeHorde.apesEnteringDead[i];
-                float num3 = apeHorde.apesHordeRatio[i];
-                long num4 = apeHorde.apesStashed[i];
+                float enteringDead = apeHorde.apesEnteringDead[i];
+                float hordeRatio = apeHorde.apesHordeRatio[i];
+                long stashed = apeHorde.apesStashed[i];
                 Disease disease = GetDisease(i);
                 if (from != null && to == null)
                 {
@@ -595,39 +592,39 @@ public abstract class World
                     // Shrinks the horde by its ratio times the dead added since it entered. With
                     // 1000 apes, 100 dead on entry, 300 now and a ratio of 0.5, it becomes 900.
                     // Mathf.Max stops the horde from growing when the dead count has fallen.
-                    num = (long)(num - Mathf.Max(0f, localDisease.apeDeadPopulation - num2) * num3);
-                    num4 = num;
-                    num4 = (long)(num4 - from.TransferPopulation((double)num4, Country.EPopulationType.APE_INFECTED, disease, Country.EPopulationType.NONE, 0.0));
+                    apeCount = (long)(apeCount - Mathf.Max(0f, localDisease.apeDeadPopulation - enteringDead) * hordeRatio);
+                    stashed = apeCount;
+                    stashed = (long)(stashed - from.TransferPopulation((double)stashed, Country.EPopulationType.APE_INFECTED, disease, Country.EPopulationType.NONE, 0.0));
                     // The stash grows by the requested amount minus what TransferPopulation
                     // returns.
-                    disease.apeHordeStash += num4;
+                    disease.apeHordeStash += stashed;
                 }
                 else if (from == null && to != null)
                 {
                     // Entering a country releases the stashed apes there, records the new dead
                     // baseline, and empties apesStashed.
-                    to.TransferPopulation((double)num4, Country.EPopulationType.NONE, disease, Country.EPopulationType.APE_INFECTED, 0.0);
-                    LocalDisease localDisease2 = to.GetLocalDisease(disease);
-                    num2 = localDisease2.apeDeadPopulation;
-                    disease.apeHordeStash -= num4;
-                    num4 = 0L;
+                    to.TransferPopulation((double)stashed, Country.EPopulationType.NONE, disease, Country.EPopulationType.APE_INFECTED, 0.0);
+                    LocalDisease toLocalDisease = to.GetLocalDisease(disease);
+                    enteringDead = toLocalDisease.apeDeadPopulation;
+                    disease.apeHordeStash -= stashed;
+                    stashed = 0L;
                 }
                 else if (from != null && to != null)
                 {
-                    LocalDisease localDisease3 = from.GetLocalDisease(disease);
-                    num = (long)(num - Mathf.Max(0f, localDisease3.apeDeadPopulation - num2) * num3);
-                    long num5 = num;
-                    num5 = (long)(num5 - from.TransferPopulation((double)num5, Country.EPopulationType.APE_INFECTED, disease, Country.EPopulationType.NONE, 0.0));
-                    to.TransferPopulation((double)num5, Country.EPopulationType.NONE, disease, Country.EPopulationType.APE_INFECTED, 0.0);
-                    LocalDisease localDisease4 = to.GetLocalDisease(disease);
-                    num2 = localDisease4.apeDeadPopulation;
+                    LocalDisease fromLocalDisease = from.GetLocalDisease(disease);
+                    apeCount = (long)(apeCount - Mathf.Max(0f, fromLocalDisease.apeDeadPopulation - enteringDead) * hordeRatio);
+                    long movedApes = apeCount;
+                    movedApes = (long)(movedApes - from.TransferPopulation((double)movedApes, Country.EPopulationType.APE_INFECTED, disease, Country.EPopulationType.NONE, 0.0));
+                    to.TransferPopulation((double)movedApes, Country.EPopulationType.NONE, disease, Country.EPopulationType.APE_INFECTED, 0.0);
+                    LocalDisease toLocalDisease = to.GetLocalDisease(disease);
+                    enteringDead = toLocalDisease.apeDeadPopulation;
                 }
                 // Values are written back for every disease with apes, including when from and to
                 // are both null.
-                apeHorde.apesHordeRatio[i] = num3;
-                apeHorde.apesEnteringDead[i] = num2;
-                apeHorde.apes[i] = num;
-                apeHorde.apesStashed[i] = num4;
+                apeHorde.apesHordeRatio[i] = hordeRatio;
+                apeHorde.apesEnteringDead[i] = enteringDead;
+                apeHorde.apes[i] = apeCount;
+                apeHorde.apesStashed[i] = stashed;
             }
         }
     }
@@ -637,19 +634,19 @@ public abstract class World
         if (technology != null)
         {
             disease.mutatedThisTurn = true;
-            StringParameter p = new StringParameter("disease.name", null);
-            StringParameter p2 = new StringParameter(null, technology.name);
+            StringParameter diseaseName = new StringParameter("disease.name", null);
+            StringParameter techName = new StringParameter(null, technology.name);
             // string.Format fills only {0}. The %s markers are left for the StringParameters: the
             // first uses the "disease.name" key, the second the literal tech name.
             string text = string.Format("%s has mutated and developed the %s {0} without using DNA points", technology.gridType);
             ParameterisedString parameterisedString = new ParameterisedString(text, new StringParameter[]
             {
-                p,
-                p2
+                diseaseName,
+                techName
             });
             ParameterisedString title = new ParameterisedString(string.Format("%s {0} mutated", technology.gridType), new StringParameter[]
             {
-                p2
+                techName
             });
             // In single player the popup always shows. In multiplayer it shows only for the local
             // player's disease.
@@ -674,16 +671,16 @@ public abstract class World
         if (technology != null)
         {
             disease.mutatedThisTurn = true;
-            StringParameter p = new StringParameter("disease.name", null);
-            StringParameter p2 = new StringParameter(null, technology.name);
+            StringParameter diseaseName = new StringParameter("disease.name", null);
+            StringParameter techName = new StringParameter(null, technology.name);
             ParameterisedString title = new ParameterisedString("MP_Mutation_Devolve_" + technology.gridType + "_Title", new StringParameter[]
             {
-                p2
+                techName
             });
             ParameterisedString parameterisedString = new ParameterisedString("MP_Mutation_Devolve_" + technology.gridType + "_Text", new StringParameter[]
             {
-                p,
-                p2
+                diseaseName,
+                techName
             });
             // Reads CNetworkManager.network.LocalPlayerInfo on every successful devolve, so that
             // must be set whenever this is called.
