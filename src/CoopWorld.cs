@@ -29,7 +29,7 @@ public class CoopWorld : World
 		{
 			return;
 		}
-		int num = 0;
+		int noticedCount = 0;
 		this.labPriorityDisease = null;
 		for (int i = 0; i < this.diseases.Count; i++)
 		{
@@ -38,12 +38,12 @@ public class CoopWorld : World
 			CoopDisease coopDisease = this.diseases[(i + this.DiseaseTurn) % this.diseases.Count] as CoopDisease;
 			// Assumes exactly two diseases: the partner is whichever of index 0 or 1 is not the
 			// current one.
-			CoopDisease coopDisease2 = ((coopDisease == this.diseases[0]) ? this.diseases[1] : this.diseases[0]) as CoopDisease;
+			CoopDisease partnerDisease = ((coopDisease == this.diseases[0]) ? this.diseases[1] : this.diseases[0]) as CoopDisease;
 			coopDisease.turnNumber = this.DiseaseTurn;
 			coopDisease.recentEventCounter++;
 			if (coopDisease.diseaseNoticed)
 			{
-				num++;
+				noticedCount++;
 			}
 			// Lab priority goes to the noticed, undefeated disease with the higher globalPriority;
 			// on a tie it goes to higher lethality plus severity, and a random pick of the two
@@ -67,12 +67,12 @@ public class CoopWorld : World
 				}
 				// After a tie-break the pick may be defeated or unnoticed, so it falls back to the
 				// other disease, or to no lab target if that one is not eligible either.
-				CoopDisease coopDisease3 = ((this.labPriorityDisease == this.diseases[0]) ? (CoopDisease)this.diseases[1] : (CoopDisease)this.diseases[0]);
+				CoopDisease otherDisease = ((this.labPriorityDisease == this.diseases[0]) ? (CoopDisease)this.diseases[1] : (CoopDisease)this.diseases[0]);
 				if (this.labPriorityDisease.isDefeated || !this.labPriorityDisease.diseaseNoticed)
 				{
-					if (!coopDisease3.isDefeated && coopDisease3.diseaseNoticed)
+					if (!otherDisease.isDefeated && otherDisease.diseaseNoticed)
 					{
-						this.labPriorityDisease = coopDisease3;
+						this.labPriorityDisease = otherDisease;
 					}
 					else
 					{
@@ -83,7 +83,7 @@ public class CoopWorld : World
 			coopDisease.GameUpdate();
 		}
 		// The lab counter advances only on turns where at least one disease has been noticed.
-		if (num > 0)
+		if (noticedCount > 0)
 		{
 			this.coopLabCounter++;
 		}
@@ -96,8 +96,8 @@ public class CoopWorld : World
 		}
 		// A lab spawns once the counter exceeds minCountForLab plus a random margin; with the
 		// default 45 that is after 46 to 76 noticed turns on difficulty 0, or 46 to 66 otherwise.
-		int num2 = (CGameManager.game.Difficulty == 0) ? ModelUtils.IntRand(0, 30) : ModelUtils.IntRand(0, 20);
-		if (this.labPriorityDisease != null && this.coopLabCounter > this.minCountForLab + num2)
+		int labSpawnMargin = (CGameManager.game.Difficulty == 0) ? ModelUtils.IntRand(0, 30) : ModelUtils.IntRand(0, 20);
+		if (this.labPriorityDisease != null && this.coopLabCounter > this.minCountForLab + labSpawnMargin)
 		{
 			this.SpawnCoopLab(this.labPriorityDisease);
 			this.coopLabCounter = 0;
@@ -121,29 +121,29 @@ public class CoopWorld : World
 			return;
 		}
 		Debug.Log("SpawnCoopLab - d:" + d.name);
-		List<CoopCountry> list = new List<CoopCountry>();
+		List<CoopCountry> candidates = new List<CoopCountry>();
 		for (int i = 0; i < this.countries.Count; i++)
 		{
 			CoopCountry coopCountry = this.countries[i] as CoopCountry;
 			if (coopCountry.coopLabStatus == ECoopLabState.NONE && coopCountry.deadPercent < 0.95f && coopCountry.publicOrder > 0.1f)
 			{
-				list.Add(coopCountry);
+				candidates.Add(coopCountry);
 				if (coopCountry.wealthy)
 				{
-					list.Add(coopCountry);
+					candidates.Add(coopCountry);
 				}
 				if (coopCountry.publicOrder > 0.8f)
 				{
-					list.Add(coopCountry);
+					candidates.Add(coopCountry);
 				}
 			}
 		}
-		if (list.Count > 0)
+		if (candidates.Count > 0)
 		{
 			// IntRand is called with an inclusive upper bound here, so Count - 1 is the last valid
 			// index.
-			int index = ModelUtils.IntRand(0, list.Count - 1);
-			list[index].SpawnCoopLab(d);
+			int index = ModelUtils.IntRand(0, candidates.Count - 1);
+			candidates[index].SpawnCoopLab(d);
 		}
 	}
 
@@ -175,16 +175,16 @@ public class CoopWorld : World
 		// establish infections.
 		if (this.DiseaseTurn > 10)
 		{
-			bool flag = false;
+			bool gameOver = false;
 			bool gameWon = false;
-			int num = 0;
-			int num2 = 0;
+			int deadOutCount = 0;
+			int curedCount = 0;
 			// With no infected and no healthy people left anywhere, everyone is dead, which counts
 			// as a shared win.
 			if (World.instance.GetTotalInfected() < 1L && World.instance.GetTotalHealthy() < 1L)
 			{
 				this.gameEndResult = IGame.EndGameResult.Dead;
-				flag = true;
+				gameOver = true;
 				gameWon = true;
 				this.gameOverDescription = "!!GAME OVER STATE[F] - NO INFECTED LEFT!!";
 				this.winner = CGameManager.game.GetMyDisease();
@@ -195,7 +195,7 @@ public class CoopWorld : World
 				for (int i = 0; i < this.diseases.Count; i++)
 				{
 					CoopDisease coopDisease = this.diseases[(i + this.DiseaseTurn) % this.diseases.Count] as CoopDisease;
-					CoopDisease coopDisease2 = ((coopDisease == this.diseases[0]) ? this.diseases[1] : this.diseases[0]) as CoopDisease;
+					CoopDisease partnerDisease = ((coopDisease == this.diseases[0]) ? this.diseases[1] : this.diseases[0]) as CoopDisease;
 					if (coopDisease.daysToGameWin < 10)
 					{
 						coopDisease.recentEventCounter = 0;
@@ -206,41 +206,41 @@ public class CoopWorld : World
 					if (coopDisease.cureFlag && coopDisease.totalInfected < 1L && coopDisease.totalHealthy >= 1L)
 					{
 						coopDisease.BeDefeated(Disease.EDefeatType.CURED);
-						coopDisease2.SetPartnerDefeated(Disease.EDefeatType.CURED);
-						num2++;
+						partnerDisease.SetPartnerDefeated(Disease.EDefeatType.CURED);
+						curedCount++;
 					}
 					else if (coopDisease.totalInfected < 1L)
 					{
 						coopDisease.BeDefeated(Disease.EDefeatType.DEAD);
-						coopDisease2.SetPartnerDefeated(Disease.EDefeatType.DEAD);
-						num++;
+						partnerDisease.SetPartnerDefeated(Disease.EDefeatType.DEAD);
+						deadOutCount++;
 					}
 				}
 			}
 			// Game over only when every disease is out: all cured, all dead out, or a mix of the
 			// two.
-			if (!gameWon && num2 == this.diseases.Count)
+			if (!gameWon && curedCount == this.diseases.Count)
 			{
 				this.gameEndResult = IGame.EndGameResult.Cured;
-				flag = true;
+				gameOver = true;
 				this.gameOverDescription = "!!GAME OVER STATE[D] - NO INFECTED LEFT!!";
 				Debug.Log(this.gameOverDescription);
 			}
-			else if (!gameWon && num == this.diseases.Count)
+			else if (!gameWon && deadOutCount == this.diseases.Count)
 			{
 				this.gameEndResult = IGame.EndGameResult.Dead;
-				flag = true;
+				gameOver = true;
 				this.gameOverDescription = "!!GAME OVER STATE[C] - NO INFECTED LEFT!!";
 				Debug.Log(this.gameOverDescription);
 			}
-			else if (!gameWon && num + num2 == this.diseases.Count)
+			else if (!gameWon && deadOutCount + curedCount == this.diseases.Count)
 			{
 				this.gameEndResult = IGame.EndGameResult.Dead;
-				flag = true;
+				gameOver = true;
 				this.gameOverDescription = "!!GAME OVER STATE[E] - NO INFECTED LEFT!!";
 				Debug.Log(this.gameOverDescription);
 			}
-			if (flag)
+			if (gameOver)
 			{
 				this.gameWon = gameWon;
 				this.gameEnded = true;
@@ -262,16 +262,16 @@ public class CoopWorld : World
 			this.diseases[i].FindSuperCureCountry();
 		}
 		Debug.Log("INITIALISE DISEASES COOP!");
-		CoopDiseaseData[] array = new CoopDiseaseData[this.diseases.Count];
-		CoopCountryData[] array2 = new CoopCountryData[this.countries.Count];
+		CoopDiseaseData[] diseaseData = new CoopDiseaseData[this.diseases.Count];
+		CoopCountryData[] countryData = new CoopCountryData[this.countries.Count];
 		// Local disease data is laid out disease-major: the entry for disease j in country k is at
 		// j * countryCount + k, which the plugin must index the same way.
-		CoopLocalDiseaseData[] array3 = new CoopLocalDiseaseData[this.diseases.Count * this.countries.Count];
+		CoopLocalDiseaseData[] localDiseaseData = new CoopLocalDiseaseData[this.diseases.Count * this.countries.Count];
 		for (int j = 0; j < this.diseases.Count; j++)
 		{
 			CoopDisease coopDisease = (CoopDisease)this.diseases[j];
 			Debug.Log("---d: " + coopDisease.diseaseType);
-			array[j] = coopDisease.mData;
+			diseaseData[j] = coopDisease.mData;
 			for (int k = 0; k < this.countries.Count; k++)
 			{
 				CoopCountry coopCountry = (CoopCountry)this.countries[k];
@@ -279,18 +279,18 @@ public class CoopWorld : World
 				// once.
 				if (j == 0)
 				{
-					array2[k] = coopCountry.mData;
+					countryData[k] = coopCountry.mData;
 				}
 				CoopLocalDisease coopLocalDisease = (CoopLocalDisease)coopDisease.GetLocalDisease(coopCountry);
-				array3[j * this.countries.Count + k] = coopLocalDisease.mData;
+				localDiseaseData[j * this.countries.Count + k] = coopLocalDisease.mData;
 			}
 		}
-		Debug.Log("SETTING DISEASES: " + array.Length);
-		CoopDiseaseExternal.SetDiseases(array);
-		Debug.Log("SETTING COUNTRIES: " + array2.Length);
-		CoopDiseaseExternal.SetCountries(array2);
-		Debug.Log("SETTING LOCAL DISEASES: " + array3.Length);
-		CoopDiseaseExternal.SetLocalDiseases(array3);
+		Debug.Log("SETTING DISEASES: " + diseaseData.Length);
+		CoopDiseaseExternal.SetDiseases(diseaseData);
+		Debug.Log("SETTING COUNTRIES: " + countryData.Length);
+		CoopDiseaseExternal.SetCountries(countryData);
+		Debug.Log("SETTING LOCAL DISEASES: " + localDiseaseData.Length);
+		CoopDiseaseExternal.SetLocalDiseases(localDiseaseData);
 	}
 
 	public void CreateGemEffect(GemAbility ability, Disease d, Country c, Vector3? pos = null)
@@ -324,41 +324,41 @@ public class CoopWorld : World
 		{
 			Country country = targetCountries[0];
 			LocalDisease localDisease = country.GetLocalDisease(disease);
-			LocalDisease localDisease2 = null;
+			LocalDisease otherLocalDisease = null;
 			for (int i = 0; i < World.instance.diseases.Count; i++)
 			{
-				Disease disease2 = World.instance.diseases[i];
-				if (disease2 != disease)
+				Disease otherDisease = World.instance.diseases[i];
+				if (otherDisease != disease)
 				{
-					localDisease2 = country.GetLocalDisease(disease2);
+					otherLocalDisease = country.GetLocalDisease(otherDisease);
 				}
 			}
 			// The flight carries whichever disease has more infected in the origin country; ties
 			// go to the launching disease.
-			vehicle.actingDisease = ((localDisease.allInfected >= localDisease2.allInfected) ? localDisease.disease : localDisease2.disease);
+			vehicle.actingDisease = ((localDisease.allInfected >= otherLocalDisease.allInfected) ? localDisease.disease : otherLocalDisease.disease);
 			// When both diseases infect more than 10% of the origin population, the passengers are
 			// split in proportion to each disease's infected count, e.g. 300 and 100 infected with
 			// 40 passengers gives 30 and 10.
-			if ((double)localDisease.allInfected / (double)country.currentPopulation > 0.10000000149011612 && (double)localDisease2.allInfected / (double)country.currentPopulation > 0.10000000149011612)
+			if ((double)localDisease.allInfected / (double)country.currentPopulation > 0.10000000149011612 && (double)otherLocalDisease.allInfected / (double)country.currentPopulation > 0.10000000149011612)
 			{
-				double num = (double)localDisease.allInfected / (double)(localDisease.allInfected + localDisease2.allInfected);
-				double num2 = (double)localDisease2.allInfected / (double)(localDisease.allInfected + localDisease2.allInfected);
-				int num3 = Mathf.RoundToInt((float)num * (float)infected);
-				int num4 = Mathf.RoundToInt((float)num2 * (float)infected);
-				Debug.Log("Unscheduled: " + num3.ToString() + "  for: " + localDisease.disease.id);
-				vehicle.AddInfected(localDisease.disease, num3);
-				Debug.Log("Unscheduled: " + num4.ToString() + "  for: " + localDisease2.disease.id);
-				vehicle.AddInfected(localDisease2.disease, num4);
+				double diseaseShare = (double)localDisease.allInfected / (double)(localDisease.allInfected + otherLocalDisease.allInfected);
+				double otherShare = (double)otherLocalDisease.allInfected / (double)(localDisease.allInfected + otherLocalDisease.allInfected);
+				int diseaseInfected = Mathf.RoundToInt((float)diseaseShare * (float)infected);
+				int otherInfected = Mathf.RoundToInt((float)otherShare * (float)infected);
+				Debug.Log("Unscheduled: " + diseaseInfected.ToString() + "  for: " + localDisease.disease.id);
+				vehicle.AddInfected(localDisease.disease, diseaseInfected);
+				Debug.Log("Unscheduled: " + otherInfected.ToString() + "  for: " + otherLocalDisease.disease.id);
+				vehicle.AddInfected(otherLocalDisease.disease, otherInfected);
 			}
-			else if (localDisease.allInfected >= localDisease2.allInfected)
+			else if (localDisease.allInfected >= otherLocalDisease.allInfected)
 			{
 				Debug.Log("Unscheduled: " + infected.ToString() + "  for: " + localDisease.disease.id);
 				vehicle.AddInfected(localDisease.disease, infected);
 			}
 			else
 			{
-				Debug.Log("Unscheduled: " + infected.ToString() + "  for: " + localDisease2.disease.id);
-				vehicle.AddInfected(localDisease2.disease, infected);
+				Debug.Log("Unscheduled: " + infected.ToString() + "  for: " + otherLocalDisease.disease.id);
+				vehicle.AddInfected(otherLocalDisease.disease, infected);
 			}
 		}
 		else
@@ -368,19 +368,19 @@ public class CoopWorld : World
 			vehicle.AddInfected(disease, infected);
 			for (int j = 0; j < World.instance.diseases.Count; j++)
 			{
-				Disease disease3 = World.instance.diseases[j];
-				if (disease3 != disease)
+				Disease otherDisease = World.instance.diseases[j];
+				if (otherDisease != disease)
 				{
-					LocalDisease localDisease3 = targetCountries[0].GetLocalDisease(disease3);
-					long uninfected = localDisease3.uninfected;
+					LocalDisease otherLocalDisease = targetCountries[0].GetLocalDisease(otherDisease);
+					long uninfected = otherLocalDisease.uninfected;
 					// In single-player the other disease gets only the passengers the origin
 					// cannot supply from its uninfected people; e.g. 50 passengers and 20
 					// uninfected adds 30 for that disease.
 					if (uninfected < (long)infected)
 					{
-						long num5 = (long)infected - uninfected;
-						Debug.Log("Unscheduled: " + num5.ToString() + "  for: " + disease3.id);
-						vehicle.AddInfected(disease3, (int)num5);
+						long extraInfected = (long)infected - uninfected;
+						Debug.Log("Unscheduled: " + extraInfected.ToString() + "  for: " + otherDisease.id);
+						vehicle.AddInfected(otherDisease, (int)extraInfected);
 					}
 				}
 			}
