@@ -48,12 +48,12 @@ public class MPWorld : World
 		{
 			this.diseases[i].FindSuperCureCountry();
 		}
-		MPDiseaseData[] array = new MPDiseaseData[this.diseases.Count];
+		MPDiseaseData[] diseaseData = new MPDiseaseData[this.diseases.Count];
 		for (int j = 0; j < this.diseases.Count; j++)
 		{
-			array[j] = ((MPDisease)this.diseases[j]).mData;
+			diseaseData[j] = ((MPDisease)this.diseases[j]).mData;
 		}
-		MPDiseaseExternal.SetDiseases(array);
+		MPDiseaseExternal.SetDiseases(diseaseData);
 	}
 
 	/// <summary>
