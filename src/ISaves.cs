@@ -69,28 +69,28 @@ public class ISaves : MonoBehaviour
 		{
 			// Text fields are Base64-encoded by ToString, so the only colons are separators and
 			// the field indices stay fixed.
-			string[] array = str.Split(new char[]{ ':' });
+			string[] fields = str.Split(new char[]{ ':' });
 			// With 10 or fewer fields nothing is parsed: values stay default and valid stays
 			// false.
-			if (array.Length > 10)
+			if (fields.Length > 10)
 			{
-				this.saveSlot = int.Parse(array[0]);
-				this.gameTurn = int.Parse(array[1]);
-				this.difficulty = int.Parse(array[2]);
-				this.infectedPercent = int.Parse(array[3]);
-				this.deadPercent = int.Parse(array[4]);
-				this.curePercent = int.Parse(array[5]);
-				this.diseaseName = CUtils.Base64Decode(array[6]);
-				this.scenario = CUtils.Base64Decode(array[7]);
-				this.date = DateTime.Parse(CUtils.Base64Decode(array[8]));
-				this.diseaseType = (Disease.EDiseaseType)Enum.Parse(typeof(Disease.EDiseaseType), array[9]);
-				this.gameType = (EGameType)Enum.Parse(typeof(EGameType), array[10]);
+				this.saveSlot = int.Parse(fields[0]);
+				this.gameTurn = int.Parse(fields[1]);
+				this.difficulty = int.Parse(fields[2]);
+				this.infectedPercent = int.Parse(fields[3]);
+				this.deadPercent = int.Parse(fields[4]);
+				this.curePercent = int.Parse(fields[5]);
+				this.diseaseName = CUtils.Base64Decode(fields[6]);
+				this.scenario = CUtils.Base64Decode(fields[7]);
+				this.date = DateTime.Parse(CUtils.Base64Decode(fields[8]));
+				this.diseaseType = (Disease.EDiseaseType)Enum.Parse(typeof(Disease.EDiseaseType), fields[9]);
+				this.gameType = (EGameType)Enum.Parse(typeof(EGameType), fields[10]);
 			}
 			// Saves written before the version field existed have only 11 fields and count as
 			// version 1.
-			if (array.Length > 11)
+			if (fields.Length > 11)
 			{
-				this.saveVersion = int.Parse(array[11]);
+				this.saveVersion = int.Parse(fields[11]);
 			}
 			else
 			{
