@@ -170,12 +170,12 @@ public class ReplayData
 
 	public void SetGenes(Gene[] genes)
 	{
-		string[] array = new string[genes.Length];
+		string[] geneIds = new string[genes.Length];
 		for (int i = 0; i < genes.Length; i++)
 		{
-			array[i] = genes[i].id;
+			geneIds[i] = genes[i].id;
 		}
-		this.genes = array;
+		this.genes = geneIds;
 	}
 
 	public void SetCheatFlags(int flags)
