@@ -38,11 +38,11 @@ public class UIScenarioEditor_Comp_Date : UIScenarioEditor_CompCore
     private void OnEndEditDay(string text)
     {
         text = text.Trim();
-        int num = 0;
-        int.TryParse(text, out num);
+        int day = 0;
+        int.TryParse(text, out day);
         try
         {
-            property.SetValue(new DateTime(property.value.Year, property.value.Month, num));
+            property.SetValue(new DateTime(property.value.Year, property.value.Month, day));
         }
         catch (Exception)
         {
@@ -53,19 +53,19 @@ public class UIScenarioEditor_Comp_Date : UIScenarioEditor_CompCore
     private void OnEndEditMonth(string text)
     {
         text = text.Trim();
-        int num = 0;
-        int.TryParse(text, out num);
+        int month = 0;
+        int.TryParse(text, out month);
         // The month is clamped to 1..12, and SetMonth clamps the day to its length, e.g. 31 moved to
         // month 2 gives 28 or 29.
-        if (num < 1)
+        if (month < 1)
         {
-            num = 1;
+            month = 1;
         }
-        if (num > 12)
+        if (month > 12)
         {
-            num = 12;
+            month = 12;
         }
-        property.SetMonth((Game.Month)num);
+        property.SetMonth((Game.Month)month);
         Refresh();
     }
 
@@ -81,12 +81,12 @@ public class UIScenarioEditor_Comp_Date : UIScenarioEditor_CompCore
     private void OnEndEditYear(string text)
     {
         text = text.Trim();
-        int num = 0;
-        int.TryParse(text, out num);
+        int year = 0;
+        int.TryParse(text, out year);
         // Text that does not parse gives year 0, which DateTime rejects, so the old date is kept.
         try
         {
-            property.SetValue(new DateTime(num, property.value.Month, property.value.Day));
+            property.SetValue(new DateTime(year, property.value.Month, property.value.Day));
         }
         catch (Exception)
         {
