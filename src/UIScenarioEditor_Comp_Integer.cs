@@ -37,36 +37,36 @@ public class UIScenarioEditor_Comp_Integer : UIScenarioEditor_CompCore
 	private void OnEndEdit(string text)
 	{
 		int previous;
-		int num = previous = property.value;
+		int value = previous = property.value;
         // An empty field uses the default value, and text that does not parse, including overflow,
         // becomes int.MaxValue, which bounds checking can then clamp.
-        if (!int.TryParse(text, out num))
+        if (!int.TryParse(text, out value))
         {
 			if (text.Length == 0)
 			{
-				num = property.defaultValue;
+				value = property.defaultValue;
 			}
 			else
 			{
-				num = int.MaxValue;
+				value = int.MaxValue;
 			}
 		}
 		// Order matters here: the standard bounds come first, then the custom bounds adjust the
 		// result, and the custom check runs last.
 		if (property.doesCheckBounds)
 		{
-			num = property.CheckBounds(num);
+			value = property.CheckBounds(value);
 		}
 		if (property.customValidateBounds != null)
 		{
-			num = property.customValidateBounds(property, num);
+			value = property.customValidateBounds(property, value);
 		}
 		// A rejected value brings back the value from before the edit.
-		if (property.customValidate != null && !property.customValidate(property, num))
+		if (property.customValidate != null && !property.customValidate(property, value))
 		{
-			num = previous;
+			value = previous;
 		}
-		property.SetValue(num);
+		property.SetValue(value);
 		Refresh();
 	}
 }
