@@ -620,7 +620,7 @@ public class WorldLab : Lab
             if (item.isOn)
             {
                 // With zero days this writes infinity, unlike the other route types above.
-                sw.WriteLine(" {0},{1}:{2}", item.country1.id.value, item.country2.id.value, (float)1 / (float)item.days);
+                sw.WriteLine(" {0},{1}:{2}", item.country1.id.value, item.country2.id.value, 1f / item.days);
             }
         }
     }
