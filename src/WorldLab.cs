@@ -231,20 +231,20 @@ public class WorldLab : Lab
         {
             // Compares by reference, so a clone of this country with an equal id counts as the
             // other end.
-            CountryData country3 = (a1.country1 == country) ? a1.country2 : a1.country1;
-            CountryData country4 = (a2.country1 == country) ? a2.country2 : a2.country1;
-            string text = string.Empty;
-            string text2 = string.Empty;
-            if (country3 != null)
+            CountryData otherEnd1 = (a1.country1 == country) ? a1.country2 : a1.country1;
+            CountryData otherEnd2 = (a2.country1 == country) ? a2.country2 : a2.country1;
+            string title1 = string.Empty;
+            string title2 = string.Empty;
+            if (otherEnd1 != null)
             {
-                text = country3.title.value;
+                title1 = otherEnd1.title.value;
             }
-            if (country4 != null)
+            if (otherEnd2 != null)
             {
-                text2 = country4.title.value;
+                title2 = otherEnd2.title.value;
             }
 
-            return text.CompareTo(text2);
+            return title1.CompareTo(title2);
         });
 
         return countryAirRoutes;
@@ -340,7 +340,7 @@ public class WorldLab : Lab
     private static void ImportCountries(string content, WorldLab worldLab, bool isMaster)
     {
         CountryData country = null;
-        bool flag = true;
+        bool startsCountry = true;
 
         if (!isMaster)
         {
@@ -352,17 +352,17 @@ public class WorldLab : Lab
         {
             if (!text.StartsWith("#"))
             {
-                string[] array = text.Split(new[] { ':' }, 2);
-                string key = array[0].Trim();
-                if (array.Length == 1)
+                string[] parts = text.Split(new[] { ':' }, 2);
+                string key = parts[0].Trim();
+                if (parts.Length == 1)
                 {
-                    flag = true;
+                    startsCountry = true;
                     country = null;
                 }
                 else
                 {
-                    string value = array[1];
-                    if (flag)
+                    string value = parts[1];
+                    if (startsCountry)
                     {
                         // Create a new country.
                         country = new CountryData(worldLab != null ? worldLab.scenario : null);
@@ -379,15 +379,15 @@ public class WorldLab : Lab
                         {
                             worldLab.countries.Add(country);
                         }
-                        flag = false;
+                        startsCountry = false;
                     }
                     else
                     {
                         // Update a country.
-                        Property countryData = country.FindProperty<Property>(key);
-                        if (countryData != null)
+                        Property property = country.FindProperty<Property>(key);
+                        if (property != null)
                         {
-                            countryData.ImportValue(value);
+                            property.ImportValue(value);
                         }
                         else
                         {
@@ -446,15 +446,15 @@ public class WorldLab : Lab
         {
             if (!text.StartsWith("#"))
             {
-                string[] array = text.Split(':');
-                string key = array[0].Trim();
-                if (array.Length == 1)
+                string[] parts = text.Split(':');
+                string key = parts[0].Trim();
+                if (parts.Length == 1)
                 {
                     type = string.Empty;
                 }
                 else
                 {
-                    string value = array[1];
+                    string value = parts[1];
                     if (key == "land_routes_mult")
                     {
                         if (isMaster)
@@ -481,34 +481,34 @@ public class WorldLab : Lab
                     else
                     {
                         // A key needs "id1,id2"; a key with no comma throws here.
-                        string[] array2 = key.Split(',');
-                        float num = 0f;
+                        string[] countryIds = key.Split(',');
+                        float probability = 0f;
                         // Zero, negative and unreadable probabilities are skipped, so days never
                         // comes from dividing by zero.
-                        if (float.TryParse(value, out num) && num > 0f)
+                        if (float.TryParse(value, out probability) && probability > 0f)
                         {
                             // Rounds the reciprocal, so 0.3 gives 3 days and exports back as about
                             // 0.333.
-                            int num2 = Mathf.RoundToInt(1f / num);
-                            CountryData country1 = FindCountry(array2[0]);
-                            CountryData country2 = FindCountry(array2[1]);
+                            int days = Mathf.RoundToInt(1f / probability);
+                            CountryData country1 = FindCountry(countryIds[0]);
+                            CountryData country2 = FindCountry(countryIds[1]);
 
                             if (type == "air" && country1 != null && country2 != null)
                             {
                                 if (isMaster)
                                 {
-                                    masterAirRoutes.Add(new AirRoute() { country1 = country1, country2 = country2, days = num2 });
+                                    masterAirRoutes.Add(new AirRoute() { country1 = country1, country2 = country2, days = days });
                                 }
                                 else
                                 {
-                                    worldLab.airRoutes.Add(new AirRoute() { country1 = country1, country2 = country2, days = num2 });
+                                    worldLab.airRoutes.Add(new AirRoute() { country1 = country1, country2 = country2, days = days });
                                 }
                             }
                             else if (type == "sea" && country1 != null && country2 != null)
                             {
                                 if (isMaster)
                                 {
-                                    masterSeaRoutes.Add(new SeaRoute() { country1 = country1, country2 = country2, isOn = (country1 != null && country2 != null), days = num2 });
+                                    masterSeaRoutes.Add(new SeaRoute() { country1 = country1, country2 = country2, isOn = (country1 != null && country2 != null), days = days });
                                 }
                                 else
                                 {
@@ -522,7 +522,7 @@ public class WorldLab : Lab
                                             worldLab.seaRoutes.RemoveAt(i);
 
                                             // Add imported.
-                                            worldLab.seaRoutes.Add(new SeaRoute() { country1 = country1, country2 = country2, isOn = (country1 != null && country2 != null), days = num2 });
+                                            worldLab.seaRoutes.Add(new SeaRoute() { country1 = country1, country2 = country2, isOn = (country1 != null && country2 != null), days = days });
                                         }
                                     }
                                 }
@@ -531,11 +531,11 @@ public class WorldLab : Lab
                             {
                                 if (isMaster)
                                 {
-                                    masterApeMigrationSeaRoutes.Add(new SeaRoute() { country1 = country1, country2 = country2, isOn = (country1 != null && country2 != null), days = num2 });
+                                    masterApeMigrationSeaRoutes.Add(new SeaRoute() { country1 = country1, country2 = country2, isOn = (country1 != null && country2 != null), days = days });
                                 }
                                 else
                                 {
-                                    worldLab.apeMigrationSeaRoutes.Add(new SeaRoute() { country1 = country1, country2 = country2, isOn = (country1 != null && country2 != null), days = num2 });
+                                    worldLab.apeMigrationSeaRoutes.Add(new SeaRoute() { country1 = country1, country2 = country2, isOn = (country1 != null && country2 != null), days = days });
                                 }
                             }
 
@@ -564,11 +564,11 @@ public class WorldLab : Lab
             sw.WriteLine(countryData.id.value + ":");
             for (int i = 0; i < max; i++)
             {
-                var subSection2 = countryData.subSections[i];
+                var subSection = countryData.subSections[i];
 
-                for (int j = 0, max3 = subSection2.properties.Count; j < max3; ++j)
+                for (int j = 0, max3 = subSection.properties.Count; j < max3; ++j)
                 {
-                    Property prop = subSection2.properties[j];
+                    Property prop = subSection.properties[j];
                     if (prop.isExport)
                     {
                         sw.WriteLine(" {0}:{1}", prop.id, prop.GetExportValue(true));
