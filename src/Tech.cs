@@ -137,22 +137,22 @@ public class Tech
 								// edited.
 								DiseaseLab.TechType techType = (WindowManager.currentManager.GetCurrentWindow() as UIScenarioEditor_TechCore_Window).param.techType;
 								List<Tech> techs = ScenarioCreator.instance.currentScenario.diseaseLab.GetTechs(techType);
-								bool flag = false;
-								int num = techs.Count;
+								bool isTaken = false;
+								int i = techs.Count;
 								// Walks the list backwards and stops at the first upgrade whose
 								// position equals the candidate value. The list is read from the
 								// scenario currently in the creator, which may differ from the
 								// scenario field of this instance.
-								while (num-- > 0 && !flag)
+								while (i-- > 0 && !isTaken)
 								{
-									if (techs[num].gridPosition.value == val)
+									if (techs[i].gridPosition.value == val)
 									{
-										flag = true;
+										isTaken = true;
 									}
 								}
 								// Any match makes the value invalid. No match, or an empty list,
 								// accepts it.
-								if (flag)
+								if (isTaken)
 								{
 									return false;
 								}
@@ -1376,10 +1376,10 @@ public class Tech
 			for (int j = 0; j < labSubSection.properties.Count; j++)
 			{
 				Property property = labSubSection.properties[j];
-				Property property2 = FindPropertyById(property.id);
+				Property sourceProperty = FindPropertyById(property.id);
 				// Passes true to GetExportValue for every property, including those marked not to
 				// export, such as id and the trojan values, so they are copied as well.
-				property.ImportValue(property2.GetExportValue(true));
+				property.ImportValue(sourceProperty.GetExportValue(true));
 			}
 		}
 		return tech;
