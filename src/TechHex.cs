@@ -145,11 +145,11 @@ public class TechHex : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDragH
         iconCustomImg.gameObject.SetActive(false);
         iconImg.gameObject.SetActive(false);
         if (tech.baseGraphic.IsCustom()) {
-            Texture2D herpTex = tech.baseGraphic.GetTexture();
+            Texture2D texture = tech.baseGraphic.GetTexture();
 
-            iconCustomImg.gameObject.SetActive(herpTex != null);
-            if (herpTex != null) {
-                iconCustomImg.texture = herpTex;
+            iconCustomImg.gameObject.SetActive(texture != null);
+            if (texture != null) {
+                iconCustomImg.texture = texture;
             }
 
             // The mask follows IsCustom, not texture presence, so it stays on even when the custom
@@ -169,17 +169,17 @@ public class TechHex : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDragH
         overlayCustomImg.gameObject.SetActive(false);
         overlayImg.gameObject.SetActive(false);
         if (tech.graphicOverlay.IsCustom()) {
-            Texture2D herpTex = tech.graphicOverlay.GetTexture();
+            Texture2D texture = tech.graphicOverlay.GetTexture();
             
             // A custom overlay texture whose name starts with "tech_" is dropped, so number
             // sprites never show as overlays.
-            if (herpTex != null && herpTex.name.StartsWith("tech_")) {
-                herpTex = null;
+            if (texture != null && texture.name.StartsWith("tech_")) {
+                texture = null;
             }
 
-            overlayCustomImg.gameObject.SetActive(herpTex != null);
-            if (herpTex != null) {
-                overlayCustomImg.texture = herpTex;
+            overlayCustomImg.gameObject.SetActive(texture != null);
+            if (texture != null) {
+                overlayCustomImg.texture = texture;
             }
 
             overlayMsk.enabled = overlayMskImg.enabled = tech.graphicOverlay.IsCustom();
@@ -210,9 +210,9 @@ public class TechHex : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDragH
         if (sprite == null) {
             // Only suffixes 1 to 5 are checked. If several match, the last match wins.
             for (int i = 1; i <= 5; i++) {
-                string num = i.ToString();
-                if (tech.id.value.EndsWith("_" + num)) {
-                    sprite = UIScenarioEditor_CacheManager.instance.GetIcon("tech_" + num);
+                string number = i.ToString();
+                if (tech.id.value.EndsWith("_" + number)) {
+                    sprite = UIScenarioEditor_CacheManager.instance.GetIcon("tech_" + number);
                 }
             }
         }
