@@ -278,8 +278,8 @@ public class CountryData
         }
 
         // Returns null for an id missing from the master set; the text is then cleared.
-        var businessAsUsual = WorldLab.FindCountry(id.value);
-        extendedDescription.SetValue(businessAsUsual != null ? businessAsUsual.extendedDescription.value : string.Empty);
+        var masterCountry = WorldLab.FindCountry(id.value);
+        extendedDescription.SetValue(masterCountry != null ? masterCountry.extendedDescription.value : string.Empty);
     }
 
     public void Init()
@@ -311,11 +311,11 @@ public class CountryData
             var subSection = subSections[n];
             for (int i = 0, max2 = subSection.properties.Count; i < max2; ++i)
             {
-                Property prop2 = subSection.properties[i];
-                if (prop2.id == id)
+                Property property = subSection.properties[i];
+                if (property.id == id)
                 {
-                    propertyCache.Add(id, prop2);
-                    return prop2;
+                    propertyCache.Add(id, property);
+                    return property;
                 }
             }
         }
@@ -341,11 +341,11 @@ public class CountryData
             var subSection = subSections[n];
             for (int i = 0, max2 = subSection.properties.Count; i < max2; ++i)
             {
-                Property prop2 = subSection.properties[i];
-                if (prop2.id == id)
+                Property property = subSection.properties[i];
+                if (property.id == id)
                 {
-                    propertyCache.Add(id, prop2);
-                    return (T)prop2;
+                    propertyCache.Add(id, property);
+                    return (T)property;
                 }
             }
         }
