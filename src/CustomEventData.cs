@@ -203,8 +203,7 @@ public class CustomEventData
 
     private void AvailableDiseases_onChanged(Property obj)
     {
-        var Prop = (obj as DiseaseListProperty);
-        this.customEvent.typeCondition.types = new HashSet<Disease.EDiseaseType>(Prop.values);
+        this.customEvent.typeCondition.types = new HashSet<Disease.EDiseaseType>((obj as DiseaseListProperty).values);
     }
 
     private void ResetEventCounterWhenFired_onChanged(Property obj)
