@@ -493,14 +493,14 @@ public class CustomScenario
 	        // Internal app storage is looked up through JNI via Context.getFilesDir. If it fails,
 	        // the exception is logged and an empty string is returned, which leaves later paths
 	        // relative to "/scenarios/".
-	        var contextFilesDirMethodID = AndroidJNI.FindClass("android/content/ContextWrapper");
-	        var jmGetExternalStorageDirectory = AndroidJNIHelper.GetMethodID(contextFilesDirMethodID, "getFilesDir", "()Ljava/io/File;");
+	        var contextWrapperClass = AndroidJNI.FindClass("android/content/ContextWrapper");
+	        var getFilesDirMethod = AndroidJNIHelper.GetMethodID(contextWrapperClass, "getFilesDir", "()Ljava/io/File;");
 	         
 	        using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 	        {
 	            using (var context = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
 	            {
-	                var javaFile = AndroidJNI.CallObjectMethod(context.GetRawObject(), jmGetExternalStorageDirectory, new jvalue[0]);
+	                var javaFile = AndroidJNI.CallObjectMethod(context.GetRawObject(), getFilesDirMethod, new jvalue[0]);
 	                 
 	                var classFile = AndroidJNI.FindClass("java/io/File");
 	                var methodGetAbsoluteFile = AndroidJNIHelper.GetMethodID(classFile, "getAbsolutePath", "()Ljava/lang/String;");
@@ -1165,9 +1165,9 @@ public class CustomScenario
 	
 	public static IEnumerator LoadDefaultDataCo(bool doResaveEventVars)
 	{
-		var missionData = CUtils.LoadData("Game/variable_list");
+		var variableListText = CUtils.LoadData("Game/variable_list");
 		var data = new Dictionary<string, EventVariable>();
-		DataImporter.UnserializeDataHash(data, missionData, "variables");
+		DataImporter.UnserializeDataHash(data, variableListText, "variables");
 		var buckets = new Dictionary<string, List<EventVariable>>();
 		foreach (var kv in data)
 		{
@@ -1191,10 +1191,10 @@ public class CustomScenario
 		
 		foreach (var list in buckets.Values)
 		{
-			foreach (var mdata in list)
+			foreach (var variable in list)
 			{
-				variableDataSorted[mdata.CamelCaseID + "/" + mdata.ReflectionTarget] = mdata;
-				sortedEventVariables.Add(mdata);
+				variableDataSorted[variable.CamelCaseID + "/" + variable.ReflectionTarget] = variable;
+				sortedEventVariables.Add(variable);
 			}
 		}
 		
