@@ -202,12 +202,12 @@ public class EventNode
             string msg = Data.Split('.')[1];
             sb.Append(string.Format("{0}: ", msg));
 
-            var yep = Find("triggered");
-            var nope = Find("untriggered");
+            var triggered = Find("triggered");
+            var untriggered = Find("untriggered");
 
-            sb.Append(yep.Summary());
+            sb.Append(triggered.Summary());
             sb.Append(" ");
-            sb.Append(nope.Summary());
+            sb.Append(untriggered.Summary());
         }
         else if (Type == "function")
         {
