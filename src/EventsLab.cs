@@ -87,7 +87,7 @@ public class EventsLab : Lab
     {
         // Parsing happens before the event list is cleared; if it throws, the existing events are
         // kept.
-        this.eventManager.LoadEvents(content, GameEvent.EEventDiseaseType.STANDARD, false, (string)null);
+        this.eventManager.LoadEvents(content, GameEvent.EEventDiseaseType.STANDARD, false, null);
         this.events.Clear();
         int eventCount = this.eventManager.events.Count;
         for (int i = 0; i < eventCount; i++)
