@@ -111,11 +111,11 @@ public class EventsLab : Lab
                     // such as "../x.jpg" is skipped.
                     if (IsWithinFolder(storagePath, path) && File.Exists(path))
                     {
-                        byte[] array = File.ReadAllBytes(path);
+                        byte[] imageBytes = File.ReadAllBytes(path);
                         // Starting at 2x2 is a placeholder; LoadImage resizes the texture to the
                         // image's real size.
                         texture2D = new Texture2D(2, 2);
-                        texture2D.LoadImage(array);
+                        texture2D.LoadImage(imageBytes);
                         newsTextures.Add(eventOutcome.popupIcon, texture2D);
                     }
 				}
@@ -145,7 +145,7 @@ public class EventsLab : Lab
 
     public override void Export(StreamWriter main_sw)
     {
-        List<GameEvent> list = new List<GameEvent>();
+        List<GameEvent> gameEvents = new List<GameEvent>();
         int count = this.events.Count;
         for (int i = 0; i < count; i++)
         {
@@ -170,10 +170,10 @@ public class EventsLab : Lab
                     }
                 }
             }
-            list.Add(customEvent);
+            gameEvents.Add(customEvent);
         }
         AllEvents allEvents = new AllEvents();
-        allEvents.gameEvents = list.ToArray();
+        allEvents.gameEvents = gameEvents.ToArray();
         XmlWriterSettings settings = new XmlWriterSettings();
         settings.Indent = true;
         settings.NewLineHandling = NewLineHandling.Replace;
