@@ -173,12 +173,12 @@ public class NonNumericExpressionEditorSubpanel : MonoBehaviour
         
         // Assumes the tree has the form comparator(variable, value), as built by
         // GetNonNumericSyntaxTree.
-        string name = tree.Children[1].Data;
+        string value = tree.Children[1].Data;
         comparator = tree.Data;
         variableDropdown.SyntaxTree = new EventNode("variable", var.CamelCaseID, null, var.ReflectionTarget.ToString());
 
 
-        UpdateValueOptions(name);
+        UpdateValueOptions(value);
     }
     private void UpdateValueOptions(string value)
     {
@@ -225,15 +225,15 @@ public class NonNumericExpressionEditorSubpanel : MonoBehaviour
             if (enumType == null)
             {
                 string[] allNames = eventVariable.outcomeListData.Split('.');
-                foreach (string n in allNames)
+                foreach (string part in allNames)
                 {
                     if (enumType == null)
                     {
-                        enumType = Type.GetType(n);
+                        enumType = Type.GetType(part);
                     }
                     else
                     {
-                        enumType = enumType.GetNestedType(n, BindingFlags.Public);
+                        enumType = enumType.GetNestedType(part, BindingFlags.Public);
                     }
                 }
             }
@@ -249,11 +249,11 @@ public class NonNumericExpressionEditorSubpanel : MonoBehaviour
                     // A type that resolves but is not an enum is read as comma-separated option
                     // names.
                     string[] names = eventVariable.outcomeListData.Split(',');
-                    foreach (string op in names)
+                    foreach (string option in names)
                     {
-                        if (string.IsNullOrEmpty(op))
+                        if (string.IsNullOrEmpty(option))
                             continue;
-                        expressionList.AddElement(op, true, null, false, true);
+                        expressionList.AddElement(option, true, null, false, true);
                     }
                 }
                 expressionList.SetByValue(value);
