@@ -69,9 +69,9 @@ public class ParameterCondition {
                 return null;
             }
 
-            var ta = arguments.Where(a => a is RandomVal).FirstOrDefault();
-            if (ta != null) {
-                return ta as RandomVal;
+            var argument = arguments.Where(a => a is RandomVal).FirstOrDefault();
+            if (argument != null) {
+                return argument as RandomVal;
             }
 
             return null;
@@ -85,9 +85,9 @@ public class ParameterCondition {
                 return null;
             }
 
-            var ta = arguments.Where(a => a is FieldVal).FirstOrDefault();
-            if(ta != null) {
-                return ta as FieldVal;
+            var argument = arguments.Where(a => a is FieldVal).FirstOrDefault();
+            if(argument != null) {
+                return argument as FieldVal;
             }
             return null;
         }
@@ -134,14 +134,14 @@ public class ParameterCondition {
                 }            
             }
 
-            List<BaseArgument> target;
+            List<BaseArgument> newArguments;
             if (arguments == null) {
-                target = new List<BaseArgument>();
+                newArguments = new List<BaseArgument>();
             } else {
-                target = new List<BaseArgument>(arguments);
+                newArguments = new List<BaseArgument>(arguments);
             }
-            target.Add(value);
-            arguments = target.ToArray();
+            newArguments.Add(value);
+            arguments = newArguments.ToArray();
         }
     }
 
@@ -170,14 +170,14 @@ public class ParameterCondition {
                 }
             }
 
-            List<BaseArgument> target;
+            List<BaseArgument> newArguments;
             if (arguments == null) {
-                target = new List<BaseArgument>();
+                newArguments = new List<BaseArgument>();
             } else {
-                target = new List<BaseArgument>(arguments);
+                newArguments = new List<BaseArgument>(arguments);
             }
-            target.Add(value);
-            arguments = target.ToArray();
+            newArguments.Add(value);
+            arguments = newArguments.ToArray();
         }
     }
 
@@ -227,8 +227,8 @@ public class ParameterCondition {
     /// </summary>
     public string ToXMLString() {
         using (MemoryStream memoryStream = new MemoryStream()) {
-            XmlSerializer myX = new XmlSerializer(typeof(ParameterCondition));
-            myX.Serialize(memoryStream, this);
+            XmlSerializer serializer = new XmlSerializer(typeof(ParameterCondition));
+            serializer.Serialize(memoryStream, this);
             memoryStream.Position = 0;
             return Encoding.ASCII.GetString(memoryStream.ToArray());
         }
