@@ -210,10 +210,10 @@ public class ScenarioTranslationsData : Lab
             File.Delete(filename);
         }
 
-        using (TextWriter temp = File.CreateText(filename))
+        using (TextWriter writer = File.CreateText(filename))
         {
-            temp.Write(data);
-            temp.Close();
+            writer.Write(data);
+            writer.Close();
         }
 
         var result = ScenarioCreator.instance.currentActivity.Call<bool>("shareTranslationFile", localCode + ".txt", localCode);
@@ -252,10 +252,10 @@ public class ScenarioTranslationsData : Lab
 
         foreach (KeyValuePair<string, string> pair in data)
         {
-            using (TextWriter temp = File.CreateText(fullPath + "/" + CLocalisationManager.GetLanguageCode(pair.Key) + ".txt"))
+            using (TextWriter writer = File.CreateText(fullPath + "/" + CLocalisationManager.GetLanguageCode(pair.Key) + ".txt"))
             {
-                temp.Write(pair.Value);
-                temp.Close();
+                writer.Write(pair.Value);
+                writer.Close();
             }
 
         }
