@@ -329,16 +329,16 @@ public class UIScenarioEditor_Comp_Event_Select_Variable_Window : HandleEditorOv
     /// Clicking the open category collapses it, and clicking any other category switches to it.
     /// Either way the list is rebuilt.
     /// </summary>
-    private void CategoryItem_onClick(int index, string val)
+    private void CategoryItem_onClick(int index, string category)
     {
-        if (selectedCategory == val)
+        if (selectedCategory == category)
         {
             //Deselect
             selectedCategory = null;
         }
         else
         {
-            selectedCategory = val;
+            selectedCategory = category;
         }
 
         DrawItems();
