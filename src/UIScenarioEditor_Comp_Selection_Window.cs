@@ -29,25 +29,25 @@ public class UIScenarioEditor_Comp_Selection_Window : ScenarioCreatorWindow
             {
                 case SelectionProperty.SelectionType.Country:
                     {
-                        List<CountryData> countryData;
+                        List<CountryData> countries;
 
                         // Uses the scenario's own country list when a world lab exists, otherwise
                         // the master list. The list is copied so that sorting leaves the source
                         // order untouched.
                         if (ScenarioCreator.instance.currentScenario.worldLab != null)
                         {
-                            countryData = new List<CountryData>(ScenarioCreator.instance.currentScenario.worldLab.countries);
+                            countries = new List<CountryData>(ScenarioCreator.instance.currentScenario.worldLab.countries);
                         } else
                         {
-                            countryData = new List<CountryData>(WorldLab.masterCountries);
+                            countries = new List<CountryData>(WorldLab.masterCountries);
                         }
                         //Let's sort by title
-                        countryData.Sort(delegate (CountryData c1, CountryData c2) { return c1.title.value.CompareTo(c2.title.value); });
+                        countries.Sort(delegate (CountryData c1, CountryData c2) { return c1.title.value.CompareTo(c2.title.value); });
 
-                        int imax = countryData.Count;
+                        int imax = countries.Count;
                         for (int i = 0; i < imax; i++)
                         {
-                            CountryData country = countryData[i];
+                            CountryData country = countries[i];
                             UIScenarioEditor_SelectionItem item = UIScenarioEditor_CacheManager.instance.selectionItems[i];
                             item.transform.SetParent(this.itemHolder);
                             item.transform.localScale = Vector3.one;
