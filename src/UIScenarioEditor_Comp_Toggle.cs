@@ -36,9 +36,9 @@ public class UIScenarioEditor_Comp_Toggle : UIScenarioEditor_CompCore
 
 	private void Property_onEnableChanged(Property obj)
 	{
-		bool flag = obj.isEnabled;
-		offBtn.interactable = flag;
-		onBtn.interactable = flag;
+		bool isEnabled = obj.isEnabled;
+		offBtn.interactable = isEnabled;
+		onBtn.interactable = isEnabled;
 	}
 
 	//Called everytime the component gets flipped to.
@@ -46,12 +46,12 @@ public class UIScenarioEditor_Comp_Toggle : UIScenarioEditor_CompCore
 	{
 		titleLbl.text = CLocalisationManager.GetText(property.textId);
 
-		bool val = property.value;
+		bool isOn = property.value;
 		// Each button's pair of groups shows the opposite state of the other button's pair.
-		on_onGrp.SetActive(val);
-		on_offGrp.SetActive(!val);
-		off_onGrp.SetActive(!val);
-		off_offGrp.SetActive(val);
+		on_onGrp.SetActive(isOn);
+		on_offGrp.SetActive(!isOn);
+		off_onGrp.SetActive(!isOn);
+		off_offGrp.SetActive(isOn);
 
 		switch (property.displayType)
 		{
