@@ -139,13 +139,13 @@ public class UIScenarioEditor_Event_Condition_TechTriggers_Window : HandleEditor
     /// </summary>
     public void SetTriggers(bool isTriggered, List<string> newTechs)
     {
-        List<ParameterCondition> listTriggers = new List<ParameterCondition>();
+        List<ParameterCondition> keptConditions = new List<ParameterCondition>();
         for (int i = 0, l = paramRoot.parameterConditions.Length; i < l; i++)
         {
             ParameterCondition condition = paramRoot.parameterConditions[i];
             if(condition.techTrigger.triggered != isTriggered)
             {
-                listTriggers.Add(condition);
+                keptConditions.Add(condition);
             }
         }
         List<ParameterCondition> modConditions = new List<ParameterCondition>();
@@ -159,7 +159,7 @@ public class UIScenarioEditor_Event_Condition_TechTriggers_Window : HandleEditor
             condition.techTrigger = tech;
             modConditions.Add(condition);
         }
-        modConditions.AddRange(listTriggers);
+        modConditions.AddRange(keptConditions);
         paramRoot.parameterConditions = modConditions.ToArray();
         // The flag makes the next Refresh rebuild both labels.
         isDirty = true;
