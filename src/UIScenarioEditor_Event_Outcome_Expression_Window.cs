@@ -87,16 +87,16 @@ public class UIScenarioEditor_Event_Outcome_Expression_Window : HandleEditorOver
         var parameters = new List<ParameterCondition>();
         outcome.fieldName = tree.Children[0].Data;
         outcome.target = (EReflectionTarget)global::System.Enum.Parse(typeof(EReflectionTarget), tree.Children[0].Label);
-        EventVariable var = CustomScenario.GetEventVariable(outcome.fieldName, outcome.target.ToString());
-        if (var != null)
+        EventVariable eventVariable = CustomScenario.GetEventVariable(outcome.fieldName, outcome.target.ToString());
+        if (eventVariable != null)
         {
-            outcome.target = var.ReflectionTarget;
+            outcome.target = eventVariable.ReflectionTarget;
         }
         outcome.op = operator_to_enum[tree.Data];
 
         // Non-numeric values are stored as the literal string in val with an empty parameters
         // array; numeric values go in as a single parameter.
-        if (var != null && !var.NumberType)
+        if (eventVariable != null && !eventVariable.NumberType)
         {
             outcome.val = tree.Children[1].Data;
         }
@@ -182,8 +182,8 @@ public class UIScenarioEditor_Event_Outcome_Expression_Window : HandleEditorOver
                 return;
             }
 
-            var var = value.Children[0];
-            var eventVariable = CustomScenario.GetEventVariable(var.Data, var.Label);
+            var variableNode = value.Children[0];
+            var eventVariable = CustomScenario.GetEventVariable(variableNode.Data, variableNode.Label);
 
             // An unknown variable (null lookup) is treated as numeric.
             if (eventVariable != null && !eventVariable.NumberType)
@@ -302,12 +302,12 @@ public class UIScenarioEditor_Event_Outcome_Expression_Window : HandleEditorOver
     {
         Refresh();
 
-        EventNode var = variable.SyntaxTree;
+        EventNode variableNode = variable.SyntaxTree;
 
         EventVariable eventVariable = null;
-        if (var != null && (var.Type == "variable"))
+        if (variableNode != null && (variableNode.Type == "variable"))
         {
-            eventVariable = CustomScenario.GetEventVariable(var.Data, var.Label);
+            eventVariable = CustomScenario.GetEventVariable(variableNode.Data, variableNode.Label);
         }
 
         if (eventVariable != null)
@@ -332,15 +332,15 @@ public class UIScenarioEditor_Event_Outcome_Expression_Window : HandleEditorOver
                     // top-level type until one resolves, and later parts are taken as its public
                     // nested types. For example "A.B" tries "A", then "A"'s nested type "B".
                     var split = eventVariable.outcomeListData.Split('.');
-                    foreach (string t in split)
+                    foreach (string part in split)
                     {
                         if (type == null)
                         {
-                            type = System.Type.GetType(t);
+                            type = System.Type.GetType(part);
                         }
                         else
                         {
-                            type = type.GetNestedType(t, BindingFlags.Public);
+                            type = type.GetNestedType(part, BindingFlags.Public);
                         }
 
                     }
