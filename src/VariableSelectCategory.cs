@@ -42,7 +42,7 @@ public class VariableSelectCategory : MonoBehaviour
         HashSet<EDiseaseType> activeDiseasesHashed = new HashSet<EDiseaseType>(ScenarioCreator.instance.currentScenario.scenarioData.diseaseType.values);
 
 
-        int num = 0;
+        int matchingRows = 0;
         for (int i = 0; i < contents.Count; i ++)
         {
             // Every row takes the category toggle state as its active flag.
@@ -65,10 +65,10 @@ public class VariableSelectCategory : MonoBehaviour
             // The count ignores IsActive, so a category with a closed toggle stays visible while
             // it has matching rows.
             if (contents[i].IsType && contents[i].IsScope)
-                num++;
+                matchingRows++;
             contents[i].SetVisibility();
         }
-        gameObject.SetActive(num > 0);
+        gameObject.SetActive(matchingRows > 0);
     }
 
     #endregion
