@@ -292,10 +292,10 @@ public class WorldLab : Lab
         }
 		sortedSeaRoutes.Sort((SeaRoute s1, SeaRoute s2) =>
 		{
-		    string country1Title = (s1.country1 == country) ? s1.country2.title.value : s1.country1.title.value;
-		    string country2Title = (s2.country1 == country) ? s2.country2.title.value : s2.country1.title.value;
+		    string title1 = (s1.country1 == country) ? s1.country2.title.value : s1.country1.title.value;
+		    string title2 = (s2.country1 == country) ? s2.country2.title.value : s2.country1.title.value;
 
-            return country1Title.CompareTo(country2Title);
+            return title1.CompareTo(title2);
 		});
         return sortedSeaRoutes;
     }
