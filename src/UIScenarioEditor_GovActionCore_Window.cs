@@ -33,11 +33,7 @@ public class UIScenarioEditor_GovActionCore_Window : ScenarioCreatorWindow
 
 	void DrawButtons()
 	{
-		for (int n = 0; n < menuButtons.Count; n++)
-		{
-			menuButtons[n].onClick -= Go_onClick;
-			menuButtons[n].gameObject.SetActive(false);
-		}
+		UIScenarioEditor_CacheManager.instance.ResetGovActionButtons();
 		menuButtons.Clear();
 		menuDict.Clear();
 		int limit = currentGovAction.subSections.Count;
