@@ -46,10 +46,7 @@ public class UIScenarioManager_Register : MonoBehaviour
     /// </summary>
     private void User_onError(string errorMessage)
     {
-        UpdateState(State.Error);
-        registerBtn.gameObject.SetActive(false);
-        errorLbl.gameObject.SetActive(true);
-        errorLbl.text = errorMessage;
+        SetError(errorMessage);
     }
 
     /// <summary>
