@@ -301,7 +301,6 @@ public class UIScenarioEditor_Event_Condition_Expression_Window : HandleEditorOv
                     SetNonNumericMode();
                     nonNumericExpression.SyntaxTree = value;
                     Comparator = value.Data;
-                    nonNumericExpression.comparator = value.Data;
                     return;
                 }
             }
