@@ -236,7 +236,7 @@ public class WindowManager : MonoBehaviour
                     yield return StartCoroutine(currentAction.window.Close(currentAction.direction));
 
                     //Close Old Window
-                    previousWindow = currentWindow;
+                    previousWindow = currentAction.window;
                     currentWindow = null;
 
                     if (onEmptyQueue.Count > 0) {
