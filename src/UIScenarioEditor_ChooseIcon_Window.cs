@@ -98,7 +98,7 @@ public class UIScenarioEditor_ChooseIcon_Window : ScenarioCreatorWindow
 		// Returns the pooled holders so each tab draws into a fresh set.
 		UIScenarioEditor_CacheManager.instance.ResetIconHolders ();
 		string selectedVal = string.Empty;
-		List<Sprite> iconSet = null;
+		List<Sprite> iconSet = new List<Sprite>();
 		switch (param.iconType) {
 			case IconType.Scenario:
 				iconSet = UIScenarioEditor_CacheManager.instance.scenarioIcons;
