@@ -26,10 +26,10 @@ public class UIScenarioEditor_Comp_Double : UIScenarioEditor_CompCore
 
     private void OnEndEdit(string text)
     {
-		// Starts from the old value, but a failed TryParse sets d to 0, so bad text stores 0.
-		double d = property.value;
-		double.TryParse(text, out d);
-		property.SetValue(d);
+		// Text that does not parse keeps the old value.
+		double d;
+		if (double.TryParse(text, out d))
+			property.SetValue(d);
 
         Refresh();
     }
