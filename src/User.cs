@@ -749,14 +749,14 @@ public class User
 		postData.AddField("android_signature", ScenarioCreator.instance.appReceiptSignature);
 		WWW www = new WWW("https://s.scenarios.example/plague/scenarios_download?id="+uniqId, postData.data, GetHeaders(postData.headers));
 		yield return www;
-		if (onError != null)
+		if (onError != null && www.error != null)
 			onError(www.error);
 		if (www.text != null && www.error == null)
 		{
 			DownloadResponse resp = JsonUtility.FromJson<DownloadResponse>(www.text);
 			www = new WWW(resp.downloadUrl, null, GetHeaders(new Dictionary<string, string>()));
 			yield return www;
-			if (onError != null)
+			if (onError != null && www.error != null)
 				onError(www.error);
 			if (www.text != null && www.error == null)
 			{
