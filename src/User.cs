@@ -616,11 +616,12 @@ public class User
 					CustomScenario cScenario = backupScenarios[i];
 					if (cScenario.metaData.uniqId == uniqId)
 					{
-						cScenario.metaData.numDownloaded = existingMetaData.numDownloaded;
-						cScenario.metaData.numPlayed = existingMetaData.numPlayed;
-						cScenario.metaData.score = existingMetaData.score;
+						CustomScenario newScenario = scenario.Clone();
+						newScenario.metaData.numDownloaded = existingMetaData.numDownloaded;
+						newScenario.metaData.numPlayed = existingMetaData.numPlayed;
+						newScenario.metaData.score = existingMetaData.score;
 						backupScenarios.RemoveAt(i);
-						backupScenarios.Insert(i, cScenario);
+						backupScenarios.Insert(i, newScenario);
 					}
 				}
 				else
